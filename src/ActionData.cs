@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+/// <summary>
+/// Empty base type for every announcement action payload.
+/// </summary>
+public class ActionData
+{
+
+}

@@ -1,0 +1,34 @@
+using System;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+/// <summary>
+/// Announcement with per-language local image paths.
+/// </summary>
+public class LocalAnnouncement : Announcement
+{
+    protected JToken imageLocalPath;
+
+    public LocalAnnouncement(string json) : base(json)
+    {
+
+        // The JSON is parsed a second time, because the base class keeps no JObject.
+        JObject jsonObject = JObject.Parse(json);
+        this.imageLocalPath = jsonObject["imageLocalPath"];
+    }
+
+    public string GetLocalizedImageLocalPath(string activeLanguageCode = "")
+    {
+        string languageToUse = String.IsNullOrEmpty(activeLanguageCode) ? DEFAULT_LANGUAGE_CODE : activeLanguageCode;
+        return imageLocalPath[languageToUse].ToObject<string>();
+    }
+
+    public override string ToString()
+    {
+        string superText = base.ToString();
+        string text =
+        @"localImagePath = {0}";
+        string thisClassText = string.Format(text, GetLocalizedImageLocalPath());
+        return superText + thisClassText;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Slate
+{
+    /// <summary>
+    /// Carries no data. It only tags a field.
+    /// </summary>
+    public class SpineAnimationAttribute : PropertyAttribute
+    {
+    }
+}
