@@ -1,6 +1,6 @@
 using Zenject;
 using Fentaza.Dreamscapes;
-using Fentaza.Dreamscapes.GlobalSignal;
+using static Fentaza.Dreamscapes.GlobalSignal;
 
 /// <summary>
 /// Project-wide installer: binds the core singletons, asset loading, localization, win rewards and

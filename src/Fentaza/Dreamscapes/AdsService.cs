@@ -7,20 +7,6 @@ using UniRx;
 
 namespace Fentaza.Dreamscapes
 {
-    public static class ActionExtensions
-    {
-        /// <summary>
-        /// Calls the action only when it is set, since ad callbacks may arrive after their stream
-        /// has cleared them.
-        /// </summary>
-        public static void SafeInvokeCallback(Action action)
-        {
-            if (action != null)
-                action();
-            else return;
-        }
-    }
-
     /// <summary>
     /// Wraps the mediation SDK's callbacks in observables. Only one stream per ad kind can be
     /// waited on at a time, because each new show replaces the stored callbacks.

@@ -1,0 +1,192 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Zenject;
+
+namespace GamePlayer
+{
+    /// <summary>
+    /// Plays Unity's part: makes the project context, registers the scenes, loads 01-Disclaimer, runs frames
+    /// and carries out the typed commands (frames, click, key, tap, show, quit).
+    /// </summary>
+    public static class Player
+    {
+        public static readonly string DefaultDataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-data");
+
+        static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
+        {
+            { "01-Disclaimer", DisclaimerScene.Build },
+            { "02-Splash", SplashScene.Build },
+            { "03-Loading", LoadingScene.Build },
+            { "04-Environment", EnvironmentScene.Build },
+            { "05-Match-Three", MatchThreeScene.Build },
+        };
+
+        public static void Boot(string dataDir)
+        {
+            Engine.Reset();
+            Engine.DataPath = dataDir ?? DefaultDataDir;
+            foreach (var scene in scenes) Engine.RegisterScene(scene.Key, scene.Value);
+            using (Engine.Prefabs())
+            {
+                var context = new GameObject("ProjectContext").AddComponent<ProjectContext>();
+                context.Installers.Add(context.gameObject.AddComponent<GlobalInitInstaller>());
+                context.Installers.Add(context.gameObject.AddComponent<QuestDialogInstaller>());
+                context.ScriptableObjectInstallers.Add(ScriptableObject.CreateInstance<GlobalDataInstaller>());
+                Engine.RegisterPrefab("ProjectContext", context.gameObject);
+            }
+            ProjectContext.Instance.ToString();
+            SceneManager.LoadScene("01-Disclaimer");
+            Engine.Frame();
+        }
+
+        /// <summary>Carries out one command line; false once the run should end.</summary>
+        public static bool Execute(string line)
+        {
+            string[] words = line.Trim().Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return true;
+            string argument = words.Length > 1 ? words[1].Trim() : "";
+            switch (words[0])
+            {
+                case "frames":
+                    Engine.Frames(int.TryParse(argument, out int count) ? count : 1);
+                    break;
+                case "click":
+                    Click(argument);
+                    break;
+                case "key":
+                    if (Enum.TryParse(argument, true, out KeyCode key) && key != KeyCode.None)
+                    {
+                        Engine.PressKey(key);
+                        Engine.Frame();
+                    }
+                    else Say("no key " + argument);
+                    break;
+                case "tap":
+                    string[] xy = argument.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                        && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+                    {
+                        Engine.Tap(x, y);
+                        Engine.Frames(2);
+                    }
+                    else Say("tap takes X Y");
+                    break;
+                case "show":
+                    Show(argument);
+                    break;
+                case "quit":
+                    return false;
+                default:
+                    Say("unknown command " + words[0] + " (frames N, click PATH, key NAME, tap X Y, show [PATH], quit)");
+                    break;
+            }
+            return !Engine.QuitRequested;
+        }
+
+        static void Say(string text)
+        {
+            Engine.Output.WriteLine(text);
+            Engine.Output.Flush();
+        }
+
+        /// <summary>The loaded scenes' root objects, the DontDestroyOnLoad ones last.</summary>
+        static IEnumerable<GameObject> Roots()
+        {
+            var roots = new List<GameObject>();
+            for (int i = 0; i < SceneManager.sceneCount; i++) roots.AddRange(SceneManager.GetSceneAt(i).GetRootGameObjects());
+            roots.AddRange(UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.root.gameObject)
+                .Where(g => g.scene.name == "DontDestroyOnLoad").Distinct());
+            return roots;
+        }
+
+        /// <summary>
+        /// The object at a path of names joined by '/', inactive ones included; "Name[2]" is the third of the
+        /// siblings with that name (show prints the index where names repeat).
+        /// </summary>
+        public static GameObject Find(string path)
+        {
+            IEnumerable<Transform> level = Roots().Select(r => r.transform);
+            Transform found = null;
+            foreach (string part in path.Trim('/').Split('/'))
+            {
+                string name = part;
+                int index = 0;
+                int open = part.LastIndexOf('[');
+                if (part.EndsWith("]") && open > 0 && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out index))
+                    name = part.Substring(0, open);
+                found = level.Where(t => t.name == name).Skip(index).FirstOrDefault();
+                if (found == null) return null;
+                level = found.Cast<Transform>();
+            }
+            return found?.gameObject;
+        }
+
+        static void Click(string path)
+        {
+            GameObject target = Find(path);
+            if (target == null) { Say("no object " + path); return; }
+            if (!target.activeInHierarchy) { Say(path + " is not active"); return; }
+            Transform hidden = Blocker(target.transform);
+            if (hidden != null) { Say(path + " is hidden or blocked by " + hidden.name); return; }
+            var data = new PointerEventData(EventSystem.current) { position = Vector2.zero };
+            if (!ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler)) { Say("nothing to click at " + path); return; }
+            Engine.Frame();
+        }
+
+        /// <summary>The object that keeps a click from reaching target: a disabled canvas or raycaster, or a canvas group that blocks no raycasts.</summary>
+        static Transform Blocker(Transform target)
+        {
+            for (Transform t = target; t != null; t = t.parent)
+            {
+                var canvas = t.GetComponent<Canvas>();
+                if (canvas != null && !canvas.enabled) return t;
+                var raycaster = t.GetComponent<GraphicRaycaster>();
+                if (raycaster != null && !raycaster.enabled) return t;
+                var group = t.GetComponent<CanvasGroup>();
+                if (group != null && !group.blocksRaycasts) return t;
+            }
+            return null;
+        }
+
+        static void Show(string path)
+        {
+            IEnumerable<GameObject> tops;
+            if (string.IsNullOrEmpty(path)) tops = Roots();
+            else
+            {
+                GameObject found = Find(path);
+                if (found == null) { Say("no object " + path); return; }
+                tops = new[] { found };
+            }
+            foreach (GameObject top in tops) Show(top, 0);
+        }
+
+        static void Show(GameObject go, int depth)
+        {
+            if (!go.activeInHierarchy) return;
+            string line = new string(' ', depth * 2) + go.name;
+            Transform parent = go.transform.parent;
+            if (parent != null)
+            {
+                var twins = parent.Cast<Transform>().Where(t => t.name == go.name).ToList();
+                if (twins.Count > 1) line += "[" + twins.IndexOf(go.transform) + "]";
+            }
+            var text = go.GetComponent<Text>();
+            if (text != null && text.enabled) line += " \"" + text.text + "\"";
+            Sprite sprite = go.GetComponent<Image>()?.sprite ?? go.GetComponent<SpriteRenderer>()?.sprite;
+            if (sprite != null) line += " [" + sprite.name + "]";
+            var toggle = go.GetComponent<Toggle>();
+            if (toggle != null) line += toggle.isOn ? " (on)" : " (off)";
+            if (Blocker(go.transform) == go.transform) line += " (hidden)";
+            Say(line);
+            foreach (Transform child in go.transform) Show(child.gameObject, depth + 1);
+        }
+    }
+}

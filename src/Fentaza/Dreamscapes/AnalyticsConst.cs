@@ -1,0 +1,35 @@
+namespace Fentaza.Dreamscapes
+{
+    /// <summary>
+    /// The values analytics events carry: where coins, boosters, bombs and purchases come from
+    /// and go to. Signals and book-keeping data use them as their payload types.
+    /// </summary>
+    public static class AnalyticsConst
+    {
+        public enum TutorialResult { YES }
+
+        public enum CoinSource { }
+
+        public enum CoinUsageGoal { ADD_MOVE, CHANGE_DECORATION }
+
+        public enum IAPSource { ADD_MOVE, CHANGE_DECORATION }
+
+        public enum IAPOfferType { OFFER_VIEW, OFFER_REJECTED }
+
+        public enum BoosterFrom { COMPLETE_DAY }
+
+        public enum BoosterRvRewardType { }
+
+        public enum BombType { }
+
+        public enum BombSource { BONUS_RULE }
+
+        public enum AddBonusMoveSource { }
+
+        public enum PlayOnSelection { FREE, PURCHASED, ADS }
+
+        public enum SaveLoadType { }
+
+        public enum SocialEventType { }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fentaza.Dreamscapes
+{
+    /// <summary>
+    /// The server environment the app talks to.
+    /// </summary>
+    public class AppEnvironmentData
+    {
+    }
+}

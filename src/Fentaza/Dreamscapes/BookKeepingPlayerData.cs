@@ -1,0 +1,29 @@
+using Zenject;
+
+namespace Fentaza.Dreamscapes
+{
+    /// <summary>
+    /// Flags derived from the player's state for the home screen and the loadout.
+    /// </summary>
+    public class BookKeepingPlayerData
+    {
+        [Inject] private PlayerStateData playerStateData;
+        [Inject] private GameEconomyConfig gameEconomyConfig;
+
+        /// <summary>
+        /// True once the player's level is past the last playable level.
+        /// </summary>
+        public bool IsMaxLevelReached
+        {
+            get { return playerStateData.level.Value > gameEconomyConfig.gameplayRow.maxPlayableLevelLimit; }
+        }
+
+        /// <summary>
+        /// No life left and no unlimited-life time running.
+        /// </summary>
+        public bool IsPlayerLifeEmpty
+        {
+            get { return playerStateData.life.Value <= 0 && playerStateData.unlimitedLifeRemainingTime.Value <= 0; }
+        }
+    }
+}

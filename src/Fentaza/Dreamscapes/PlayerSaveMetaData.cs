@@ -1,0 +1,7 @@
+namespace Fentaza.Dreamscapes
+{
+    public class PlayerSaveMetaData
+    {
+        public ObscuredBoolReactiveProperty everRateus = new ObscuredBoolReactiveProperty(false);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fentaza.Dreamscapes
+{
+    /// <summary>
+    /// Grants one reward amount; bound for the project, no caller yet.
+    /// </summary>
+    public class RewardAmountClaimer
+    {
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for UnityEngine.TextAsset: text (and its UTF-8 bytes) loaded as an asset.
+using System.Text;
+
+namespace UnityEngine
+{
+    /// <summary>A text asset; Resources makes one per text file.</summary>
+    public class TextAsset : Object
+    {
+        private readonly string m_Text;
+
+        public TextAsset() : this("")
+        {
+        }
+
+        public TextAsset(string text)
+        {
+            m_Text = text ?? "";
+        }
+
+        public string text => m_Text;
+
+        public byte[] bytes => Encoding.UTF8.GetBytes(m_Text);
+
+        public override string ToString() => m_Text;
+    }
+}

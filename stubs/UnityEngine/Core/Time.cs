@@ -1,0 +1,33 @@
+// Stand-in for UnityEngine.Time: game time advances a fixed 1/60 s per frame, so runs are repeatable.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float time { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float realtimeSinceStartup { get; private set; }
+        public static float timeSinceLevelLoad { get { return time; } }
+        public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
+        public static float timeScale { get; set; } = 1f;
+        public static int frameCount { get; private set; }
+
+        internal static void Advance(float dt)
+        {
+            frameCount++;
+            unscaledDeltaTime = dt;
+            deltaTime = dt * timeScale;
+            time += deltaTime;
+            unscaledTime += dt;
+            realtimeSinceStartup += dt;
+        }
+
+        internal static void Reset()
+        {
+            deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0f;
+            frameCount = 0;
+            timeScale = 1f;
+        }
+    }
+}

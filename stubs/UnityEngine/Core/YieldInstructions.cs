@@ -1,0 +1,94 @@
+// Stand-in for Unity's coroutine yield instructions: Coroutine, WaitForSeconds, WaitForEndOfFrame, CustomYieldInstruction, AsyncOperation.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour owner;
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal object waitingFor;
+        internal float resumeTime;
+        internal int yieldFrame;
+        internal bool done, yieldedAtEnd;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        {
+            this.owner = owner;
+            Root = routine;
+            MethodName = methodName;
+            stack.Push(routine);
+        }
+
+        internal IEnumerator Root { get; }
+        internal string MethodName { get; }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        readonly float until;
+        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
+        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current { get { return null; } }
+        public bool MoveNext() { return keepWaiting; }
+        public virtual void Reset() { }
+    }
+
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting { get { return !predicate(); } }
+    }
+
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting { get { return predicate(); } }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        internal bool done;
+        internal float currentProgress;
+        bool allowActivation = true;
+
+        public bool isDone { get { return done; } }
+        public float progress { get { return done ? 1f : currentProgress; } }
+        public int priority { get; set; }
+
+        public bool allowSceneActivation
+        {
+            get { return allowActivation; }
+            set { allowActivation = value; }
+        }
+
+        public event Action<AsyncOperation> completed;
+
+        internal void Complete()
+        {
+            done = true;
+            completed?.Invoke(this);
+        }
+    }
+}

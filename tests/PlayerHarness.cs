@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using GamePlayer;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Starts the player in this process on a fresh data folder and captures what it prints. The engine's
+    /// state is static, so each test boots anew (Player.Boot resets the engine).
+    /// </summary>
+    public sealed class PlayerHarness : IDisposable
+    {
+        readonly StringWriter output = new StringWriter();
+        readonly string previousLang = Environment.GetEnvironmentVariable("LANG");
+
+        public string DataDir { get; } = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+        public PlayerHarness(string lang = "en_US.UTF-8")
+        {
+            Environment.SetEnvironmentVariable("LANG", lang);
+            Engine.Output = output;
+        }
+
+        public string Output { get { return output.ToString(); } }
+
+        public PlayerHarness Boot()
+        {
+            Player.Boot(DataDir);
+            return this;
+        }
+
+        /// <summary>Runs the commands and returns what they printed.</summary>
+        public string Run(params string[] commands)
+        {
+            int start = output.GetStringBuilder().Length;
+            foreach (string command in commands) Player.Execute(command);
+            return output.ToString().Substring(start);
+        }
+
+        public void Dispose()
+        {
+            Engine.Reset();
+            Engine.Output = Console.Out;
+            Environment.SetEnvironmentVariable("LANG", previousLang);
+            if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
+        }
+    }
+}
