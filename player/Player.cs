@@ -38,6 +38,7 @@ namespace GamePlayer
                 var context = new GameObject("ProjectContext").AddComponent<ProjectContext>();
                 context.Installers.Add(context.gameObject.AddComponent<GlobalInitInstaller>());
                 context.Installers.Add(context.gameObject.AddComponent<QuestDialogInstaller>());
+                context.ScriptableObjectInstallers.Add(Resources.Load<Dreamscapes.Dialogue.Settings.DialogueSettings>("ScriptableObject/Dialogue Settings"));
                 context.ScriptableObjectInstallers.Add(ScriptableObject.CreateInstance<GlobalDataInstaller>());
                 Engine.RegisterPrefab("ProjectContext", context.gameObject);
             }
@@ -157,15 +158,19 @@ namespace GamePlayer
 
         static void Show(string path)
         {
-            IEnumerable<GameObject> tops;
-            if (string.IsNullOrEmpty(path)) tops = Roots();
-            else
+            if (string.IsNullOrEmpty(path))
             {
-                GameObject found = Find(path);
-                if (found == null) { Say("no object " + path); return; }
-                tops = new[] { found };
+                string scene = null;
+                foreach (GameObject root in Roots())
+                {
+                    if (root.scene.name != scene) Say("[" + (scene = root.scene.name) + "]");
+                    Show(root, 0);
+                }
+                return;
             }
-            foreach (GameObject top in tops) Show(top, 0);
+            GameObject found = Find(path);
+            if (found == null) Say("no object " + path);
+            else Show(found, 0);
         }
 
         static void Show(GameObject go, int depth)

@@ -1,4 +1,4 @@
-using Fentaza.Dreamscapes.MatchThreeSignal;
+using static Fentaza.Dreamscapes.MatchThreeSignal;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;

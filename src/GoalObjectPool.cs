@@ -1,7 +1,7 @@
 using UnityEngine;
 using Zenject;
 using Fentaza.Dreamscapes;
-using Fentaza.Dreamscapes.MatchThreeSignal;
+using static Fentaza.Dreamscapes.MatchThreeSignal;
 
     
     /// <summary>

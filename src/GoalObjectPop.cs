@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
 using Fentaza.Dreamscapes;
-using Fentaza.Dreamscapes.MatchThreeSignal;
+using static Fentaza.Dreamscapes.MatchThreeSignal;
 
     /// <summary>
     /// Goal item that pops at a broken object, then arcs to its goal panel and turns itself off.

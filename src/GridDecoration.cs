@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Fentaza.Dreamscapes;
 using Zenject;
-using Fentaza.Dreamscapes.MatchThreeSignal;
+using static Fentaza.Dreamscapes.MatchThreeSignal;
 
 /// <summary>
 /// Board-cell decoration that can be broken in stages, each stage set by nextGridDecoration.

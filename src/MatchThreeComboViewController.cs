@@ -1,5 +1,5 @@
 using Fentaza.Dreamscapes;
-using Fentaza.Dreamscapes.MatchThreeSignal;
+using static Fentaza.Dreamscapes.MatchThreeSignal;
 using Zenject;
 using System;
 using UnityEngine;

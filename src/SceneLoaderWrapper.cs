@@ -365,7 +365,7 @@ public static class SceneLoaderWrapper {
 		/// </summary>
 		/// <param name="asyncOp">Async op.</param>
 		/// <param name="obs">Observable for holding value of loading progression</param>
-		private static IEnumerator LoadScreenCoroutine (AsyncOperation asyncOp, UniRx.IObserver<float> obs) {
+		private static IEnumerator LoadScreenCoroutine (AsyncOperation asyncOp, IObserver<float> obs) {
 				while (!asyncOp.isDone) {
 						// Progress goes up to about 0.9 while activation is held back, then
 						// reaches 1.0 once activation completes.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Fentaza.Dreamscapes;
 using Zenject;
-using Fentaza.Dreamscapes.MatchThreeSignal;
+using static Fentaza.Dreamscapes.MatchThreeSignal;
 
 /// <summary>
 /// Stackable decoration on a tile with hit points; each hit shows the asset for the remaining hp.

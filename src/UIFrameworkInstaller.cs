@@ -32,7 +32,8 @@ public class UIFrameworkInstaller : MonoInstaller<UIFrameworkInstaller>
 		Container.Bind(typeof(UIModel), typeof(UIHierarchyGenerator), typeof(UIEventHandler), typeof(UIEvent), typeof(DialogueUIController))
 			.FromComponentInNewPrefab(uiPrefab)
 			.UnderTransform(uiParentTransform)
-			.AsSingle();
+			.AsSingle()
+			.NonLazy();
 
 		// attempt to load the level goal model for navigation only on level data.
 		if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "04-Environment")

@@ -67,7 +67,7 @@ namespace GamePlayer
                 row.toggleLanguage = toggle;
                 row.imageLanguageIcon = SceneKit.Image(toggle.transform, "Flag");
                 row.textLanguageName = SceneKit.Text(toggle.transform, "Name", "");
-                row.activePanel = SceneKit.Child(toggle.transform, "Selected");
+                row.activePanel = SceneKit.Child(toggle.transform, "Selected", false);
                 row.inactivePanel = SceneKit.Child(toggle.transform, "NotSelected");
                 return toggle.gameObject;
             }

@@ -34,12 +34,22 @@ namespace Zenject
 
         public ConcreteIdBinder FromNewComponentOnNewGameObject() { binding.Kind = BindingKind.NewComponentOnNewGameObject; return this; }
 
+        public ConcreteIdBinder FromInstance(object instance)
+        {
+            binding.Kind = BindingKind.Instance;
+            binding.Instance = instance;
+            return this;
+        }
+
         public ConcreteIdBinder UnderTransform(Transform parent) { binding.Under = parent; return this; }
 
         /// <summary>New objects go under a GameObject of this name (found at the context's root level or made).</summary>
         public ConcreteIdBinder UnderTransformGroup(string groupName) { binding.Group = groupName; return this; }
 
         public ConcreteIdBinder AsSingle() { binding.Single = true; return this; }
+
+        /// <summary>Made when the context starts (with the IInitializables) instead of on first use.</summary>
+        public ConcreteIdBinder NonLazy() { binding.NonLazy = true; return this; }
 
         public ConcreteIdBinder WhenInjectedInto<T>() { binding.WhenInjectedInto = typeof(T); return this; }
     }
@@ -60,6 +70,7 @@ namespace Zenject
         public Transform Under;
         public string Group;
         public Type WhenInjectedInto;
+        public bool NonLazy;
         public Type FactoryProduct;
 
         object single;

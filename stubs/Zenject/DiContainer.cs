@@ -117,12 +117,13 @@ namespace Zenject
 
         static string Describe(Type contract, object id) { return id == null ? contract.ToString() : contract + "' with id '" + id; }
 
-        /// <summary>Creates (resolves) every binding whose contracts include IInitializable, ITickable or IDisposable, in binding order.</summary>
+        /// <summary>Creates (resolves) every NonLazy binding and every one whose contracts include IInitializable, ITickable or IDisposable, in binding order.</summary>
         internal void ResolveRoots(List<IInitializable> initializables, List<ITickable> tickables, List<IDisposable> disposables)
         {
             foreach (Binding b in bindings.ToArray())
             {
                 if (b.WhenInjectedInto != null) continue;
+                if (b.NonLazy) b.Get(b.Contracts[0]);
                 AddRoot(b, initializables);
                 AddRoot(b, tickables);
                 AddRoot(b, disposables);
@@ -141,6 +142,8 @@ namespace Zenject
         public T Instantiate<T>(IEnumerable<object> extraArgs) { return (T)InstantiateCore(typeof(T), extraArgs); }
 
         public GameObject InstantiatePrefab(Object prefab) { return InstantiatePrefabCore(prefab, DefaultParent, null); }
+
+        public GameObject InstantiatePrefab(Object prefab, Transform parentTransform) { return InstantiatePrefabCore(prefab, parentTransform, null); }
 
         public GameObject InstantiatePrefabResource(string resourcePath)
         {

@@ -4,8 +4,6 @@ using UnityEngine;
 
 using System.Linq;
 using System.Collections.Generic;
-using Dreamscapes.Settings;
-using Dreamscapes.Constant;
 
 using UniRx;
 using Newtonsoft.Json.Linq;

@@ -100,11 +100,7 @@ namespace Fentaza.Dreamscapes {
 
 				public class BuyPlayOnSignal: Signal<BuyPlayOnSignal> {}
 
-				/// <summary>
-				/// Its self type parameter is the finished signal, not this class, so this class
-				/// has to be bound and fired exactly as the declaration states.
-				/// </summary>
-				public class MatchThreeTutorialSequenceStartSignal: Signal<MatchThreeTutorialSequenceFinishedSignal, LeveledTutorialSequenceData> { }
+				public class MatchThreeTutorialSequenceStartSignal: Signal<MatchThreeTutorialSequenceStartSignal, LeveledTutorialSequenceData> { }
 
 				public class MatchThreeTutorialSequenceFinishedSignal : Signal<MatchThreeTutorialSequenceFinishedSignal, LeveledTutorialSequenceData> { }
 

@@ -14,7 +14,7 @@ namespace Fentaza.Dreamscapes
     /// the cloud after larger events. Initialize must run once before any of it takes effect, and
     /// Dispose removes the handlers Initialize registered.
     /// </summary>
-    public class PlayerDataEventListener
+    public class PlayerDataEventListener : IInitializable, IDisposable
     {
         [Inject]
         private PlayerDataManager playerDataManager;
@@ -575,7 +575,7 @@ namespace Fentaza.Dreamscapes
         {
             SaveToCloud();
 
-            if (obj == MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN_GAME)
+            if (obj == MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN)
             {
                 SaveLastClearedLevel();
             }

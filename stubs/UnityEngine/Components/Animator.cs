@@ -51,6 +51,9 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
 
+        /// <summary>Held only: nothing moves by root motion here.</summary>
+        public bool applyRootMotion { get; set; }
+
         public RuntimeAnimatorController runtimeAnimatorController
         {
             get => m_Controller;

@@ -359,11 +359,12 @@ namespace Fentaza.Dreamscapes.UI
                     break;
                 case EnumState.Modal:
 					// The modal's own back handler runs first, then the modal state is popped
-					// either way.
+					// unless that handler already left it.
 					if (ModalViewController.OnBackButtonPressed != null)
 					{
 						ModalViewController.OnBackButtonPressed();
 					}
+					if (uiModel.activeState.Name == EnumState.Modal)
                     _changeStateSignal.Fire(EnumButtonBehavior.PopState, EnumState.None);
 					break;
 				case EnumState.MatchThree_InGame:

@@ -1,0 +1,9 @@
+namespace Fentaza.Dreamscapes
+{
+    /// <summary>
+    /// The friends' life requests sent and received, kept while the app runs.
+    /// </summary>
+    public class BookKeepingSocialData
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fentaza.Dreamscapes
+{
+    /// <summary>
+    /// A click reported to analytics, sent with GlobalSignal.ClickLogSignal.
+    /// </summary>
+    public class ClickLogData
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Fentaza.Dreamscapes
+{
+    /// <summary>
+    /// A cell that is part of a level's board; cells without one are holes.
+    /// </summary>
+    [System.Serializable]
+    public class GridEntityData : EntityBehaviourData
+    {
+    }
+}

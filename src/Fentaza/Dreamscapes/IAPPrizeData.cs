@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace Fentaza.Dreamscapes
+{
+    /// <summary>
+    /// One store product: its id, the product whose price it is compared with (for the discount
+    /// shown) and its banner text.
+    /// </summary>
+    [CreateAssetMenu(fileName = "IAP Prize Data", menuName = "Dreamscapes/IAP Prize Data")]
+    public class IAPPrizeData : ScriptableObject
+    {
+        public string productId;
+
+        public string parentProductId;
+
+        public string bannerText;
+    }
+}

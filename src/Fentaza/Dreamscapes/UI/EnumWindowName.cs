@@ -1,0 +1,27 @@
+namespace Fentaza.Dreamscapes.UI
+{
+    /// <summary>
+    /// Id of each window: the key of UIModel's window dictionary and of UIState.Windows, and the value
+    /// of UIWindowBehaviour.name.
+    /// </summary>
+    public enum EnumWindowName
+    {
+        None,
+        Splash_MainMenu,
+        Splash_Quit,
+        Splash_IntroCutscene,
+        Splash_Update_Required,
+        MainMenu,
+        MainMenu_DayComplete,
+        MainMenu_NewDay,
+        MainMenu_Dialog,
+        Modal,
+        Generic_Loadout,
+        MoreHammer,
+        MatchThree_InGame,
+        MatchThree_Quit,
+        MatchThree_OutOfMoves,
+        MatchThree_Result,
+        MatchThree_Lose
+    }
+}

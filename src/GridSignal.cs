@@ -1,0 +1,6 @@
+using Zenject;
+
+/// <summary>
+/// Dispatched when a board cell is cleared.
+/// </summary>
+public class GridSignal : Signal<GridSignal, GridTile> {}

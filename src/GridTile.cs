@@ -1,0 +1,204 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Zenject;
+using Fentaza.Dreamscapes;
+
+/// <summary>
+/// A cell of the board. A cell without gridData is a hole: it holds nothing and tiles fall past it.
+/// An empty cell pulls the tile of the nearest cell above it, or is dealt one by the spawner of its
+/// column when it is the top cell.
+/// </summary>
+public class GridTile : MonoBehaviour
+{
+    [Inject] protected GridInjectContainer gridInjectContainer;
+
+    public int column;
+    public int row;
+    public GridEntityData gridData;
+    public List<GridDecoration> gridDecorationList = new List<GridDecoration>();
+    /// <summary>
+    /// Set by board elements that hold the cell's tile in place.
+    /// </summary>
+    public bool lockPull;
+
+    private bool enablePull = true;
+
+    public Tile tile { get; private set; }
+
+    public void Init(int column, int row, GridEntityData gridData)
+    {
+        this.column = column;
+        this.row = row;
+        this.gridData = gridData;
+        gameObject.name = "Grid " + column + "," + row;
+        transform.position = gridInjectContainer._matchThreeSetting.GetTilePosition(column, row);
+    }
+
+    public bool IsNone()
+    {
+        return gridData == null;
+    }
+
+    public bool HasTile()
+    {
+        return tile != null;
+    }
+
+    public bool IsInteractable()
+    {
+        return !IsNone() && HasTile() && tile.IsMoveable(true);
+    }
+
+    /// <summary>
+    /// A tile may move in or out of the cell; with needTile, the cell must also hold a tile that
+    /// can move.
+    /// </summary>
+    public bool IsMoveAble(bool needTile = false)
+    {
+        return !IsNone() && (!needTile || (HasTile() && tile.IsMoveable(false)));
+    }
+
+    /// <summary>
+    /// The cell's tile may be pulled into the cell below.
+    /// </summary>
+    public bool CanBePulled
+    {
+        get { return HasTile() && !lockPull && !tile.pullLocked && tile.IsMoveable(false); }
+    }
+
+    public bool HasDestroyableGridDecoration()
+    {
+        return gridDecorationList.Exists(d => d.IsDestroyable);
+    }
+
+    /// <summary>
+    /// Links the tile to this cell (null empties it); the tile's own column and row say where it
+    /// moves to.
+    /// </summary>
+    public void SetTile(Tile tile)
+    {
+        this.tile = tile;
+        if (tile != null)
+        {
+            tile.SetGrid(this);
+        }
+    }
+
+    /// <summary>
+    /// Puts the tile in this cell at once.
+    /// </summary>
+    public virtual void AssignTile(Tile tile)
+    {
+        tile.SetCoordinate(column, row, true, false);
+        SetTile(tile);
+    }
+
+    public void SetEnablePull(bool enable)
+    {
+        enablePull = enable;
+    }
+
+    /// <summary>
+    /// What clears a tile hits the cell too: its top destroyable decoration breaks a layer.
+    /// force hits the decoration even when the cell still holds a tile.
+    /// </summary>
+    public void Despawn(bool force)
+    {
+        if (HasTile() && !force)
+        {
+            return;
+        }
+        GridDecoration decoration = gridDecorationList.FindLast(d => d.IsDestroyable);
+        if (decoration != null && decoration.TryDestroyDecoration())
+        {
+            gridDecorationList.Remove(decoration);
+        }
+        gridInjectContainer._gridDespawnedSignal.Fire(this);
+    }
+
+    public int GetGridDistance(GridTile other)
+    {
+        return Mathf.Abs(column - other.column) + Mathf.Abs(row - other.row);
+    }
+
+    /// <summary>
+    /// Fills the cell if it is an empty cell that may pull; the running system calls it each frame
+    /// while the board settles.
+    /// </summary>
+    public void Refill()
+    {
+        if (!IsNone() && !HasTile() && enablePull && !lockPull)
+        {
+            CheckOtherGrid();
+        }
+    }
+
+    /// <summary>
+    /// True while the cell is empty and waiting to be filled, or its tile is still on its way.
+    /// </summary>
+    public bool IsSettling()
+    {
+        if (IsNone())
+        {
+            return false;
+        }
+        if (!enablePull || HasTile())
+        {
+            return !enablePull || tile.IsMoving;
+        }
+        GridTile top = GetTopGrid();
+        if (lockPull)
+        {
+            return false;
+        }
+        return top == null ? gridInjectContainer._boardPool.GetSpawnerOnGrid(this) != null : IsValidToPull(top) || top.IsSettling();
+    }
+
+    protected virtual void CheckOtherGrid()
+    {
+        CheckTopGrid();
+    }
+
+    protected virtual bool IsValidToPull(GridTile other)
+    {
+        return other != null && !other.IsNone() && other.CanBePulled;
+    }
+
+    /// <summary>
+    /// Pulls the tile of the nearest cell above; the top cell asks its spawner instead.
+    /// </summary>
+    protected bool CheckTopGrid()
+    {
+        GridTile top = GetTopGrid();
+        if (top == null)
+        {
+            ITileSpawner spawner = gridInjectContainer._boardPool.GetSpawnerOnGrid(this);
+            return spawner != null && spawner.RespawnTileForGrid(this);
+        }
+        if (!IsValidToPull(top))
+        {
+            return false;
+        }
+        Tile pulled = top.tile;
+        top.SetTile(null);
+        pulled.SetCoordinate(column, row, false, false);
+        SetTile(pulled);
+        return true;
+    }
+
+    /// <summary>
+    /// The nearest cell above that is not a hole, or null.
+    /// </summary>
+    private GridTile GetTopGrid()
+    {
+        List<GridTile> cells = gridInjectContainer.grids[column];
+        for (int r = row - 1; r >= 0; r--)
+        {
+            if (!cells[r].IsNone())
+            {
+                return cells[r];
+            }
+        }
+        return null;
+    }
+}

@@ -1,0 +1,49 @@
+using Zenject;
+using Fentaza.Dreamscapes;
+using Fentaza.Dreamscapes.UI;
+
+/// <summary>
+/// The limit is used up with goals left: the player is offered to play on when that is possible,
+/// else the level is lost: it costs a life and the lose screen is shown.
+/// </summary>
+public class LoseSystem
+{
+    [Inject] private GameController _gameController;
+    [Inject] private BookKeepingMatchThreeData _bookKeepingMatchThreeData;
+    [Inject] private BookKeepingLoadData _bookKeepingLoadData;
+    [Inject] private LifeSystem _lifeSystem;
+    [Inject] private MatchThreeSignal.PlayOnTriggerSignal _playOnTriggerSignal;
+    [Inject] private MatchThreeSignal.PlayerLoseSignal _playerLoseSignal;
+    [Inject] private MatchThreeSignal.EndPlaySignal _endPlaySignal;
+    [Inject] private UIEvent _uiEvent;
+
+    public void Execute()
+    {
+        if (_bookKeepingMatchThreeData.CanPlayOn)
+        {
+            _playOnTriggerSignal.Fire();
+        }
+        else
+        {
+            Lose(MatchThreeSignal.EndPlaySignal.EndPlaySource.LOSE);
+        }
+    }
+
+    /// <summary>
+    /// The player declined to play on.
+    /// </summary>
+    public void SurrenderPlayOn()
+    {
+        Lose(MatchThreeSignal.EndPlaySignal.EndPlaySource.SURRENDER_PLAY_ON);
+    }
+
+    private void Lose(MatchThreeSignal.EndPlaySignal.EndPlaySource source)
+    {
+        _lifeSystem.DecreaseLife(LifeSystem.PlayerLifeId, 1, false);
+        _bookKeepingLoadData.lastGameState = GameState.ON_LOSE;
+        _gameController.ChangeGameState(GameState.ON_LOSE);
+        _playerLoseSignal.Fire();
+        _endPlaySignal.Fire(source);
+        _uiEvent.TriggerChangeActiveState(EnumButtonBehavior.GoToState, EnumState.MatchThree_Lose);
+    }
+}
