@@ -38,6 +38,7 @@ namespace GamePlayer
                 var context = new GameObject("ProjectContext").AddComponent<ProjectContext>();
                 context.Installers.Add(context.gameObject.AddComponent<GlobalInitInstaller>());
                 context.Installers.Add(context.gameObject.AddComponent<QuestDialogInstaller>());
+                context.Installers.Add(context.gameObject.AddComponent<AdsInstaller>());
                 context.ScriptableObjectInstallers.Add(Resources.Load<Dreamscapes.Dialogue.Settings.DialogueSettings>("ScriptableObject/Dialogue Settings"));
                 context.ScriptableObjectInstallers.Add(ScriptableObject.CreateInstance<GlobalDataInstaller>());
                 Engine.RegisterPrefab("ProjectContext", context.gameObject);

@@ -8,8 +8,8 @@ using UniRx;
 using Spine.Unity;
 using Fentaza.Dreamscapes;
 using Fentaza.Dreamscapes.UI;
-using Fentaza.Dreamscapes.GlobalSignal;
-using Fentaza.Dreamscapes.MatchThreeSignal;
+using static Fentaza.Dreamscapes.GlobalSignal;
+using static Fentaza.Dreamscapes.MatchThreeSignal;
 using Audio = Fentaza.Dreamscapes.Audio;
 
 /// <summary>
@@ -169,7 +169,7 @@ public class GUIPanelPlayOn : PrefabBasedMono
 		var goalCount = bookKeepingMatchThreeData.goalProgresses.Count;
 
 		// Clear all goal panel
-		TransformExtension.DestroyChildren(this.goalPanelListContainer);
+		Vellaro.Extensions.TransformExtensions.DestroyChildren(this.goalPanelListContainer);
 
 		// Instantiating goal panel
 		for (int i = 0; i < goalCount; i++)

@@ -20,6 +20,19 @@ public class GameConfigGetter
     public ObscuredInt? GameConfig_Misc_GetCoinChangeDecor() { return gameEconomyConfig.miscRow.coinChangeDecor; }
     public ObscuredInt? GameConfig_Misc_GetTimeOutOperationDuration() { return gameEconomyConfig.miscRow.timeOutOperationDuration; }
 
+    /// <summary>
+    /// The play-on offer after loseCount losses of the level; the rewarded-ads offer when useAds is set.
+    /// </summary>
+    public PlayOnRewardData GameConfig_PlayOn_GetPlayOnRewardData(int loseCount, bool useAds = false)
+    {
+        if (useAds)
+        {
+            return gameEconomyConfig.rewardedAdsPlayOnRow.adsPlayOnRewardData;
+        }
+        var rows = gameEconomyConfig.playOnRewardData;
+        return rows[System.Math.Max(0, System.Math.Min(loseCount, rows.Count - 1))];
+    }
+
     public ObscuredInt? GameConfig_RewardedAds_GetMaxWatch(string currencyId)
     {
         RewardedAdsCurrencyRow row = RewardedAdsCurrency(currencyId);

@@ -21,6 +21,7 @@ public class LoseSystem
     {
         if (_bookKeepingMatchThreeData.CanPlayOn)
         {
+            _bookKeepingMatchThreeData.loseCount++;
             _playOnTriggerSignal.Fire();
         }
         else

@@ -16,6 +16,7 @@ public class MatchThreeSceneInstaller : MonoInstaller<MatchThreeSceneInstaller>
     public DynamicPoolManager dynamicPoolTile;
     public DynamicPoolManager dynamicPoolExplosion;
     public SolutionTracker solutionTracker;
+    public GoalObjectPool goalObjectPool;
 
     public override void InstallBindings()
     {
@@ -29,6 +30,7 @@ public class MatchThreeSceneInstaller : MonoInstaller<MatchThreeSceneInstaller>
         Container.BindInstance(dynamicPoolTile).WithId("DynamicPoolTile");
         Container.BindInstance(dynamicPoolExplosion).WithId("DynamicPoolExplosion");
         Container.BindInstance(solutionTracker);
+        Container.BindInstance(goalObjectPool);
 
         Container.Bind<GameController>().AsSingle();
         if (levelContentData.timeLimit > 0)
@@ -50,6 +52,7 @@ public class MatchThreeSceneInstaller : MonoInstaller<MatchThreeSceneInstaller>
         Container.Bind<WinSystem>().AsSingle();
         Container.Bind<LoseSystem>().AsSingle();
         Container.Bind<GameplayTutorialManager>().AsSingle();
+        Container.Bind<BoosterSystem>().AsSingle();
         Container.BindInterfacesAndSelfTo<PlayerInputController>().AsSingle();
         Container.BindInterfacesAndSelfTo<GameMechanicController>().AsSingle();
         Container.BindInterfacesAndSelfTo<MatchThreeGoalController>().AsSingle();

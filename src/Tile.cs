@@ -15,6 +15,7 @@ public class Tile : EntityBehaviour
     [Inject] protected BoardPool _boardPool;
     [Inject] protected TileSpawnerSystem _tileSpawnerSystem;
     [Inject(Id = "DynamicPoolExplosion")] protected DynamicPoolManager _dynamicPoolManager;
+    [Inject] private GoalObjectPool _goalObjectPool;
     [Inject] private GoalObjectSignal _goalObjectSignal;
     [Inject] private MatchThreeSignal.TileDespawnedSignal _tileDespawnedSignal;
 
@@ -312,8 +313,8 @@ public class Tile : EntityBehaviour
 
     /// <summary>
     /// Takes the tile off the board: a decoration takes the hit instead unless force is set. The
-    /// tile counts for the goals at once, leaves its cell, and goes back to the pool when its match
-    /// animation ends. Unless selfOnly, neighbours that break by an adjacent match break too.
+    /// tile counts for the goals at once (its goal panel redraws when the goal pop reaches it),
+    /// leaves its cell, and goes back to the pool when its match animation ends. Unless selfOnly, neighbours that break by an adjacent match break too.
     /// </summary>
     public virtual void Despawn(TileEntityData despawner, bool selfOnly, bool force = false, bool disappear = true, NeighbourDirection matchDirection = NeighbourDirection.SELF, Tile swapPair = null)
     {
@@ -333,6 +334,7 @@ public class Tile : EntityBehaviour
         isExploded = true;
         grid.SetTile(null);
         grid.Despawn(false);
+        _goalObjectPool.Respawn(transform, tileData);
         _goalObjectSignal.Fire(tileData);
         _tileDespawnedSignal.Fire(this, despawner);
         if (!selfOnly)

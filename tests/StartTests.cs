@@ -60,12 +60,15 @@ namespace Game.Tests
             using (var game = new PlayerHarness().Boot())
             {
                 var mutator = Resolve<PlayerStateDataMutator>();
+                var localization = Resolve<LocalizationSystem>();
+                localization.SetLanguage("fr-FR");
+                localization.SetLanguage("xx-XX");
+                Assert.Equal("fr-FR", mutator.GetSafeCurrentLanguage());
+                Assert.Equal(LocalizationSystem.defaultLanguage, LocalizationManager.CurrentLanguage);
+
+                Resolve<PlayerStateData>().currentLanguage.Value = "";
                 Assert.False(mutator.IsLanguageSaved());
                 Assert.Equal(LocalizationSystem.defaultLanguage, mutator.GetSafeCurrentLanguage());
-
-                Resolve<LocalizationSystem>().SetLanguage("xx-XX");
-                Assert.False(mutator.IsLanguageSaved());
-                Assert.Equal(LocalizationSystem.defaultLanguage, LocalizationManager.CurrentLanguage);
             }
         }
 

@@ -11,6 +11,7 @@ namespace GamePlayer
     {
         public static void Build()
         {
+            AudioObjects.Build();
             SceneKit.EventSystem();
             Canvas canvas = SceneKit.Canvas("Canvas");
             Transform root = canvas.transform;

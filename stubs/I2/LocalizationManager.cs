@@ -52,18 +52,28 @@ namespace I2.Loc
             }
         }
 
-        /// <summary>Setting a listed language that differs from the current one switches to it and raises OnLocalizeEvent; other values are ignored.</summary>
+        const string SavedLanguageKey = "I2 Language";
+
+        /// <summary>
+        /// Setting a listed language that differs from the current one switches to it, keeps it in PlayerPrefs and raises
+        /// OnLocalizeEvent; other values are ignored. At start the language kept in PlayerPrefs is current, else the first listed.
+        /// </summary>
         public static string CurrentLanguage
         {
             get
             {
-                if (currentLanguage == null && Loaded.languages.Count > 0) currentLanguage = Loaded.languages[0];
+                if (currentLanguage == null)
+                {
+                    string saved = PlayerPrefs.GetString(SavedLanguageKey, null);
+                    currentLanguage = HasLanguage(saved) ? saved : Loaded.languages.Count > 0 ? Loaded.languages[0] : null;
+                }
                 return currentLanguage;
             }
             set
             {
                 if (!HasLanguage(value) || value == CurrentLanguage) return;
                 currentLanguage = value;
+                PlayerPrefs.SetString(SavedLanguageKey, value);
                 OnLocalizeEvent?.Invoke();
             }
         }

@@ -9,7 +9,6 @@ using Dreamscapes.Dialogue;
 using System.Linq;
 
 
-using Dreamscapes.Character;
 using Dreamscapes.Quest;
 
 namespace Dreamscapes.UI

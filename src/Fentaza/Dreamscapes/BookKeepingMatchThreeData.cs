@@ -21,6 +21,17 @@ namespace Fentaza.Dreamscapes
         /// Whether running out of the limit offers to play on before the level is lost.
         /// </summary>
         public bool CanPlayOn;
+        /// <summary>
+        /// Times this level ran out with a play-on offered; what the next play-on costs follows it.
+        /// </summary>
+        public int loseCount;
+        public int playOnCount;
+        public bool isUsingPlayOnRewardedAds;
+
+        public int GetGoalLeftCount()
+        {
+            return goalProgresses.FindAll(goal => !goal.IsCompleted).Count;
+        }
 
         public void StartLevel(List<Goal> goals)
         {
@@ -30,6 +41,8 @@ namespace Fentaza.Dreamscapes
             endTurnTriggered = false;
             solutionComboCount = 0;
             onInGameBooster = false;
+            loseCount = 0;
+            playOnCount = 0;
         }
     }
 }

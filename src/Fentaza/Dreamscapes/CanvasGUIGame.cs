@@ -1,18 +1,22 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 using Zenject;
 
 namespace Fentaza.Dreamscapes
 {
     /// <summary>
-    /// The in-game HUD of the match-three scene: one goal panel per goal of the level, made at Start
-    /// from BookKeepingMatchThreeData, and the settings panel that the back button opens and closes.
+    /// The in-game HUD of the match-three scene: what is left of the level's limit (moves or
+    /// seconds), one goal panel per goal of the level, made at Start from BookKeepingMatchThreeData,
+    /// and the settings panel that the back button opens and closes.
     /// </summary>
     public class CanvasGUIGame : MonoBehaviour
     {
         [Inject] private DiContainer container;
         [Inject] private BookKeepingMatchThreeData bookKeepingMatchThreeData;
+        [Inject] private GameRule gameRule;
 
+        public Text textLimitLeft;
         public GUIPanelGoal panelGoalPrefab;
         public Transform panelGoalContainer;
         public GameObject panelSettings;
@@ -27,6 +31,11 @@ namespace Fentaza.Dreamscapes
                 panel.SetGoalProgress(goalProgress);
                 panelGoals.Add(panel);
             }
+        }
+
+        void Update()
+        {
+            textLimitLeft.text = string.Format("{0:0}", gameRule.currentProgress);
         }
 
         /// <summary>

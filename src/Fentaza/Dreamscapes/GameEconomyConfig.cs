@@ -24,12 +24,30 @@ namespace Fentaza.Dreamscapes
         [DataMember]
         public List<RewardedAdsCurrencyRow> RewardedAdsCurrencyConstant;
 
+        /// <summary>
+        /// What playing on costs and gives, by how many times the level was already lost; the last row
+        /// serves every later loss.
+        /// </summary>
+        [DataMember]
+        public List<PlayOnRewardData> playOnRewardData;
+
+        [DataMember]
+        public RewardedAdsPlayOnRow rewardedAdsPlayOnRow;
+
         public GameEconomyConfig()
         {
             miscRow = new MiscRow();
             boostersRow = new BoostersRow();
             gameplayRow = new GameplayRow();
             RewardedAdsCurrencyConstant = new List<RewardedAdsCurrencyRow>();
+            playOnRewardData = new List<PlayOnRewardData>
+            {
+                new PlayOnRewardData { playOnCost = 900, moveRuleExtend = gameplayRow.addTurnPerContinue, timeRuleExtend = 15f },
+                new PlayOnRewardData { playOnCost = 1900, moveRuleExtend = gameplayRow.addTurnPerContinue, timeRuleExtend = 15f },
+            };
+            rewardedAdsPlayOnRow = new RewardedAdsPlayOnRow();
+            rewardedAdsPlayOnRow.adsPlayOnRewardData.moveRuleExtend = gameplayRow.addTurnPerContinue;
+            rewardedAdsPlayOnRow.adsPlayOnRewardData.timeRuleExtend = 15f;
         }
     }
 }

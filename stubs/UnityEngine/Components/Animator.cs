@@ -29,6 +29,7 @@ namespace UnityEngine
     /// time advances, then the first transition whose conditions hold is taken (see RuntimeAnimatorController).
     /// normalizedTime = time in state / clip length, so it passes 1 when the clip has played once and keeps
     /// growing (a looping clip counts its loops this way); a state of length 0 adds 1 per advance instead.
+    /// The clip's events (AnimationClip.AddEvent) are sent to the animator's object as the state's time passes them.
     /// Leaving a state calls OnStateExit, entering one OnStateEnter, on the state's StateMachineBehaviours
     /// (shared by the animators using the controller). Play(name, layer, normalizedTime) is applied at the next
     /// advance, as in Unity; with the default normalizedTime it restarts a state only if it is not the current one.
@@ -179,10 +180,14 @@ namespace UnityEngine
 
             float step = deltaTime * speed * current.speed;
             var clip = current.motion;
+            var playing = current;
+            float before = normalized;
             if (clip != null && clip.length > 0f)
                 normalized += step / clip.length;
             else if (step > 0f)
                 normalized += 1f;
+            if (clip != null && clip.length > 0f && SendEvents(clip, before, normalized) && current != playing)
+                return;
 
             var transition = FindTransition();
             if (transition != null)
@@ -191,6 +196,28 @@ namespace UnityEngine
                     triggers.Remove(condition);
                 ChangeState(m_Controller.FindOrMakeState(transition.destination), 0f);
             }
+        }
+
+        /// <summary>
+        /// Sends the clip's events whose time the state passed in this step (on its first play only, unless the clip
+        /// loops) to the animator's object; true when one was sent.
+        /// </summary>
+        private bool SendEvents(AnimationClip clip, float from, float to)
+        {
+            bool sent = false;
+            foreach (var evt in clip.events)
+            {
+                float at = evt.time / clip.length;
+                for (float loop = 0f; clip.isLooping ? loop + at <= to : loop < 1f; loop += 1f)
+                {
+                    if (loop + at > from && loop + at <= to)
+                    {
+                        gameObject.SendMessage(evt.functionName, SendMessageOptions.DontRequireReceiver);
+                        sent = true;
+                    }
+                }
+            }
+            return sent;
         }
 
         private AnimatorControllerTransition FindTransition()

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Fentaza.Dreamscapes.Audio;
 using UnityEngine.SceneManagement;
 
 namespace Fentaza.Dreamscapes.UI

@@ -1,0 +1,9 @@
+namespace Fentaza.Dreamscapes
+{
+    /// <summary>
+    /// Ads inside levels. Bound by AdsInstaller; nothing calls a member of it yet.
+    /// </summary>
+    public class AdsGameplaySystem
+    {
+    }
+}

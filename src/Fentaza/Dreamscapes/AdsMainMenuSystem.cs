@@ -1,0 +1,9 @@
+namespace Fentaza.Dreamscapes
+{
+    /// <summary>
+    /// Ads on the home screen (the reward widget). Bound by AdsInstaller.
+    /// </summary>
+    public class AdsMainMenuSystem
+    {
+    }
+}
