@@ -137,6 +137,8 @@ namespace GamePlayer
             if (!target.activeInHierarchy) { Say(path + " is not active"); return; }
             Transform hidden = Blocker(target.transform);
             if (hidden != null) { Say(path + " is hidden or blocked by " + hidden.name); return; }
+            var selectable = target.GetComponent<Selectable>();
+            if (selectable != null && !selectable.IsInteractable()) { Say(path + " is not interactable now"); return; }
             var data = new PointerEventData(EventSystem.current) { position = Vector2.zero };
             if (!ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler)) { Say("nothing to click at " + path); return; }
             Engine.Frame();

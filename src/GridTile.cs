@@ -102,7 +102,7 @@ public class GridTile : MonoBehaviour
     /// What clears a tile hits the cell too: its top destroyable decoration breaks a layer.
     /// force hits the decoration even when the cell still holds a tile.
     /// </summary>
-    public void Despawn(bool force)
+    public void Despawn(bool force = false)
     {
         if (HasTile() && !force)
         {

@@ -22,6 +22,8 @@ public class LoseSystem
         if (_bookKeepingMatchThreeData.CanPlayOn)
         {
             _bookKeepingMatchThreeData.loseCount++;
+            // The board waits while the offer shows; playing on sets it animating again.
+            _gameController.ChangeGameState(GameState.ON_PAUSE);
             _playOnTriggerSignal.Fire();
         }
         else

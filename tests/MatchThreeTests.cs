@@ -221,6 +221,10 @@ namespace Game.Tests
                 Tap(game, 2, 0);
                 Tap(game, 2, 1);
                 Settle(game);
+                game.Run("frames 30");
+                Assert.Equal(EnumState.MatchThree_OutOfMoves, Scene<UIModel>().activeState.Name);
+                Assert.Equal(lives, Project<LifeSystem>().CurrentLife(LifeSystem.PlayerLifeId));
+                game.Run("frames 60", "click SceneContext/UI(Clone)/MatchThree(Clone)/OutOfMoves/Close", "frames 30");
                 Assert.Equal(GameState.ON_LOSE, GameController.Instance.currentGameState);
                 Assert.Equal(lives - 1, Project<LifeSystem>().CurrentLife(LifeSystem.PlayerLifeId));
                 Assert.Contains("Level failed", game.Run("show"));
@@ -243,8 +247,10 @@ namespace Game.Tests
                 game.Run("frames 60");
                 Assert.Equal(GameState.ON_PLAYER_CHOOSE, GameController.Instance.currentGameState);
                 game.Run("frames 70");
-                Assert.Equal(GameState.ON_LOSE, GameController.Instance.currentGameState);
+                Assert.Equal(EnumState.MatchThree_OutOfMoves, Scene<UIModel>().activeState.Name);
                 Assert.Equal(0, GameRule.Instance.currentProgress);
+                game.Run("frames 60", "click SceneContext/UI(Clone)/MatchThree(Clone)/OutOfMoves/Close", "frames 30");
+                Assert.Equal(GameState.ON_LOSE, GameController.Instance.currentGameState);
             }
         }
 

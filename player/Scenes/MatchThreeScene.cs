@@ -11,7 +11,8 @@ namespace GamePlayer
     /// sees 120 screen points a board unit, and cells are 1 unit apart around the screen centre (540, 960), so cell
     /// (column, row) of a C x R board is at x = 540 + 120 * (column - (C - 1) / 2), y = 960 + 120 * ((R - 1) / 2 - row).
     /// Board: cells "Board/Grid c,r", tiles "Tiles/Tile c,r" with their kind's sprite on "Frame". UI: the HUD with the
-    /// goals (MatchThree_InGame), the result (MatchThree_Result) and the lose screen (MatchThree_Lose).
+    /// goals (MatchThree_InGame), the out-of-moves offer to play on (MatchThree_OutOfMoves), the result (MatchThree_Result)
+    /// and the lose screen (MatchThree_Lose).
     /// </summary>
     public static class MatchThreeScene
     {
@@ -77,6 +78,7 @@ namespace GamePlayer
 
             UiPrefab.Install(context, "05-Match-Three", new[] { ui },
                 UiPrefab.State(EnumState.MatchThree_InGame, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_InGame),
+                UiPrefab.State(EnumState.MatchThree_OutOfMoves, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_OutOfMoves),
                 UiPrefab.State(EnumState.MatchThree_Result, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_Result),
                 UiPrefab.State(EnumState.MatchThree_Lose, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_Lose));
         }
@@ -151,6 +153,28 @@ namespace GamePlayer
             hud.panelGoalPrefab.textProgress = SceneKit.Text(goal.transform, "Left", "");
             hud.panelGoalPrefab.iconSuccess = SceneKit.Image(goal.transform, "Done");
             hud.panelGoalPrefab.iconFailed = SceneKit.Image(goal.transform, "Failed");
+
+            UIWindowBehaviour outOfMoves = UiPrefab.Window(root.transform, "OutOfMoves", EnumWindowName.MatchThree_OutOfMoves);
+            var playOn = outOfMoves.gameObject.AddComponent<GUIPanelPlayOn>();
+            SceneKit.Text(outOfMoves.transform, "Title", "Out of moves!");
+            playOn.goalPanelListContainer = SceneKit.Child(outOfMoves.transform, "Goals").transform;
+            GameObject goalIntro = SceneKit.Child(null, "Goal");
+            var intro = goalIntro.AddComponent<GUIPanelGoalIntro>();
+            intro.imageGoal = SceneKit.Image(goalIntro.transform, "Icon");
+            intro.textProgress = SceneKit.Text(goalIntro.transform, "Left", "");
+            playOn.goalPanelPrefab = goalIntro;
+            playOn.almostThereObject = SceneKit.Text(outOfMoves.transform, "AlmostThere", "Almost there!").gameObject;
+            playOn.textRuleExtender = SceneKit.Text(outOfMoves.transform, "Extra", "");
+            playOn.buttonPlayOn = SceneKit.Button(outOfMoves.transform, "PlayOn", "Play on");
+            playOn.textCost = SceneKit.Text(playOn.buttonPlayOn.transform, "Cost", "");
+            playOn.buttonClose = SceneKit.Button(outOfMoves.transform, "Close", "X");
+            playOn.boosterContainer = SceneKit.Child(outOfMoves.transform, "Boosters").transform;
+            GameObject booster = SceneKit.Child(null, "Booster");
+            var boosterView = booster.AddComponent<GUIPanelPlayOnBooster>();
+            boosterView.imageBooster = SceneKit.Image(booster.transform, "Icon");
+            boosterView.textAmount = SceneKit.Text(booster.transform, "Amount", "");
+            playOn.playOnBoosterPrefab = booster;
+            playOn.skeletonGraphic = SceneKit.Child(outOfMoves.transform, "Character").AddComponent<Spine.Unity.SkeletonGraphic>();
 
             UIWindowBehaviour result = UiPrefab.Window(root.transform, "Result", EnumWindowName.MatchThree_Result);
             var postWin = result.gameObject.AddComponent<MatchThreePostWinManager>();

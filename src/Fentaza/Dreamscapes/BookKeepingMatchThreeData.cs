@@ -18,9 +18,9 @@ namespace Fentaza.Dreamscapes
         public bool tutorialEnd = true;
         public bool onInGameBooster;
         /// <summary>
-        /// Whether running out of the limit offers to play on before the level is lost.
+        /// Running out of the limit offers to play on before the level is lost; a forced loss does not.
         /// </summary>
-        public bool CanPlayOn;
+        public bool CanPlayOn { get { return !forceLose; } }
         /// <summary>
         /// Times this level ran out with a play-on offered; what the next play-on costs follows it.
         /// </summary>
@@ -28,9 +28,17 @@ namespace Fentaza.Dreamscapes
         public int playOnCount;
         public bool isUsingPlayOnRewardedAds;
 
+        /// <summary>
+        /// How many goal items are still to collect, over all goals.
+        /// </summary>
         public int GetGoalLeftCount()
         {
-            return goalProgresses.FindAll(goal => !goal.IsCompleted).Count;
+            int left = 0;
+            foreach (GoalProgress goal in goalProgresses)
+            {
+                if (!goal.IsCompleted) left += goal.Target - goal.progress;
+            }
+            return left;
         }
 
         public void StartLevel(List<Goal> goals)
