@@ -21,7 +21,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return owner.TryGetComponent(out component); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
         public void GetComponents<T>(List<T> results) { owner.GetComponents(results); }
@@ -37,7 +36,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
         public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(methodName, parameter, options); }
     }
 
     public class Behaviour : Component
@@ -62,10 +60,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; }
-
-        public static void print(object message) { Debug.Log(message); }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
@@ -104,16 +98,10 @@ namespace UnityEngine
 
         public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 
         public void CancelInvoke() { Engine.CancelInvokes(this, null); }
 
         public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
     }
 }

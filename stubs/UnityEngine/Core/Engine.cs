@@ -110,13 +110,6 @@ namespace UnityEngine
         /// <summary>A touch at a screen point: down in the next frame, up in the one after.</summary>
         public static void Tap(float x, float y) { Input.QueueTap(new Vector2(x, y)); }
 
-        /// <summary>Sends OnApplicationPause(paused) and OnApplicationFocus(!paused), as the device does.</summary>
-        public static void Pause(bool paused)
-        {
-            SendToAll("OnApplicationPause", paused);
-            SendToAll("OnApplicationFocus", !paused);
-        }
-
         internal static void RequestQuit()
         {
             if (QuitRequested) return;
@@ -147,7 +140,8 @@ namespace UnityEngine
             Input.BeginFrame();
             SceneManager.ProcessPending();
 
-            foreach (Behaviour b in Sorted(behaviours))
+            List<Behaviour> order = Sorted(behaviours);
+            foreach (Behaviour b in order)
             {
                 if (b.destroyed || !b.onEnableCalled || b.started) continue;
                 b.started = true;
@@ -158,20 +152,21 @@ namespace UnityEngine
                     StartCoroutine(mb, routine, "Start");
             }
 
-            Dispatch("FixedUpdate");
-            Dispatch("Update");
+            Dispatch(order, "FixedUpdate");
+            Dispatch(order, "Update");
             RunInvokes();
             RunCoroutines(endOfFrame: false);
-            Dispatch("LateUpdate");
+            Dispatch(order, "LateUpdate");
             inEndOfFrame = true;
             RunCoroutines(endOfFrame: true);
             inEndOfFrame = false;
             RunPendingDestroys();
         }
 
-        static void Dispatch(string message)
+        /// <summary>Sends the message to the started, enabled behaviours of the frame's order (those started this frame included).</summary>
+        static void Dispatch(List<Behaviour> order, string message)
         {
-            foreach (Behaviour b in Sorted(behaviours))
+            foreach (Behaviour b in order)
             {
                 if (b.destroyed || !b.onEnableCalled || !b.started) continue;
                 MethodInfo m = FindMessage(b.GetType(), message, null);
@@ -456,12 +451,12 @@ namespace UnityEngine
         {
             public MonoBehaviour target;
             public string method;
-            public float time, repeat;
+            public float time;
         }
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float delay)
         {
-            invokes.Add(new InvokeEntry { target = target, method = method, time = Time.time + delay, repeat = repeat });
+            invokes.Add(new InvokeEntry { target = target, method = method, time = Time.time + delay });
         }
 
         internal static void CancelInvokes(MonoBehaviour target, string method)
@@ -469,18 +464,13 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(i => i.target == (object)target && (method == null || i.method == method));
-        }
-
         static void RunInvokes()
         {
             foreach (InvokeEntry entry in invokes.Where(i => i.time <= Time.time + 0.0001f).OrderBy(i => i.time).ToArray())
             {
                 if (!invokes.Contains(entry)) continue;
-                if (entry.target.destroyed) { invokes.Remove(entry); continue; }
-                if (entry.repeat > 0) entry.time += entry.repeat; else invokes.Remove(entry);
+                invokes.Remove(entry);
+                if (entry.target.destroyed) continue;
                 MethodInfo m = FindMessage(entry.target.GetType(), entry.method, null);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + entry.target.GetType().Name + "." + entry.method + " couldn't be called.");
                 else Invoke(entry.target, m, null);

@@ -108,17 +108,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 
         public Component[] GetComponents(Type type)
@@ -203,12 +192,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (GameObject go in SelfAndDescendants(false).ToArray())
-                go.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-        }
-
         // ---- finding ----
         public static GameObject Find(string name)
         {
@@ -230,13 +213,9 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
+        public static GameObject FindGameObjectWithTag(string tag)
         {
-            return Engine.LiveGameObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
+            return Engine.LiveGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
         }
     }
 }

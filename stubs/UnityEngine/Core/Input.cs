@@ -48,8 +48,6 @@ namespace UnityEngine
 
         internal static void QueueTap(Vector2 point) { queuedTaps.Enqueue(point); }
 
-        internal static bool Busy { get { return queuedKeys.Count > 0 || queuedTaps.Count > 0 || releaseAt.HasValue; } }
-
         internal static void BeginFrame()
         {
             frameKey = queuedKeys.Count > 0 ? queuedKeys.Dequeue() : KeyCode.None;

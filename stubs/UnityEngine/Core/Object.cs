@@ -40,8 +40,6 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
-        internal object CloneShallow() { return MemberwiseClone(); }
-
         // ---- Instantiate ----
         public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false, null, null); }
         public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent, false, null, null); }

@@ -37,17 +37,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Set(key, (double)value); }
         public static void SetString(string key, string value) { Set(key, value); }
 
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key)) Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         static void Set(string key, object value)
         {
             Values[key] = value;

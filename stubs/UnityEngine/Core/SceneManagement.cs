@@ -25,8 +25,6 @@ namespace UnityEngine.SceneManagement
         public string name { get { return data?.name; } }
         public int handle { get { return data?.handle ?? 0; } }
         public bool isLoaded { get { return data != null && data.isLoaded; } }
-        public int buildIndex { get { return data == null ? -1 : SceneManager.BuildIndex(data.name); } }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
         public bool IsValid() { return data != null; }
 
         public GameObject[] GetRootGameObjects()
@@ -53,12 +51,10 @@ namespace UnityEngine.SceneManagement
 
         static readonly List<SceneData> loaded = new List<SceneData>();
         static readonly List<PendingOperation> pending = new List<PendingOperation>();
-        static readonly List<string> buildOrder = new List<string>();
         static SceneData active, loading;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static event Action<Scene> sceneUnloaded;
-        public static event Action<Scene, Scene> activeSceneChanged;
 
         public static int sceneCount { get { return loaded.Count; } }
 
@@ -66,10 +62,8 @@ namespace UnityEngine.SceneManagement
         {
             loaded.Clear();
             pending.Clear();
-            buildOrder.Clear();
             sceneLoaded = null;
             sceneUnloaded = null;
-            activeSceneChanged = null;
             active = new SceneData("") { isLoaded = true };
             loaded.Add(active);
             loading = null;
@@ -77,20 +71,9 @@ namespace UnityEngine.SceneManagement
 
         static SceneManager() { Reset(); }
 
-        internal static int BuildIndex(string name) { return buildOrder.IndexOf(name); }
-
         internal static SceneData SceneForNewObjects() { return loading ?? active; }
 
         public static Scene GetActiveScene() { return new Scene(active); }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (scene.data == null || !scene.data.isLoaded) return false;
-            Scene previous = GetActiveScene();
-            active = scene.data;
-            activeSceneChanged?.Invoke(previous, scene);
-            return true;
-        }
 
         public static Scene GetSceneAt(int index) { return new Scene(loaded[index]); }
 
@@ -125,7 +108,6 @@ namespace UnityEngine.SceneManagement
                 Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
                 return null;
             }
-            if (!buildOrder.Contains(sceneName)) buildOrder.Add(sceneName);
             var op = new PendingOperation { name = sceneName, mode = mode, operation = new AsyncOperation { currentProgress = 0.9f } };
             pending.Add(op);
             return op.operation;
@@ -158,7 +140,7 @@ namespace UnityEngine.SceneManagement
             {
                 loading = outer;
                 scene.isLoaded = true;
-                if (mode == LoadSceneMode.Single) SetActiveScene(new Scene(scene));
+                if (mode == LoadSceneMode.Single) active = scene;
                 Engine.EndSceneLoad();
             }
             sceneLoaded?.Invoke(new Scene(scene), mode);

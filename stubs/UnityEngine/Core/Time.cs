@@ -7,9 +7,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time; } }
-        public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
@@ -20,12 +17,11 @@ namespace UnityEngine
             deltaTime = dt * timeScale;
             time += deltaTime;
             unscaledTime += dt;
-            realtimeSinceStartup += dt;
         }
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0f;
+            deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
             frameCount = 0;
             timeScale = 1f;
         }

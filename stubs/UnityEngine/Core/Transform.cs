@@ -16,7 +16,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return position_; } set { position_ = value; hasChanged = true; } }
         public Quaternion localRotation { get { return rotation_; } set { rotation_ = value; hasChanged = true; } }
         public Vector3 localScale { get { return scale_; } set { scale_ = value; hasChanged = true; } }
-        public Vector3 localEulerAngles { get { return rotation_.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -113,13 +112,6 @@ namespace UnityEngine
                 current = next;
             }
             return current;
-        }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform)
-                if (t == parent) return true;
-            return false;
         }
 
         /// <summary>Hands this transform's place in the tree and its values to a RectTransform that replaces it.</summary>

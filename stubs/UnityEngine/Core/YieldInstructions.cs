@@ -34,16 +34,8 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
-    }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -53,19 +45,7 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
 
     public class AsyncOperation : YieldInstruction
     {
@@ -75,7 +55,6 @@ namespace UnityEngine
 
         public bool isDone { get { return done; } }
         public float progress { get { return done ? 1f : currentProgress; } }
-        public int priority { get; set; }
 
         public bool allowSceneActivation
         {
@@ -83,12 +62,9 @@ namespace UnityEngine
             set { allowActivation = value; }
         }
 
-        public event Action<AsyncOperation> completed;
-
         internal void Complete()
         {
             done = true;
-            completed?.Invoke(this);
         }
     }
 }
