@@ -78,7 +78,7 @@ namespace Fentaza.Dreamscapes
         }
 
         #region Save
-        public void SavePlayerData() { foreach (object data in AllData) SaveAll(data); }
+        public void SavePlayerData() { SaveAll(AllData); }
         public void SavePlayerStateData() { SaveAll(playerStateData); }
         public void SaveCurrentLanguage() { Save(playerStateData, "currentLanguage"); }
         public void SavePlayerLevelData() { Save(playerStateData, "level"); }
@@ -110,7 +110,7 @@ namespace Fentaza.Dreamscapes
         /// <summary>
         /// A claimed reward changes the state (coins, lives) and the boosters.
         /// </summary>
-        public void SavePlayerClaimReward() { SaveAll(playerStateData); SaveAll(playerBoosterData); }
+        public void SavePlayerClaimReward() { SaveAll(playerStateData, playerBoosterData); }
 
         public void SavePlayerBoosterData() { SaveAll(playerBoosterData); }
 
@@ -189,11 +189,17 @@ namespace Fentaza.Dreamscapes
             return section;
         }
 
-        private void SaveAll(object data)
+        /// <summary>
+        /// Writes every field of the given data objects, in one write of the file.
+        /// </summary>
+        private void SaveAll(params object[] dataObjects)
         {
-            foreach (FieldInfo field in data.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            foreach (object data in dataObjects)
             {
-                Section(data.GetType().Name)[field.Name] = JToken.FromObject(field.GetValue(data) ?? "");
+                foreach (FieldInfo field in data.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    Section(data.GetType().Name)[field.Name] = JToken.FromObject(field.GetValue(data) ?? "");
+                }
             }
             Write();
         }
