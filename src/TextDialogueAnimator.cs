@@ -99,14 +99,14 @@ public class TextDialogueAnimator : MonoBehaviour
             // Retypes the full text and finishes it immediately so every label shows the whole
             // line.
             ChangeTextValue(reservedText, true);
-            SlateCutsceneEvent.Fire_FinishDialogue();
+            SlateCutsceneEvent.Fire_FinishDialogue(string.Empty);
             animating = false;
         }
         else
         {
             eventOnFinishedDialogue.Invoke();
 
-            SlateCutsceneEvent.Fire_CloseDialogue();
+            SlateCutsceneEvent.Fire_CloseDialogue(string.Empty);
         }
     }
 

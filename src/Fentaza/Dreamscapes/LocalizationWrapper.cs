@@ -18,6 +18,14 @@ namespace Fentaza.Dreamscapes
             return LocalizationManager.GetTranslation(term, fixForRTL);
         }
 
+        /// <summary>
+        /// A dialogue line's text in the current language; its term is the line id with '/' for '_'.
+        /// </summary>
+        public static string GetDialogueTranslation(string term, bool fixForRTL)
+        {
+            return GetTranslation(term, fixForRTL);
+        }
+
         public static string GetLanguage()
         {
             return LocalizationManager.CurrentLanguage;

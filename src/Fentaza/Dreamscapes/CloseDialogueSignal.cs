@@ -1,0 +1,11 @@
+using Zenject;
+
+namespace Fentaza.Dreamscapes
+{
+    /// <summary>
+    /// Tells that the dialogue window was closed.
+    /// </summary>
+    public class CloseDialogueSignal : Signal<CloseDialogueSignal>
+    {
+    }
+}
