@@ -39,6 +39,7 @@ namespace GamePlayer
                 context.Installers.Add(context.gameObject.AddComponent<GlobalInitInstaller>());
                 context.Installers.Add(context.gameObject.AddComponent<QuestDialogInstaller>());
                 context.Installers.Add(context.gameObject.AddComponent<AdsInstaller>());
+                context.Installers.Add(context.gameObject.AddComponent<DialogueSignalInstaller>());
                 context.ScriptableObjectInstallers.Add(Resources.Load<Dreamscapes.Dialogue.Settings.DialogueSettings>("ScriptableObject/Dialogue Settings"));
                 context.ScriptableObjectInstallers.Add(ScriptableObject.CreateInstance<GlobalDataInstaller>());
                 Engine.RegisterPrefab("ProjectContext", context.gameObject);

@@ -67,7 +67,8 @@ namespace Game.Tests
                 Assert.True(Shown(Intro));
                 Assert.False(Shown(Menu));
 
-                game.Run("frames 150");
+                for (int line = 0; line < 3; line++) game.Run("frames 200", "click " + Intro + "/TapArea");
+                game.Run("frames 90");
                 Assert.True(SceneManager.GetSceneByName("03-Loading").isLoaded);
                 Assert.Matches("Tip[123]\\(Clone\\) \"Tip: ", game.Run("show LoadingScreen/Tips"));
 

@@ -1,4 +1,4 @@
-using System.Collections;
+using Slate;
 using UnityEngine;
 using Zenject;
 using static Fentaza.Dreamscapes.GlobalSignal;
@@ -8,8 +8,8 @@ namespace Fentaza.Dreamscapes.UI
     /// <summary>
     /// The splash intro cutscene view, on the window of Splash_IntroCutscene. Play on the splash
     /// menu asks GameIniator to start (SplashPlayButtonClickedSignal); when IntroCutsceneBeginSignal
-    /// comes the UI goes to the intro and it plays for introDuration seconds, then FinishIntro tells
-    /// that it ended, played through or skipped (IntroCutsceneFinishedSignal).
+    /// comes the UI goes to the intro and its Slate cutscene plays, then FinishIntro tells that it
+    /// ended, played through or skipped (IntroCutsceneFinishedSignal).
     /// </summary>
     public class ViewIntroCutscene : MonoBehaviour
     {
@@ -18,7 +18,7 @@ namespace Fentaza.Dreamscapes.UI
         [Inject] private IntroCutsceneBeginSignal introCutsceneBeginSignal;
         [Inject] private IntroCutsceneFinishedSignal introCutsceneFinishedSignal;
 
-        public float introDuration = 3f;
+        public Cutscene cutscene;
 
         private bool isPlaying;
 
@@ -44,13 +44,7 @@ namespace Fentaza.Dreamscapes.UI
         {
             isPlaying = true;
             uiEvent.TriggerChangeActiveState(EnumButtonBehavior.GoToState, EnumState.Splash_IntroCutscene);
-            StartCoroutine(WaitIntroEnd());
-        }
-
-        private IEnumerator WaitIntroEnd()
-        {
-            yield return new WaitForSeconds(introDuration);
-            FinishIntro(false);
+            cutscene.Play(() => FinishIntro(false));
         }
 
         /// <summary>
@@ -60,7 +54,7 @@ namespace Fentaza.Dreamscapes.UI
         {
             if (!isPlaying) return;
             isPlaying = false;
-            StopAllCoroutines();
+            cutscene.Stop();
             introCutsceneFinishedSignal.Fire(isSkipped);
         }
     }
