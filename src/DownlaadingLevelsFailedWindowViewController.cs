@@ -1,4 +1,4 @@
-using InitialLoadSignal.PatchSystemSignal;
+using static InitialLoadSignal.PatchSystemSignal;
 using Sirenix.OdinInspector;
 using Fentaza.ObjectIdentifier;
 using UnityEngine;

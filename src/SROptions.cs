@@ -2,7 +2,6 @@ using SRDebugger;
 using System;
 using System.ComponentModel;
 using System.Linq;
-using ES2Types;
 using Fentaza.Dreamscapes;
 using UnityEngine;
 using UnityEngine.SceneManagement;

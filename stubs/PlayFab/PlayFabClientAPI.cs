@@ -9,7 +9,7 @@ namespace PlayFab
     /// The client calls the game makes. The server keeps what was sent to it in this run (the player's data by key, the
     /// player's statistics by name) and answers at once through the result or the error callback.
     /// </summary>
-    public static class PlayFabClientAPI
+    public static partial class PlayFabClientAPI
     {
         static readonly Dictionary<string, string> userData = new Dictionary<string, string>();
         static readonly Dictionary<string, int> statistics = new Dictionary<string, int>();

@@ -5,5 +5,6 @@ namespace Fentaza.Dreamscapes
     /// </summary>
     public class BookKeepingSocialData
     {
+        public PlayerSocialData playerSocialData = new PlayerSocialData();
     }
 }

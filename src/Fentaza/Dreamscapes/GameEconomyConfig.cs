@@ -34,6 +34,12 @@ namespace Fentaza.Dreamscapes
         [DataMember]
         public RewardedAdsPlayOnRow rewardedAdsPlayOnRow;
 
+        /// <summary>
+        /// The daily reward of each day in turn; after the last day it starts again.
+        /// </summary>
+        [DataMember]
+        public List<GenericReward> dailyRewards;
+
         public GameEconomyConfig()
         {
             miscRow = new MiscRow();
@@ -48,6 +54,12 @@ namespace Fentaza.Dreamscapes
             rewardedAdsPlayOnRow = new RewardedAdsPlayOnRow();
             rewardedAdsPlayOnRow.adsPlayOnRewardData.moveRuleExtend = gameplayRow.addTurnPerContinue;
             rewardedAdsPlayOnRow.adsPlayOnRewardData.timeRuleExtend = 15f;
+            dailyRewards = new List<GenericReward>
+            {
+                new GenericReward(IAPPrizeType.COIN, 50),
+                new GenericReward(IAPPrizeType.COIN, 100),
+                new GenericReward(IAPPrizeType.UNLIMITED_LIVES, 3600),
+            };
         }
     }
 }

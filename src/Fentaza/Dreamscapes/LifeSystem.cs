@@ -116,7 +116,7 @@ namespace Fentaza.Dreamscapes
 
         private static double Now()
         {
-            return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            return DateTimeUtility.GetUnixTimestampNow();
         }
     }
 }

@@ -155,6 +155,19 @@ namespace Fentaza.Dreamscapes
             Section("Announcement")["encountered_" + announcementId] = true;
             Write();
         }
+
+        /// <summary>
+        /// The day on which the announcement was last chosen not to be shown, -1 if never.
+        /// </summary>
+        public int Announcement_GetDontShowDay(string announcementId)
+        {
+            return save["Announcement"]?["dontShowDay_" + announcementId]?.Value<int>() ?? -1;
+        }
+
+        public bool IsLocalAnnouncementEncountered(string announcementId)
+        {
+            return save["Announcement"]?["encountered_" + announcementId] != null;
+        }
         #endregion Save
 
         /// <summary>

@@ -29,6 +29,8 @@ namespace Fentaza.Dreamscapes
         public ObscuredIntReactiveProperty playerGownWinLevelCount = new ObscuredIntReactiveProperty(0);
         public ObscuredStringReactiveProperty playerGownWinLevelLastEventId = new ObscuredStringReactiveProperty(string.Empty);
         public ObscuredStringReactiveProperty playerGownWinLevelLastClearedEventId = new ObscuredStringReactiveProperty(string.Empty);
+        public ObscuredIntReactiveProperty dailyRewardLastClaimDay = new ObscuredIntReactiveProperty(-1);
+        public ObscuredIntReactiveProperty dailyRewardClaimCount = new ObscuredIntReactiveProperty(0);
         public Dictionary<string, int> watchRewardAdsTryCount = new Dictionary<string, int>();
         public Dictionary<string, double> watchRewardAdsLastChanged = new Dictionary<string, double>();
     }

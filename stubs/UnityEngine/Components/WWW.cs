@@ -1,18 +1,40 @@
-// Stand-in for UnityEngine.WWW (the old web request): there is no network here, so every request fails at once.
+// Stand-in for UnityEngine.WWW (the old web request): file:// addresses are read from disk and http(s) ones fetched, at once.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Text;
 
 namespace UnityEngine
 {
     /// <summary>
-    /// A web request. The stand-in has no network: a request is done as soon as it is made, with error
-    /// "Cannot resolve destination host" (what Unity reports when offline), empty text and bytes, and no texture.
+    /// A web request, done as soon as it is made (so runs are repeatable). A file:// address is read from disk; an
+    /// http(s) address is fetched, and a reply other than success gives the error "CODE Reason". An address that can't
+    /// be reached gives "Cannot resolve destination host" (what Unity reports when offline).
     /// </summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
+        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+
         public WWW(string url)
         {
             this.url = url;
+            try
+            {
+                var uri = new Uri(url);
+                if (uri.IsFile) bytes = File.ReadAllBytes(uri.LocalPath);
+                else
+                {
+                    using HttpResponseMessage reply = client.GetAsync(uri).GetAwaiter().GetResult();
+                    if (reply.IsSuccessStatusCode) bytes = reply.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+                    else error = (int)reply.StatusCode + " " + reply.ReasonPhrase;
+                }
+            }
+            catch (IOException e) { error = "Couldn't open file: " + e.Message; }
+            catch (Exception e) when (e is HttpRequestException || e is UriFormatException || e is OperationCanceledException)
+            {
+                error = "Cannot resolve destination host";
+            }
         }
 
         public WWW(string url, byte[] postData) : this(url)
@@ -29,15 +51,24 @@ namespace UnityEngine
 
         public float progress => 1f;
 
-        public string error => "Cannot resolve destination host";
+        public string error { get; }
 
-        public string text => "";
+        public string text => Encoding.UTF8.GetString(bytes);
 
-        public byte[] bytes => Array.Empty<byte>();
+        public byte[] bytes { get; } = Array.Empty<byte>();
 
         public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
-        public Texture2D texture => null;
+        public Texture2D texture
+        {
+            get
+            {
+                if (error != null) return null;
+                var image = new Texture2D(8, 8);
+                image.LoadImage(bytes);
+                return image;
+            }
+        }
 
         public override bool keepWaiting => false;
 

@@ -9,6 +9,7 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
+        public static double realtimeSinceStartupAsDouble { get; private set; }
 
         internal static void Advance(float dt)
         {
@@ -17,11 +18,13 @@ namespace UnityEngine
             deltaTime = dt * timeScale;
             time += deltaTime;
             unscaledTime += dt;
+            realtimeSinceStartupAsDouble += dt;
         }
 
         internal static void Reset()
         {
             deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
+            realtimeSinceStartupAsDouble = 0d;
             frameCount = 0;
             timeScale = 1f;
         }

@@ -1,0 +1,13 @@
+namespace Fentaza.Dreamscapes
+{
+    /// <summary>
+    /// The shop list a product belongs to.
+    /// </summary>
+    public enum IAPPrizeDataType
+    {
+        STANDARD,
+        BUNDLE,
+        VIP,
+        PACK
+    }
+}

@@ -1,0 +1,10 @@
+namespace Fentaza.Dreamscapes
+{
+    /// <summary>
+    /// Where an offer bundle comes from.
+    /// </summary>
+    public enum OfferBundleTypes
+    {
+        ONLINE
+    }
+}
