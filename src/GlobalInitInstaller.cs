@@ -22,6 +22,13 @@ public class GlobalInitInstaller : MonoInstaller<GlobalInitInstaller>
         // Zenject throws on an undeclared signal.
         InstallGlobalSignals(Container);
 
+        Container.BindInterfacesAndSelfTo<IAPService>().AsSingle();
+        Container.BindInterfacesAndSelfTo<IAPPrizeClaimer>().AsSingle();
+        Container.BindInterfacesAndSelfTo<Fentaza.Economy.PFEconomyService>().AsSingle();
+        Container.BindInterfacesAndSelfTo<LocalNotificationService>().AsSingle();
+        Container.BindInterfacesAndSelfTo<SegmentedOfferStore>().AsSingle();
+        Container.Install<AnnouncementInstaller>();
+
         Container.Install<LocalizationInstaller>();
         Container.Install<GlobalWinStreakInstaller>();
         Container.Install<GlobalWinLevelRewardInstaller>();

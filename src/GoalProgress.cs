@@ -37,6 +37,11 @@ public class GoalProgress
         progress = Mathf.Min(Target, progress + amount);
     }
 
+    public void SetProgress(int value)
+    {
+        progress = value;
+    }
+
     public void AddTarget(int amount)
     {
         Target += amount;

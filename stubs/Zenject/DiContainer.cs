@@ -199,6 +199,8 @@ namespace Zenject
             return Resolve(point.Type, point.Id, point.Optional, injectedInto) ?? fallback;
         }
 
+        public void Inject(object injectable) { Inject(injectable, null); }
+
         /// <summary>Fills obj's [Inject]/[InjectOptional] fields and properties (base class first), then calls its [Inject] methods.</summary>
         internal void Inject(object obj, List<object> extras)
         {

@@ -7,13 +7,18 @@ namespace Fentaza.Dreamscapes
 	/// Treats each rewarded-ad currency as a life: a limited number of watches that come back one
 	/// at a time after a cooldown.
 	/// </summary>
-	public class AdsLifeSystem
+	public class AdsLifeSystem : IInitializable
 	{
 		[Inject] private GameEconomyConfig gameEconomyConfig;
 		[Inject] private GameConfigGetter gameConfigGetter;
 
 		[Inject] private LifeSystem lifeSystem;
 		[Inject] private PlayerStateDataMutator playerStateDataMutator;
+
+		public void Initialize()
+		{
+			RegisterAdsLifeModel();
+		}
 
 		//RegisterModel
 		public void RegisterAdsLifeModel()

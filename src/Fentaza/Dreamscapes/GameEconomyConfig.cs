@@ -45,7 +45,7 @@ namespace Fentaza.Dreamscapes
             miscRow = new MiscRow();
             boostersRow = new BoostersRow();
             gameplayRow = new GameplayRow();
-            RewardedAdsCurrencyConstant = new List<RewardedAdsCurrencyRow>();
+            RewardedAdsCurrencyConstant = new List<RewardedAdsCurrencyRow> { new RewardedAdsCurrencyRow { ID = "COINS" } };
             playOnRewardData = new List<PlayOnRewardData>
             {
                 new PlayOnRewardData { playOnCost = 900, moveRuleExtend = gameplayRow.addTurnPerContinue, timeRuleExtend = 15f },

@@ -203,7 +203,7 @@ namespace Fentaza.Dreamscapes
 		/// dispatches signals by that type argument, so firing or subscribing here goes through
 		/// SaveLoadProgressSignal's binding.
 		/// </summary>
-		public class SaveLoadFinishSignal : Signal<SaveLoadProgressSignal, string, AnalyticsConst.SaveLoadType>
+		public class SaveLoadFinishSignal : Signal<SaveLoadFinishSignal, string, AnalyticsConst.SaveLoadType>
 		{
 		}
 		/// <summary>

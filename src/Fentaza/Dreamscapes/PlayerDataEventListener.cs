@@ -57,7 +57,7 @@ namespace Fentaza.Dreamscapes
         [Inject]
         private MatchThreeSignal.EndPlaySignal endMatchThreeSignal;
         [Inject]
-        private GlobalSignal.ClaimAnnouncementRewardSignal claimDailyRewardSignal;
+        private GlobalSignal.ClaimDailyRewardSignal claimDailyRewardSignal;
         [Inject]
         private PeriodicChallengeSignal.LifeChangedSignal lifeChangedSignal;
         [Inject]

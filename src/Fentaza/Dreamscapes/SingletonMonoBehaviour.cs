@@ -21,6 +21,7 @@ namespace Fentaza.Dreamscapes
                 if (_instance == null)
                 {
                     _instance = UnitySingleton<SRDebuggerCheatMediator>.GetSingleton(instantiateOnNull: true, createPersistent: false);
+                    Zenject.ProjectContext.Instance.Container.Inject(_instance);
                 }
 
                 return _instance;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW (the old web request): file:// addresses are read from disk and http(s) ones fetched, at once.
+// Stand-in for UnityEngine.WWW (the old web request): file:// addresses are read from disk, http(s) ones from Engine.WebRoot or fetched, at once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +9,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// A web request, done as soon as it is made (so runs are repeatable). A file:// address is read from disk; an
-    /// http(s) address is fetched, and a reply other than success gives the error "CODE Reason". An address that can't
+    /// http(s) address of a host that Engine.WebRoot holds is answered from its files ("404 Not Found" for a missing
+    /// one); any other is fetched, and a reply other than success gives the error "CODE Reason". An address that can't
     /// be reached gives "Cannot resolve destination host" (what Unity reports when offline).
     /// </summary>
     public class WWW : CustomYieldInstruction, IDisposable
@@ -22,7 +23,14 @@ namespace UnityEngine
             try
             {
                 var uri = new Uri(url);
+                string hosted = Path.Combine(Engine.WebRoot, uri.Host);
                 if (uri.IsFile) bytes = File.ReadAllBytes(uri.LocalPath);
+                else if (Directory.Exists(hosted))
+                {
+                    string file = Path.Combine(hosted, Uri.UnescapeDataString(uri.AbsolutePath).TrimStart('/'));
+                    if (File.Exists(file)) bytes = File.ReadAllBytes(file);
+                    else error = "404 Not Found";
+                }
                 else
                 {
                     using HttpResponseMessage reply = client.GetAsync(uri).GetAwaiter().GetResult();

@@ -38,6 +38,12 @@ namespace UnityEngine
         /// <summary>The folder Resources.Load reads: src/Resources as copied next to the assemblies.</summary>
         public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
+        /// <summary>
+        /// The web servers that the game's addresses name (not Unity API): http(s)://HOST/PATH is answered from
+        /// WebRoot/HOST/PATH when WebRoot has a folder for HOST; stubs/Web as copied next to the assemblies.
+        /// </summary>
+        public static string WebRoot { get; set; } = Path.Combine(AppContext.BaseDirectory, "Web");
+
         public static bool QuitRequested { get; internal set; }
 
         /// <summary>Raised by Reset, before the registries are cleared, so stand-ins can drop static state.</summary>
