@@ -13,7 +13,7 @@ namespace GamePlayer
 {
     /// <summary>
     /// Plays Unity's part: makes the project context, registers the scenes, loads 01-Disclaimer, runs frames
-    /// and carries out the typed commands (frames, click, key, tap, show, quit).
+    /// and carries out the typed commands (frames, click, key, tap, show, quit); show lists the sounds playing too.
     /// </summary>
     public static class Player
     {
@@ -191,6 +191,9 @@ namespace GamePlayer
             if (text != null && text.enabled) line += " \"" + text.text + "\"";
             Sprite sprite = go.GetComponent<Image>()?.sprite ?? go.GetComponent<SpriteRenderer>()?.sprite;
             if (sprite != null) line += " [" + sprite.name + "]";
+            var audio = go.GetComponent<AudioController>();
+            if (audio != null)
+                line += " (playing: " + string.Join(", ", audio.AudioCategories.SelectMany(c => c.AudioItems).Select(i => i.Name).Where(AudioController.IsPlaying)) + ")";
             var toggle = go.GetComponent<Toggle>();
             if (toggle != null) line += toggle.isOn ? " (on)" : " (off)";
             if (Blocker(go.transform) == go.transform) line += " (hidden)";

@@ -17,7 +17,7 @@ namespace Game.Tests
         /// <summary>
         /// A 7 x 7 board without a line whose only move is swapping (2,0) and (2,1), which lines up three Orange on row 0.
         /// </summary>
-        static readonly string[] Board =
+        internal static readonly string[] Board =
         {
             "OOBYPRG",
             "BYORGBY",
@@ -33,7 +33,7 @@ namespace Game.Tests
             { 'R', "Red" }, { 'G', "Green" }, { 'B', "Blue" }, { 'Y', "Yellow" }, { 'P', "Purple" }, { 'O', "Orange" },
         };
 
-        static string Level(string limit, string goals, string[] board = null)
+        internal static string Level(string limit, string goals, string[] board = null)
         {
             return "{ " + limit + ", \"tiles\": [\"Red\", \"Green\", \"Blue\", \"Yellow\", \"Purple\", \"Orange\"], \"board\": [\""
                 + string.Join("\", \"", board ?? Board) + "\"], \"goals\": [" + goals + "] }";
@@ -46,7 +46,7 @@ namespace Game.Tests
         static BookKeepingMatchThreeData Data { get { return Project<BookKeepingMatchThreeData>(); } }
 
         /// <summary>Boots the player and opens 05-Match-Three on the level text, as the loadout would, up to the player's turn.</summary>
-        static PlayerHarness Play(string level)
+        internal static PlayerHarness Play(string level)
         {
             var game = new PlayerHarness().Boot();
             LevelGoalModel model = LevelGoalModelParser.ParseLevelGoalModel("test", level);
@@ -58,13 +58,13 @@ namespace Game.Tests
         }
 
         /// <summary>Runs frames until the board waits for the player (or the level is over).</summary>
-        static void Settle(PlayerHarness game)
+        internal static void Settle(PlayerHarness game)
         {
             for (int i = 0; i < 100 && (!GameController.Instance.gameStarted || GameController.Instance.currentGameState == GameState.ON_ANIMATION); i++)
                 game.Run("frames 10");
         }
 
-        static void Tap(PlayerHarness game, int column, int row)
+        internal static void Tap(PlayerHarness game, int column, int row)
         {
             Vector3 point = Camera.main.WorldToScreenPoint(Scene<MatchThreeSetting>().GetTilePosition(column, row));
             game.Run(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", point.x, point.y));

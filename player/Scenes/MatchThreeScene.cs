@@ -110,8 +110,8 @@ namespace GamePlayer
         }
 
         /// <summary>
-        /// The goal item that pops out of a cleared tile (0.3 s) and flies to its goal panel, where the panel counts it; the
-        /// map gives every tile kind its pop animation.
+        /// The goal item that pops out of a cleared tile (0.3 s) and flies to its goal panel, where the panel counts it, with a
+        /// sound as it pops and one as it arrives; the map gives every tile kind its pop animation.
         /// </summary>
         static GameObject GoalPopPrefab(GoalObjectMapData map)
         {
@@ -124,6 +124,9 @@ namespace GamePlayer
             controller.AddAnyStateTransition("Pop", "Pop");
             pop.AddComponent<Animator>();
             var goalPop = pop.AddComponent<GoalObjectPop>();
+            var sounds = pop.AddComponent<GoalObjectAudio>();
+            sounds.audioClipOnSpawn = new AudioClip("Goal Pop", 0.3f);
+            sounds.audioClipOnArrive = new AudioClip("Goal Arrive", 0.3f);
             var icon = new GameObject("Icon");
             icon.transform.SetParent(pop.transform, false);
             goalPop.goalObjectTransform = icon.transform;

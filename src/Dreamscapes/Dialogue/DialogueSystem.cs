@@ -90,6 +90,7 @@ namespace Dreamscapes.Dialogue {
 			// null reference.
 			dialogueDict = new Dictionary<string, Dialogue>();
 			I2.Loc.LocalizationManager.OnLocalizeEvent+= OnLocalizeHandler;
+			Init(SavedLanguage(), null);
 		}
 
 		public void Dispose()
@@ -105,8 +106,12 @@ namespace Dreamscapes.Dialogue {
 		{
 			// The language comes from player state, not from the event, so both must agree after a
 			// language change.
-			Fentaza.Dreamscapes.LocalizationLang lang = (Fentaza.Dreamscapes.LocalizationLang)CodeBureau.StringEnum.Parse (typeof (Fentaza.Dreamscapes.LocalizationLang), playerStateDataMutator.GetSafeCurrentLanguage ());
-			SetLanguage (lang);
+			SetLanguage (SavedLanguage ());
+		}
+
+		Fentaza.Dreamscapes.LocalizationLang SavedLanguage()
+		{
+			return (Fentaza.Dreamscapes.LocalizationLang)CodeBureau.StringEnum.Parse (typeof (Fentaza.Dreamscapes.LocalizationLang), playerStateDataMutator.GetSafeCurrentLanguage ());
 		}
 
 		#endregion
