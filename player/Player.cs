@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Assets.UltimateIsometricToolkit.Scripts.Core;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -177,6 +179,27 @@ namespace GamePlayer
             else Show(found, 0);
         }
 
+        /// <summary>
+        /// What a map object shows: its iso position, a tinted sprite (an unrevealed area), its screen point (where a tap
+        /// lands on it) and the animation its character plays.
+        /// </summary>
+        static string World(GameObject go)
+        {
+            string text = "";
+            var iso = go.GetComponent<IsoTransform>();
+            var renderer = go.GetComponent<SpriteRenderer>();
+            if (iso != null) text += string.Format(CultureInfo.InvariantCulture, " iso ({0:0.##}, {1:0.##}, {2:0.##})", iso.Position.x, iso.Position.y, iso.Position.z);
+            if (renderer != null && renderer.color != Color.white) text += " (tinted)";
+            if ((iso != null || renderer != null) && Camera.main != null)
+            {
+                Vector3 point = Camera.main.WorldToScreenPoint(go.transform.position);
+                text += string.Format(CultureInfo.InvariantCulture, " at {0:0},{1:0}", point.x, point.y);
+            }
+            string animation = go.GetComponent<SkeletonAnimation>()?.AnimationName;
+            if (animation != null) text += " <" + animation + ">";
+            return text;
+        }
+
         static void Show(GameObject go, int depth)
         {
             if (!go.activeInHierarchy) return;
@@ -197,7 +220,7 @@ namespace GamePlayer
             var toggle = go.GetComponent<Toggle>();
             if (toggle != null) line += toggle.isOn ? " (on)" : " (off)";
             if (Blocker(go.transform) == go.transform) line += " (hidden)";
-            Say(line);
+            Say(line + World(go));
             foreach (Transform child in go.transform) Show(child.gameObject, depth + 1);
         }
     }

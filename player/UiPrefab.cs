@@ -11,8 +11,8 @@ namespace GamePlayer
 {
     /// <summary>
     /// The UI of a scene as its Unity scene and prefabs hold it: the UI prefab (UIModel with its
-    /// UIModelSettings, UIEvent, UIHierarchyGenerator with the modal prefab and the modal rows, UIEventHandler and the
-    /// CanvasGroup that locks input), the window prefabs of the scene in a UISettings asset, and the
+    /// UIModelSettings, UIEvent, UIHierarchyGenerator with the modal prefab and the modal rows, UIEventHandler,
+    /// DialogueUIController and the CanvasGroup that locks input), the window prefabs of the scene in a UISettings asset, and the
     /// UIFrameworkInstaller and UISettingsInstaller on the SceneContext. Every scene also gets the Modal state and window.
     /// </summary>
     public static class UiPrefab
@@ -70,6 +70,7 @@ namespace GamePlayer
                 generator.modalPrefab = ModalPrefab();
                 generator.modalWindowStructs = ModalRows();
                 ui.AddComponent<UIEventHandler>();
+                ui.AddComponent<Dreamscapes.UI.DialogueUIController>();
 
                 var modalWindow = Window(null, "Modal", EnumWindowName.Modal);
                 modalWindow.canvas.sortingOrder = 100;

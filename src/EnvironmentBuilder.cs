@@ -121,7 +121,7 @@ public class EnvironmentBuilder : MonoBehaviour
     {
         // Destroy is deferred to the end of the frame while playing. DestroyImmediate is used in
         // edit mode, where deferred destruction is not available.
-        if (Application.isPlaying) TransformExtension.DestroyChildren(environmentViewContainer, false);
+        if (Application.isPlaying) environmentViewContainer.DestroyChildren();
         else environmentViewContainer.DestroyChildrenImmediate();
 
 

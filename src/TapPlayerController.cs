@@ -51,8 +51,9 @@ public class TapPlayerController : MonoBehaviour
     {
         // A new press cancels the previous release watcher, so only one is ever active.
         if (onMouseUp != null) onMouseUp.Dispose();
-        // The release must come within 0.25 s of the press. A longer hold never reaches MoveHere.
-        onMouseUp = Observable.EveryUpdate().Where(_ => Input.GetMouseButtonUp(0)).Select(_ => Input.mousePosition).Timeout(System.TimeSpan.FromSeconds(.25f)).Subscribe(x => MoveHere(x));
+        // The release must come within 0.25 s of the press. A longer hold never reaches MoveHere, and the timeout that
+        // ends the watch is not an error.
+        onMouseUp = Observable.EveryUpdate().Where(_ => Input.GetMouseButtonUp(0)).Select(_ => Input.mousePosition).Timeout(System.TimeSpan.FromSeconds(.25f)).Subscribe(x => MoveHere(x), timeout => { });
     }
 
 

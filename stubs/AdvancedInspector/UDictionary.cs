@@ -5,5 +5,8 @@ using System.Collections.Generic;
 namespace AdvancedInspector
 {
     [Serializable]
-    public class UDictionary<TKey, TValue> : Dictionary<TKey, TValue> { }
+    public class UDictionary<TKey, TValue> : Dictionary<TKey, TValue>
+    {
+        public bool Remove(KeyValuePair<TKey, TValue> item) { return ((ICollection<KeyValuePair<TKey, TValue>>)this).Remove(item); }
+    }
 }

@@ -19,9 +19,9 @@ namespace Zenject
         void Awake() { Run(); }
 
         /// <summary>
-        /// Builds the container (parent: the project's), applies the pending ZenjectSceneLoader extra bindings, runs the
-        /// installers, injects every MonoBehaviour of this scene, creates the non-lazy roots, and adds the
-        /// kernel that calls their Initialize in its Start.
+        /// Builds the container (parent: the project's), applies the pending ZenjectSceneLoader extra bindings, binds the
+        /// components of the scene's ZenjectBindings, runs the installers, injects every MonoBehaviour of this scene,
+        /// creates the non-lazy roots, and adds the kernel that calls their Initialize in its Start.
         /// </summary>
         public void Run()
         {
@@ -31,9 +31,14 @@ namespace Zenject
             container.BindInstance(container);
             container.Bind<ZenjectSceneLoader>().AsSingle();
             ZenjectSceneLoader.TakeExtraBindings()?.Invoke(container);
-            container.RunInstallers(ScriptableObjectInstallers, Installers);
             List<MonoBehaviour> behaviours = gameObject.scene.GetRootGameObjects()
                 .SelectMany(root => root.GetComponentsInChildren<MonoBehaviour>(true)).ToList();
+            foreach (ZenjectBinding binding in behaviours.OfType<ZenjectBinding>())
+            {
+                foreach (Component component in binding.Components)
+                    container.Bind(component.GetType()).WithId(binding.Identifier == "" ? null : binding.Identifier).FromInstance(component);
+            }
+            container.RunInstallers(ScriptableObjectInstallers, Installers);
             foreach (MonoBehaviour behaviour in behaviours) container.InjectIfNew(behaviour);
             gameObject.AddComponent<MonoKernel>().ResolveRoots(container);
         }

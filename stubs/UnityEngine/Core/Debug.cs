@@ -32,7 +32,7 @@ namespace UnityEngine
         public static void LogException(Exception exception)
         {
             Engine.Errors.Add(exception.GetType().Name + ": " + exception.Message);
-            Write("[Exception] ", exception.GetType().FullName + ": " + exception.Message + Environment.NewLine + exception.StackTrace);
+            Write("[Exception] ", exception.ToString());
         }
 
         public static void LogException(Exception exception, Object context) { LogException(exception); }

@@ -163,9 +163,10 @@ namespace UnityEngine
             return found.ToArray();
         }
 
+        /// <summary>Self and the children, depth first; without includeInactive only the active ones (in a prefab asset, active by activeSelf).</summary>
         internal IEnumerable<GameObject> SelfAndDescendants(bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy) yield break;
+            if (!includeInactive && !(isAsset ? active && !destroyed : activeInHierarchy)) yield break;
             yield return this;
             foreach (Transform child in transform.children.ToArray())
                 foreach (GameObject go in child.gameObject.SelfAndDescendants(includeInactive))

@@ -43,6 +43,8 @@ namespace UnityEngine
             return parentTransform == null ? inParent : parentTransform.TransformPoint(inParent);
         }
 
+        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
+
         public Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 inParent = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
@@ -72,6 +74,9 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
 
         public int childCount { get { return children.Count; } }
+
+        /// <summary>A capacity hint for the children; held only.</summary>
+        public int hierarchyCapacity { get; set; }
 
         public Transform GetChild(int index) { return children[index]; }
 

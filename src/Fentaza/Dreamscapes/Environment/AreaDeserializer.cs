@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dreamscapes.Quest;
-using PygmyMonkey.EventWork;
-using Fentaza.Dreamscapes.Environment.DataStructures;
-using Fentaza.Dreamscapes.Zenject;
 using UnityEngine;
 using Zenject;
 
@@ -24,7 +21,7 @@ namespace Fentaza.Dreamscapes.Environment
         private QuestSystem questSystem;
 
         [Inject]
-        private IQuestDataProvider questGateway;
+        private IBaseDatabase<QuestModel, QuestModelStructure> questGateway;
 
         [Inject]
         private IDecorationGateway decorationGateway;

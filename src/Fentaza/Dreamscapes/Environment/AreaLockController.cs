@@ -1,5 +1,4 @@
 using System.Linq;
-using Fentaza.Dreamscapes.Zenject;
 using UnityEngine;
 using Zenject;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AdvancedInspector;
-using Fentaza.Dreamscapes.Cutscene;
 using UnityEngine;
 using Zenject;
 

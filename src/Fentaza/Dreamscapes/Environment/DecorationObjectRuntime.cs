@@ -4,6 +4,7 @@ using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Vellaro.Extensions;
 
 namespace Fentaza.Dreamscapes.Environment
 {

@@ -1,7 +1,5 @@
-using Avatar;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Dreamscapes;
-using Dreamscapes.Avatar;
 using Dreamscapes.Quest;
 using System;
 using UniRx;

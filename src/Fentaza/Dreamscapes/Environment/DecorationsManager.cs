@@ -1,8 +1,6 @@
 using AdvancedInspector;
-using Avatar;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Dreamscapes;
-using Dreamscapes.Avatar;
 using Dreamscapes.Quest;
 using I2.Loc;
 using System;

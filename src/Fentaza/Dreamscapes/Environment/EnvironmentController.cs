@@ -1,6 +1,4 @@
 using Fentaza.Dreamscapes.Environment.UI;
-using Fentaza.Dreamscapes.Utilities;
-using Fentaza.Dreamscapes.Zenject;
 using Zenject;
 
 namespace Fentaza.Dreamscapes.Environment

@@ -9,9 +9,6 @@ using Dreamscapes.Quest;
 using Fentaza.Dreamscapes.Environment.Cinematic;
 using Fentaza.Dreamscapes.Tutorial;
 using Fentaza.Dreamscape.Environment.Particle;
-using Dreamscapes.Controller;
-using Fentaza.Dreamscapes.UI.Environment;
-using Dreamscape.Audio;
 using Fentaza.Dreamscapes;
 
 namespace Fentaza.Dreamscapes.Environment
@@ -22,11 +19,6 @@ namespace Fentaza.Dreamscapes.Environment
 
 		public override void InstallBindings()
 		{
-			// Core patch and initial-load bindings go in before any scene bindings, so everything
-			// installed below can depend on them.
-			PatchSystemInstaller.Install(Container);
-			InitialLoadInstaller.InstallInitialLoadSignal(Container);
-
 			// Signals are declared before the bindings that inject them, since a class that
 			// injects an undeclared signal fails to resolve.
 			DeclareSignals();
@@ -49,33 +41,25 @@ namespace Fentaza.Dreamscapes.Environment
 			Container.BindInterfacesAndSelfTo<EnvironmentSFXPlayer>().AsSingle();
 			Container.BindInterfacesAndSelfTo<QuestGateway>().AsSingle();
 
-			Container.Bind<EnvironmentStateFactory>().AsSingle();
-			Container.BindInterfacesAndSelfTo<EnvironmentStateHandler>().AsSingle();
-
 			Container.BindInterfacesAndSelfTo<AreaDeserializer>().AsSingle();
 			Container.Bind<AreasManager>().AsSingle();
 			Container.Bind<AreaLockController>().AsSingle();
 
 			Container.BindInterfacesAndSelfTo<DecorationsManager>().AsSingle();
-			Container.BindInterfacesAndSelfTo<DecorateEditController>().AsSingle();
 			Container.Bind<DecorationUtils>().AsSingle();
 
 			Container.BindInterfacesAndSelfTo<EnvironmentController>().AsSingle();
 			Container.BindInterfacesAndSelfTo<NewCinematicsController>().AsSingle();
 			Container.Bind<NewTransitionsController>().AsSingle();
-			Container.BindInterfacesAndSelfTo<EnvironmentQuestController>().AsSingle();
 			Container.BindInterfacesAndSelfTo<NpcsQuestManager>().AsSingle();
-			Container.BindInterfacesAndSelfTo<ParticleManager>().AsSingle();
+			Container.BindInterfacesAndSelfTo<ParticleManager>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();
 
-			Container.BindInterfacesAndSelfTo<EnvironmentCinematicController>().AsSingle();
 			// Two separate NpcsController singletons are told apart only by id, so an injection
 			// point has to ask for "Game" or "Cinematics"; an injection without an id matches
 			// neither.
 			Container.Bind<NpcsController>().WithId("Game").AsSingle();
 			Container.Bind<NpcsController>().WithId("Cinematics").AsSingle();
 			Container.BindInterfacesAndSelfTo<ParticlesController>().AsSingle();
-			Container.BindInterfacesAndSelfTo<EnvironmentTutorialController>().AsSingle();
-			Container.BindInterfacesAndSelfTo<EnvironmentBoosterTutorialListener>().AsSingle();
 		}
 
 		/// <summary>
@@ -87,11 +71,8 @@ namespace Fentaza.Dreamscapes.Environment
 		{
 			Container.BindInstance(settings.AreaManagerSceneSettings);
 			Container.BindInstance(settings.DecorationsManagerSceneSettings);
-			Container.BindInstance(settings.StateDecorateSceneSettings);
 			Container.BindInstance(settings.CinematicsControllerSceneSettings);
 			Container.BindInstance(settings.SceneParticlesControllerSettings);
-			Container.BindInstance(settings.EnvironmentTutorialControllerSceneSettings);
-			Container.BindInstance(settings.EnvironmentBoosterTutorialListenerSceneSettings);
 		}
 
         private void DeclareSignals() {
@@ -118,11 +99,8 @@ namespace Fentaza.Dreamscapes.Environment
 		{
 			public AreasManager.SceneSettings AreaManagerSceneSettings;
 			public DecorationsManager.SceneSettings DecorationsManagerSceneSettings;
-			public EnvironmentStateDecorate.SceneSettings StateDecorateSceneSettings;
 			public NewCinematicsController.SceneSettings CinematicsControllerSceneSettings;
 			public ParticlesController.SceneSettings SceneParticlesControllerSettings;
-			public EnvironmentTutorialController.SceneSettings EnvironmentTutorialControllerSceneSettings;
-			public EnvironmentBoosterTutorialListener.SceneSettings EnvironmentBoosterTutorialListenerSceneSettings;
 		}
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using AdvancedInspector;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
-using Assets.UltimateIsometricToolkit.Scripts.Components;
 using UnityEngine;
 using Zenject;
 using Dreamscapes.Quest;

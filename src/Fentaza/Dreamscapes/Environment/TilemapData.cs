@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.UltimateIsometricToolkit.Scripts.Data;
 using Vellaro.Extensions;
 using Newtonsoft.Json;
 using Object = System.Object;

@@ -1,9 +1,9 @@
 using DG.Tweening;
+using UniRx;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
 using Assets.UltimateIsometricToolkit.Scripts.Utils;
-using Fentaza.Dreamscapes.Cinematics.UI;
 
 namespace Fentaza.Dreamscapes.Environment
 {
@@ -91,8 +91,18 @@ namespace Fentaza.Dreamscapes.Environment
             }
         }
 
+        /// <summary>
+        /// Walks the agent there; at each tile it heads for, the character and the fairy turn that way.
+        /// </summary>
         void OnTileClicked(IsoTransform target)
         {
+            GetComponent<PathfindingAgent>().MoveTo(target.Position).Subscribe(tile =>
+            {
+                var from = isoTransform.Position;
+                characterAnimator.IsWalking = true;
+                characterAnimator.SetAnimationDirection(simpleAgentDirection.GetFourWayDirection(new Vector2(from.x, from.z), new Vector2(tile.x, tile.z)));
+                SetFairyPivot(Isometric.IsoToUnitySpace(tile));
+            }, OnTargetReached);
         }
 
         /// <summary>

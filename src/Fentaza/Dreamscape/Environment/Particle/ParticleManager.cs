@@ -1,4 +1,3 @@
-using Fentaza.Dreamscapes.Zenject;
 using UnityEngine;
 using Zenject;
 

@@ -1,0 +1,9 @@
+namespace Fentaza.Dreamscapes.Environment
+{
+    /// <summary>
+    /// The achievement hooks of the home scene.
+    /// </summary>
+    public class EnvironmentSceneAchievementSystems
+    {
+    }
+}
