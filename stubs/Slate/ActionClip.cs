@@ -1,8 +1,14 @@
-// Stand-in for Slate's ActionClip and ActorActionClip<T>: a clip of a track from its start time for its length.
+// Stand-in for Slate's ActionClip, ActorActionClip<T> and TransformSpace: a clip of a track from its start time for its length.
 using UnityEngine;
 
 namespace Slate
 {
+    /// <summary>The space a clip's positions are given in; world space only here.</summary>
+    public enum TransformSpace
+    {
+        WorldSpace
+    }
+
     /// <summary>A clip; one whose class keeps the base length lasts no time (it enters and exits at its start).</summary>
     public abstract class ActionClip
     {
@@ -13,6 +19,10 @@ namespace Slate
         public CutsceneTrack parent { get; internal set; }
         public Cutscene root { get { return parent.root; } }
         public GameObject actor { get { return parent.actor; } }
+        public virtual TransformSpace defaultTransformSpace { get { return TransformSpace.WorldSpace; } }
+
+        /// <summary>The point in world space (a world-space point is itself).</summary>
+        public Vector3 TransformPosition(Vector3 point, TransformSpace space) { return point; }
 
         protected internal virtual bool OnInitialize() { return true; }
         protected internal virtual void OnEnter() { }

@@ -1,4 +1,3 @@
-using Shared.Scripts.Systems.Serialization;
 using Slate.ActionClips;
 using UnityEngine;
 
