@@ -258,7 +258,7 @@ public class EnvironmentBuilder : MonoBehaviour
 
     private string GetTextAssetPath(TextAsset textAsset)
     {
-        string assetPath = string.Empty;
+        string assetPath = UnityEditor.AssetDatabase.GetAssetPath(textAsset);
         assetPath = Path.GetDirectoryName(assetPath);
         if (assetPath == null) return "Error";
 

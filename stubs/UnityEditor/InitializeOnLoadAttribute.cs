@@ -1,4 +1,4 @@
-// Stand-in for UnityEditor: src's runtime files import the namespace but use none of its types; this attribute only makes the namespace exist.
+// Stand-in for UnityEditor: the InitializeOnLoad attribute, which only marks a class here.
 using System;
 
 namespace UnityEditor
