@@ -19,6 +19,11 @@ namespace Fentaza.Dreamscapes.Environment
 
 		public override void InstallBindings()
 		{
+			// Core patch and initial-load bindings go in before any scene bindings, so everything
+			// installed below can depend on them.
+			PatchSystemInstaller.Install(Container);
+			InitialLoadInstaller.InstallInitialLoadSignal(Container);
+
 			// Signals are declared before the bindings that inject them, since a class that
 			// injects an undeclared signal fails to resolve.
 			DeclareSignals();
