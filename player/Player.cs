@@ -44,6 +44,8 @@ namespace GamePlayer
                 context.Installers.Add(context.gameObject.AddComponent<DialogueSignalInstaller>());
                 context.ScriptableObjectInstallers.Add(Resources.Load<Dreamscapes.Dialogue.Settings.DialogueSettings>("ScriptableObject/Dialogue Settings"));
                 context.ScriptableObjectInstallers.Add(ScriptableObject.CreateInstance<GlobalDataInstaller>());
+                context.ScriptableObjectInstallers.Add(Resources.Load<RewardInstaller>("ScriptableObject/Reward Installer"));
+                context.gameObject.AddComponent<Fentaza.BugTracking.TTBugTracking>();
                 Engine.RegisterPrefab("ProjectContext", context.gameObject);
             }
             ProjectContext.Instance.ToString();

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
 using Assets.UltimateIsometricToolkit.Scripts.Pathfinding;
 using Com.LuisPedroFonseca.ProCamera2D;
@@ -62,6 +63,7 @@ namespace GamePlayer
             SceneKit.Bind("UICamera-Environment", uiCamera);
 
             GameObject home;
+            UIState[] services;
             using (Engine.Prefabs())
             {
                 home = SceneKit.Child(null, "Home");
@@ -77,6 +79,7 @@ namespace GamePlayer
                 window.buttonClose = SceneKit.Button(loadout.transform, "Close", "X");
 
                 Prefabs();
+                services = ServiceWindows.Build(home.transform);
             }
 
             var installer = SceneKit.Installer<EnvironmentInstaller>();
@@ -92,9 +95,9 @@ namespace GamePlayer
             SceneContext context = SceneKit.Context(installer, SceneKit.Installer<EnvironmentAudioInstaller>());
             context.ScriptableObjectInstallers.Add(Resources.Load<EnvironmentSettingsInstaller>("ScriptableObject/Environment Settings"));
 
-            UiPrefab.Install(context, "04-Environment", new[] { home },
+            UiPrefab.Install(context, "04-Environment", new[] { home }, services.Concat(new[] {
                 UiPrefab.State(EnumState.MainMenu, EnumWindowBehavior.Replace, EnumWindowName.MainMenu),
-                UiPrefab.State(EnumState.Generic_Loadout, EnumWindowBehavior.None, EnumWindowName.Generic_Loadout));
+                UiPrefab.State(EnumState.Generic_Loadout, EnumWindowBehavior.None, EnumWindowName.Generic_Loadout) }).ToArray());
         }
 
         /// <summary>

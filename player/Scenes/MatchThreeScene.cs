@@ -1,3 +1,4 @@
+using System.Linq;
 using Fentaza.Dreamscapes;
 using Fentaza.Dreamscapes.UI;
 using UnityEngine;
@@ -40,6 +41,7 @@ namespace GamePlayer
             var goalObjects = ScriptableObject.CreateInstance<GoalObjectMapData>();
             var assets = ScriptableObject.CreateInstance<MatchThreeAssets>();
             GameObject ui;
+            UIState[] services;
             using (Engine.Prefabs())
             {
                 assets.gridPrefab = new GameObject("Grid", typeof(GridTile));
@@ -47,6 +49,7 @@ namespace GamePlayer
                 assets.tileSpawnerPrefab = new GameObject("Tile Spawner", typeof(TileSpawner));
                 goalPool.goalObjectPopPrefab = GoalPopPrefab(goalObjects);
                 ui = Windows();
+                services = ServiceWindows.Build(ui.transform);
             }
 
             var installer = SceneKit.Installer<MatchThreeSceneInstaller>();
@@ -76,11 +79,11 @@ namespace GamePlayer
             globalAssetInstaller.goalObjectMapData = ScriptableObject.CreateInstance<GoalSpriteMapData>();
             context.ScriptableObjectInstallers.AddRange(new ScriptableObjectInstaller[] { assetsInstaller, goalAssetInstaller, globalAssetInstaller });
 
-            UiPrefab.Install(context, "05-Match-Three", new[] { ui },
+            UiPrefab.Install(context, "05-Match-Three", new[] { ui }, services.Concat(new[] {
                 UiPrefab.State(EnumState.MatchThree_InGame, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_InGame),
                 UiPrefab.State(EnumState.MatchThree_OutOfMoves, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_OutOfMoves),
                 UiPrefab.State(EnumState.MatchThree_Result, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_Result),
-                UiPrefab.State(EnumState.MatchThree_Lose, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_Lose));
+                UiPrefab.State(EnumState.MatchThree_Lose, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_Lose) }).ToArray());
         }
 
         /// <summary>

@@ -8,9 +8,10 @@ namespace Fentaza.Dreamscapes
     /// Keeps named life counters (LifeModel) and brings each up to date with the time passed when
     /// it is read. The player's own lives are registered under string.Empty, from the player state
     /// and the economy config; that counter also has unlimited-life time, during which a loss
-    /// costs no life. Times are unix seconds.
+    /// costs no life. Times are unix seconds, from DateTimeUtility's clock; each frame brings every
+    /// counter up to date.
     /// </summary>
-    public class LifeSystem : IInitializable
+    public class LifeSystem : IInitializable, ITickable
     {
         public const string PlayerLifeId = "";
 
@@ -26,6 +27,14 @@ namespace Fentaza.Dreamscapes
             RegisterLifeModel(PlayerLifeId, new LifeModel(playerStateData.life, playerStateData.lifeLastChanged)
                 .WithConstant(maximum, gameEconomyConfig.miscRow.lifeRefreshSeconds, restoreRate: 1, demandThreshold: maximum)
                 .WithSaveAction((id, val) => playerStateDataMutator.SetLife(val), (id, val) => playerStateDataMutator.AddLife(val), null));
+        }
+
+        public void Tick()
+        {
+            foreach (LifeModel model in lifeModels.Values)
+            {
+                Restore(model);
+            }
         }
 
         /// <summary>

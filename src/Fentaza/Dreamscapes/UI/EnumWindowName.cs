@@ -22,6 +22,8 @@ namespace Fentaza.Dreamscapes.UI
         MatchThree_Quit,
         MatchThree_OutOfMoves,
         MatchThree_Result,
-        MatchThree_Lose
+        MatchThree_Lose,
+        Lives,
+        IAP_Shop
     }
 }

@@ -1,0 +1,46 @@
+using Fentaza.Dreamscapes.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GamePlayer
+{
+    /// <summary>
+    /// The windows the services open in the home and level scenes: the coin shop (IAP_Shop: Items made from a row
+    /// template with Name, Price and Discount, Restore, Close) and the lives window (Lives: a title, Shop and Close).
+    /// </summary>
+    public static class ServiceWindows
+    {
+        /// <summary>Builds the windows under parent (call inside Engine.Prefabs()) and returns their states.</summary>
+        public static UIState[] Build(Transform parent)
+        {
+            UIWindowBehaviour shop = UiPrefab.Window(parent, "Shop", EnumWindowName.IAP_Shop);
+            var controller = shop.gameObject.AddComponent<IAPShopViewController>();
+            controller.itemContainer = SceneKit.Child(shop.transform, "Items").transform;
+            controller.itemTemplate = SceneKit.Button(shop.transform, "ItemTemplate");
+            foreach (string part in new[] { "Name", "Price", "Discount" }) SceneKit.Text(controller.itemTemplate.transform, part, "");
+            controller.itemTemplate.gameObject.SetActive(false);
+            controller.buttonRestore = SceneKit.Button(shop.transform, "Restore", "Restore");
+            NavigationButton(shop.transform, "Close", EnumButtonBehavior.PopState, EnumState.None);
+
+            UIWindowBehaviour lives = UiPrefab.Window(parent, "Lives", EnumWindowName.Lives);
+            SceneKit.Text(lives.transform, "Title", "No lives left");
+            NavigationButton(lives.transform, "Shop", EnumButtonBehavior.GoToState, EnumState.IAP_Shop);
+            NavigationButton(lives.transform, "Close", EnumButtonBehavior.PopState, EnumState.None);
+
+            return new[]
+            {
+                UiPrefab.State(EnumState.IAP_Shop, EnumWindowBehavior.None, EnumWindowName.IAP_Shop),
+                UiPrefab.State(EnumState.Lives, EnumWindowBehavior.None, EnumWindowName.Lives),
+            };
+        }
+
+        static void NavigationButton(Transform parent, string name, EnumButtonBehavior behavior, EnumState target)
+        {
+            Button button = SceneKit.Button(parent, name, name == "Close" ? "X" : name);
+            var navigation = button.gameObject.AddComponent<UIButtonBehaviour>();
+            navigation.button = button;
+            navigation.stateTransitionBehavior = behavior;
+            navigation.targetState = target;
+        }
+    }
+}
