@@ -8,6 +8,11 @@ public abstract class AbstractAssetData : ScriptableObject, IGoalObject
 {
     [SerializeField] protected Sprite sprite;
 
+    /// <summary>
+    /// What stands for the kind on the board; a tile kind without one is made from the scene's tile prefab.
+    /// </summary>
+    public GameObject prefab;
+
     public virtual Sprite Sprite
     {
         get { return sprite; }

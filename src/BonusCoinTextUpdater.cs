@@ -2,7 +2,7 @@ using Fentaza.Dreamscapes;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
-using Fentaza.Dreamscapes.MatchThreeSignal;
+using static Fentaza.Dreamscapes.MatchThreeSignal;
 
 /// <summary>
 /// Spawns a flying coin for each bonus coin signal and adds each collected coin's value to the gold

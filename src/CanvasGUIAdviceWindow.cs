@@ -1,11 +1,11 @@
 using UnityEngine.UI;
 using UnityEngine;
 using Zenject;
-using Fentaza.Dreamscapes.GlobalSignal;
+using static Fentaza.Dreamscapes.GlobalSignal;
 using Fentaza.Dreamscapes.UI;
 using UnityEngine.Events;
 using Fentaza.Dreamscapes;
-using Fentaza.Dreamscapes.MatchThreeSignal;
+using static Fentaza.Dreamscapes.MatchThreeSignal;
 
 /// <summary>
 /// Offers a booster before play: USE when the player already owns some, otherwise BUY with coins.

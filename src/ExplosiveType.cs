@@ -4,5 +4,6 @@
 public enum ExplosiveType
 {
     AREA,
-    RAINBOW
+    RAINBOW,
+    STRIPE
 }

@@ -15,5 +15,8 @@ public enum GameState
     ON_PAUSE,
     ON_IDLE_0,
     FREE_CONTROL,
-    Run
+    /// <summary>
+    /// The board is the player's again.
+    /// </summary>
+    Run = ON_PLAYER_CHOOSE
 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using Fentaza.Dreamscapes;
-using Fentaza.Dreamscapes.MatchThreeSignal;
+using static Fentaza.Dreamscapes.MatchThreeSignal;
 using UnityEngine;
 using Zenject;
 using Random = UnityEngine.Random;

@@ -5,8 +5,8 @@ using Fentaza.Dreamscapes;
 
 /// <summary>
 /// A cell of the board. A cell without gridData is a hole: it holds nothing and tiles fall past it.
-/// An empty cell pulls the tile of the nearest cell above it, or is dealt one by the spawner of its
-/// column when it is the top cell.
+/// An empty cell pulls the tile of the nearest cell above it, or is dealt one by the spawner set on it
+/// (over the top cell of each column, or the far end of a teleporter).
 /// </summary>
 public class GridTile : MonoBehaviour
 {
@@ -17,9 +17,13 @@ public class GridTile : MonoBehaviour
     public GridEntityData gridData;
     public List<GridDecoration> gridDecorationList = new List<GridDecoration>();
     /// <summary>
-    /// Set by board elements that hold the cell's tile in place.
+    /// Set by board elements that hold the cell's tile in place: no other cell pulls it.
     /// </summary>
     public bool lockPull;
+    /// <summary>
+    /// Set on a cell that takes no tile in.
+    /// </summary>
+    public bool isNumb;
 
     private bool enablePull = true;
 
@@ -51,19 +55,19 @@ public class GridTile : MonoBehaviour
 
     /// <summary>
     /// A tile may move in or out of the cell; with needTile, the cell must also hold a tile that
-    /// can move.
+    /// can move, and with needMatchable one that matches.
     /// </summary>
-    public bool IsMoveAble(bool needTile = false)
+    public bool IsMoveAble(bool needTile = false, bool needMatchable = false)
     {
-        return !IsNone() && (!needTile || (HasTile() && tile.IsMoveable(false)));
+        return !IsNone() && (!needTile || (HasTile() && tile.IsMoveable(false))) && (!needMatchable || (HasTile() && tile.IsMatchable()));
     }
 
     /// <summary>
-    /// The cell's tile may be pulled into the cell below.
+    /// The cell's tile may leave the cell.
     /// </summary>
     public bool CanBePulled
     {
-        get { return HasTile() && !lockPull && !tile.pullLocked && tile.IsMoveable(false); }
+        get { return HasTile() && !tile.pullLocked && tile.IsMoveable(false); }
     }
 
     public bool HasDestroyableGridDecoration()
@@ -91,6 +95,18 @@ public class GridTile : MonoBehaviour
     {
         tile.SetCoordinate(column, row, true, false);
         SetTile(tile);
+    }
+
+    /// <summary>
+    /// Hands the cell's tile to the other cell, where it drops in from where it is.
+    /// </summary>
+    public void TeleportContentTo(GridTile target)
+    {
+        Tile moved = tile;
+        SetTile(null);
+        moved.transform.position = target.transform.position;
+        moved.SetCoordinate(target.column, target.row, false, true);
+        target.SetTile(moved);
     }
 
     public void SetEnablePull(bool enable)
@@ -127,7 +143,7 @@ public class GridTile : MonoBehaviour
     /// </summary>
     public void Refill()
     {
-        if (!IsNone() && !HasTile() && enablePull && !lockPull)
+        if (!IsNone() && !HasTile() && enablePull)
         {
             CheckOtherGrid();
         }
@@ -147,11 +163,7 @@ public class GridTile : MonoBehaviour
             return !enablePull || tile.IsMoving;
         }
         GridTile top = GetTopGrid();
-        if (lockPull)
-        {
-            return false;
-        }
-        return top == null ? gridInjectContainer._boardPool.GetSpawnerOnGrid(this) != null : IsValidToPull(top) || top.IsSettling();
+        return gridInjectContainer._boardPool.GetSpawnerOnGrid(this) != null || (top != null && (IsValidToPull(top) || top.IsSettling()));
     }
 
     protected virtual void CheckOtherGrid()
@@ -161,20 +173,20 @@ public class GridTile : MonoBehaviour
 
     protected virtual bool IsValidToPull(GridTile other)
     {
-        return other != null && !other.IsNone() && other.CanBePulled;
+        return other != null && !other.IsNone() && !other.lockPull && other.CanBePulled;
     }
 
     /// <summary>
-    /// Pulls the tile of the nearest cell above; the top cell asks its spawner instead.
+    /// Asks the cell's spawner for a tile, or else pulls the tile of the nearest cell above.
     /// </summary>
     protected bool CheckTopGrid()
     {
-        GridTile top = GetTopGrid();
-        if (top == null)
+        ITileSpawner spawner = gridInjectContainer._boardPool.GetSpawnerOnGrid(this);
+        if (spawner != null)
         {
-            ITileSpawner spawner = gridInjectContainer._boardPool.GetSpawnerOnGrid(this);
-            return spawner != null && spawner.RespawnTileForGrid(this);
+            return spawner.RespawnTileForGrid(this);
         }
+        GridTile top = GetTopGrid();
         if (!IsValidToPull(top))
         {
             return false;

@@ -33,6 +33,14 @@ public class LoseSystem
     }
 
     /// <summary>
+    /// The player left the level before its end.
+    /// </summary>
+    public void Quit()
+    {
+        Lose(MatchThreeSignal.EndPlaySignal.EndPlaySource.QUIT);
+    }
+
+    /// <summary>
     /// The player declined to play on.
     /// </summary>
     public void SurrenderPlayOn()
@@ -47,6 +55,9 @@ public class LoseSystem
         _gameController.ChangeGameState(GameState.ON_LOSE);
         _playerLoseSignal.Fire();
         _endPlaySignal.Fire(source);
-        _uiEvent.TriggerChangeActiveState(EnumButtonBehavior.GoToState, EnumState.MatchThree_Lose);
+        if (source != MatchThreeSignal.EndPlaySignal.EndPlaySource.QUIT)
+        {
+            _uiEvent.TriggerChangeActiveState(EnumButtonBehavior.GoToState, EnumState.MatchThree_Lose);
+        }
     }
 }

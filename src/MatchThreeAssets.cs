@@ -14,6 +14,8 @@ public class MatchThreeAssets : ScriptableObject
     public GameObject tileSpawnerPrefab;
     public List<ExplosiveData> explosives = new List<ExplosiveData>();
     public GameObject particleSelectionPrefab;
+    public GameObject particleGridGlowPrefab;
+    public BorderData borderData;
     public int particleSelectionInitPoolSize = 2;
 
     /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using Fentaza.Dreamscapes;
-using Fentaza.Dreamscapes.MatchThreeSignal;
+using static Fentaza.Dreamscapes.MatchThreeSignal;
 using UnityEngine;
 using Zenject;
 

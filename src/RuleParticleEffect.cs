@@ -1,5 +1,5 @@
 using System.Collections;
-using Fentaza.Dreamscapes.AnalyticsConst;
+using static Fentaza.Dreamscapes.AnalyticsConst;
 using Fentaza.Dreamscapes.Audio;
 using UnityEngine;
 using Zenject;

@@ -15,6 +15,28 @@ public class SolutionCheckerSystem
     public bool solutionHasExplosion;
 
     /// <summary>
+    /// The bombs the matches being cleared make, put on the board once the matches are gone.
+    /// </summary>
+    public List<SmartBomb> pendingSmartBombList = new List<SmartBomb>();
+
+    /// <summary>
+    /// Clears each pending bomb's tile and puts the bomb in its cell, unless a blast took the tile first.
+    /// </summary>
+    public void RecreatePendingSmartBomb()
+    {
+        foreach (SmartBomb bomb in pendingSmartBombList)
+        {
+            Tile chosen = bomb.chosenTile;
+            if (chosen.grid != null && !chosen.isExploded && chosen.grid.tile == chosen)
+            {
+                chosen.Despawn(null, true);
+                chosen.TurnToNewExplosive(bomb.explosiveData, bomb).FireBombSpawnedEvent();
+            }
+        }
+        pendingSmartBombList.Clear();
+    }
+
+    /// <summary>
     /// The tile whose match is largest, or null when no tile matches.
     /// </summary>
     public Tile GetBestTile()

@@ -15,9 +15,10 @@ public class Tile : EntityBehaviour
     [Inject] protected BoardPool _boardPool;
     [Inject] protected TileSpawnerSystem _tileSpawnerSystem;
     [Inject(Id = "DynamicPoolExplosion")] protected DynamicPoolManager _dynamicPoolManager;
+    [Inject] protected MatchThreeAssets _matchThreeAssets;
     [Inject] private GoalObjectPool _goalObjectPool;
     [Inject] private GoalObjectSignal _goalObjectSignal;
-    [Inject] private MatchThreeSignal.TileDespawnedSignal _tileDespawnedSignal;
+    [Inject] protected MatchThreeSignal.TileDespawnedSignal _tileDespawnedSignal;
 
     public SpriteRenderer spriteRenderer;
     public TileFrameAnimator tileFrameAnimator;
@@ -41,7 +42,18 @@ public class Tile : EntityBehaviour
 
     public GridTile grid { get; private set; }
 
-    public TileData tileData
+    /// <summary>
+    /// The kind the tile matches and counts as; a bomb's is its colour.
+    /// </summary>
+    public virtual TileData tileData
+    {
+        get { return Kind; }
+    }
+
+    /// <summary>
+    /// The kind the tile was made as, which the board's counts follow.
+    /// </summary>
+    protected TileData Kind
     {
         get { return entityBehaviourData != null ? entityBehaviourData.entityData as TileData : null; }
     }
@@ -94,9 +106,9 @@ public class Tile : EntityBehaviour
     /// <summary>
     /// Turns the tile into another kind where it stands, keeping the board's counts right.
     /// </summary>
-    public void SetTileData(TileData td)
+    public virtual void SetTileData(TileData td)
     {
-        _boardPool.AddTileOnBoardCount(tileData, -1);
+        _boardPool.AddTileOnBoardCount(Kind, -1);
         entityBehaviourData.entityData = td;
         _boardPool.AddTileOnBoardCount(td, 1);
         RefreshColorTile();
@@ -106,7 +118,7 @@ public class Tile : EntityBehaviour
     {
         if (spriteRenderer != null && entityBehaviourData != null)
         {
-            spriteRenderer.sprite = entityBehaviourData.Sprite;
+            spriteRenderer.sprite = tileData != Kind ? tileData.Sprite : entityBehaviourData.Sprite;
         }
     }
 
@@ -182,6 +194,10 @@ public class Tile : EntityBehaviour
             {
                 tileFrameAnimator.Drop();
             }
+            if (grid != null)
+            {
+                grid.AssignTile(this);
+            }
         }
     }
 
@@ -227,11 +243,11 @@ public class Tile : EntityBehaviour
     }
 
     /// <summary>
-    /// Kinds that never match break when a match is made next to them.
+    /// Kinds that never match break when a match is made next to them, unless nothing but their element clears them.
     /// </summary>
     public bool IsDestroyByAdjacent()
     {
-        return tileData != null && !tileData.matchable;
+        return tileData != null && !tileData.matchable && !tileData.immortal;
     }
 
     /// <summary>
@@ -312,13 +328,14 @@ public class Tile : EntityBehaviour
     }
 
     /// <summary>
-    /// Takes the tile off the board: a decoration takes the hit instead unless force is set. The
-    /// tile counts for the goals at once (its goal panel redraws when the goal pop reaches it),
-    /// leaves its cell, and goes back to the pool when its match animation ends. Unless selfOnly, neighbours that break by an adjacent match break too.
+    /// Takes the tile off the board: a decoration takes the hit instead unless force is set, and an immortal kind
+    /// stays. The tile counts for the goals at once (its goal panel redraws when the goal pop reaches it), leaves its
+    /// cell, and goes back to the pool when its match animation ends. Unless selfOnly, neighbours that break by an
+    /// adjacent match break too.
     /// </summary>
     public virtual void Despawn(TileEntityData despawner, bool selfOnly, bool force = false, bool disappear = true, NeighbourDirection matchDirection = NeighbourDirection.SELF, Tile swapPair = null)
     {
-        if (grid == null || isExploded)
+        if (grid == null || isExploded || tileData.immortal)
         {
             return;
         }
@@ -328,10 +345,17 @@ public class Tile : EntityBehaviour
             if (decoration.Despawn(despawner))
             {
                 tileDecorations.Remove(decoration);
+                _goalObjectPool.Respawn(transform, decoration.tileDecorationData);
+                RefreshDecoration();
             }
             return;
         }
         isExploded = true;
+        Leave(despawner, selfOnly, disappear);
+    }
+
+    protected void Leave(TileEntityData despawner, bool selfOnly, bool disappear)
+    {
         grid.SetTile(null);
         grid.Despawn(false);
         _goalObjectPool.Respawn(transform, tileData);
@@ -359,6 +383,65 @@ public class Tile : EntityBehaviour
     }
 
     /// <summary>
+    /// Takes off the board a kind that nothing else clears (a clover reaching its receiver, a tile leaving by an
+    /// exit), counting it for the goals.
+    /// </summary>
+    public void ForceDespawnImmortal(bool disappear = false)
+    {
+        isExploded = true;
+        _goalObjectPool.Respawn(transform, tileData);
+        _goalObjectSignal.Fire(tileData);
+        _tileDespawnedSignal.Fire(this, null);
+        RealDisappear(disappear, true);
+    }
+
+    /// <summary>
+    /// Leaves the board at once, with no goal counted (a bomb taken up by a combo, a rainbow when its blast is over).
+    /// </summary>
+    public void Disappear(bool disappear = true, bool fromDespawned = true)
+    {
+        isExploded = true;
+        RealDisappear(disappear, fromDespawned);
+    }
+
+    /// <summary>
+    /// Sets the tile off; only bombs blow up.
+    /// </summary>
+    public virtual void Explode(TileEntityData despawner, Tile swapPair, GridTile targetGrid)
+    {
+        foreach (ExplosionRadius radius in GetBaseBombRadius())
+        {
+            radius.Explode((ExplosiveTile)this, targetGrid ?? grid, swapPair);
+        }
+    }
+
+    /// <summary>
+    /// The blasts the tile sets off, made ready from the explosion pool.
+    /// </summary>
+    public virtual List<ExplosionRadius> GetBaseBombRadius()
+    {
+        return new List<ExplosionRadius>();
+    }
+
+    protected virtual void ReadjustDecorationsSortingIndex()
+    {
+        int index = IsUseFrame() ? tileFrameAnimator.GetSortingIndex() : GetSpriteRendererSortingIndex();
+        foreach (TileDecoration decoration in tileDecorations)
+        {
+            decoration.SetSortingLayer(index + 1);
+        }
+    }
+
+    /// <summary>
+    /// Lays the decorations over the tile; one that hides the tile hides its look.
+    /// </summary>
+    public virtual void RefreshDecoration()
+    {
+        ReadjustDecorationsSortingIndex();
+        spriteRenderer.enabled = !tileDecorations.Exists(decoration => decoration.tileDecorationData.hideTile);
+    }
+
+    /// <summary>
     /// The end of the match animation: the explosion effect, then back to the pool.
     /// </summary>
     public void RealDisappear(bool disappear, bool fromDespawned)
@@ -379,9 +462,35 @@ public class Tile : EntityBehaviour
         {
             grid.SetTile(null);
         }
-        _boardPool.AddTileOnBoardCount(tileData, -1);
+        _boardPool.AddTileOnBoardCount(Kind, -1);
         grid = null;
         _grids.DestroyTile(this);
+    }
+
+    /// <summary>
+    /// Puts a bomb of the scene's bomb kinds (by index) in this tile's cell, in this tile's colour.
+    /// </summary>
+    public ExplosiveTile TurnToExplosiveIndex(int index)
+    {
+        return TurnToNewExplosive(_matchThreeAssets.explosives[index], new SmartBomb { chosenTile = this });
+    }
+
+    /// <summary>
+    /// Puts a bomb of the kind in this tile's cell: a stripe across the line of the match, in the colour of the
+    /// smart bomb's tile.
+    /// </summary>
+    public ExplosiveTile TurnToNewExplosive(ExplosiveData explosiveData, SmartBomb sb)
+    {
+        ExplosiveTile bomb = (ExplosiveTile)ChangeToTile(explosiveData);
+        if (bomb is StripeExplosiveTile)
+        {
+            ((StripeExplosiveTile)bomb).SetDirection(sb);
+        }
+        else
+        {
+            bomb.SetColorTile(sb.chosenTile.tileData);
+        }
+        return bomb;
     }
 
     /// <summary>

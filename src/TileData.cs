@@ -8,6 +8,10 @@ using UnityEngine;
 public class TileData : AbstractAssetData
 {
     public bool matchable = true;
+    /// <summary>
+    /// Neither matches nor blasts clear it, only the element it is brought to (ForceDespawnImmortal).
+    /// </summary>
+    public bool immortal;
     public GameObject matchExplosionPrefab;
 
     public string TileId

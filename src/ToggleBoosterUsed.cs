@@ -2,7 +2,8 @@ using Zenject;
 using UnityEngine;
 using UnityEngine.Events;
 using Fentaza;
-using Fentaza.Dreamscapes.GlobalSignal;
+using Fentaza.Dreamscapes;
+using static Fentaza.Dreamscapes.GlobalSignal;
 
 /// <summary>
 /// Turns the booster signal into UnityEvents: any booster other than NONE means activated, NONE

@@ -10,9 +10,9 @@ namespace Fentaza.Dreamscapes
 
         public enum CoinSource { }
 
-        public enum CoinUsageGoal { ADD_MOVE, CHANGE_DECORATION }
+        public enum CoinUsageGoal { ADD_MOVE, CHANGE_DECORATION, IN_GAME_BOOSTER, PRE_GAME_BOOSTER }
 
-        public enum IAPSource { ADD_MOVE, CHANGE_DECORATION }
+        public enum IAPSource { ADD_MOVE, CHANGE_DECORATION, IN_GAME_BOOSTER, PRE_GAME_BOOSTER }
 
         public enum IAPOfferType { OFFER_VIEW, OFFER_REJECTED }
 
@@ -22,7 +22,7 @@ namespace Fentaza.Dreamscapes
 
         public enum BombType { }
 
-        public enum BombSource { BONUS_RULE }
+        public enum BombSource { BONUS_RULE, CLOWN }
 
         public enum AddBonusMoveSource { }
 

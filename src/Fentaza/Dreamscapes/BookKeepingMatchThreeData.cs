@@ -27,6 +27,10 @@ namespace Fentaza.Dreamscapes
         public int loseCount;
         public int playOnCount;
         public bool isUsingPlayOnRewardedAds;
+        /// <summary>
+        /// The bonus coins collected so far after the level was won.
+        /// </summary>
+        public int bonusBombGold;
 
         /// <summary>
         /// How many goal items are still to collect, over all goals.
@@ -51,6 +55,18 @@ namespace Fentaza.Dreamscapes
             onInGameBooster = false;
             loseCount = 0;
             playOnCount = 0;
+            bonusBombGold = 0;
+        }
+
+        /// <summary>
+        /// Counts a collected bonus coin; only a won level pays them.
+        /// </summary>
+        public void TryToAddBonusBombGoldText(int coin, GameState gameState)
+        {
+            if (Win)
+            {
+                bonusBombGold += coin;
+            }
         }
     }
 }

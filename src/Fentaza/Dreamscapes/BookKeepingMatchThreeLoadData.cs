@@ -6,5 +6,9 @@ namespace Fentaza.Dreamscapes
     public class BookKeepingMatchThreeLoadData
     {
         public LoadoutData currentLoadoutData;
+        /// <summary>
+        /// The periodic challenge being played, or null for the player's own levels.
+        /// </summary>
+        public string currentStateId;
     }
 }

@@ -6,5 +6,9 @@ namespace Fentaza.Dreamscapes
     [System.Serializable]
     public class GridEntityData : EntityBehaviourData
     {
+        /// <summary>
+        /// The board's frame draws its outer corners at this cell.
+        /// </summary>
+        public bool isBordered = true;
     }
 }

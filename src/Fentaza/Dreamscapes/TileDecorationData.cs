@@ -19,6 +19,7 @@ namespace Fentaza.Dreamscapes
         }
 
         public bool destroyableByExplosive = true;
+        public bool hideTile;
         public RuntimeAnimatorController tileDecorationAnimator;
         /// <summary>
         /// Entry hp - 1 is the look with hp points left.
