@@ -49,6 +49,8 @@ namespace GamePlayer
                 Engine.RegisterPrefab("ProjectContext", context.gameObject);
             }
             ProjectContext.Instance.ToString();
+            SRDebug.Init();
+            SRDebug.Instance.AddOptionContainer(SROptions.Current);
             SceneManager.LoadScene("01-Disclaimer");
             Engine.Frame();
         }

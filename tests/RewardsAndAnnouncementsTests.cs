@@ -1,0 +1,239 @@
+using System;
+using System.IO;
+using System.Linq;
+using Fentaza.Dreamscapes;
+using Fentaza.Dreamscapes.UI;
+using GamePlayer;
+using UniRx;
+using UnityEngine;
+using Xunit;
+using Zenject;
+
+namespace Game.Tests
+{
+    /// <summary>J28–J31: daily reward and deal, win streak, win level and periodic challenges; announcements; cheats and
+    /// crash reports; image downloads; the rules under them.</summary>
+    public class RewardsAndAnnouncementsTests
+    {
+        const string Panel = "SRDebugger/Panel";
+        const string AnnouncementHost = "assets.studio.example/game/production/announcements";
+
+        static T Resolve<T>() { return ProjectContext.Instance.Container.Resolve<T>(); }
+
+        static PlayerStateData Player() { return Resolve<PlayerStateData>(); }
+
+        static int Today() { return Resolve<BookKeepingAnalyticsData>().GetDayCount(DateTimeUtility.GetUtcNow()); }
+
+        static void End(MatchThreeSignal.EndPlaySignal.EndPlaySource source, int times = 1)
+        {
+            for (int i = 0; i < times; i++) Resolve<MatchThreeSignal.EndPlaySignal>().Fire(source);
+        }
+
+        [Fact]
+        public void DailyRewardIsGrantedOnceADayInTurnAndAClaimBeforeTheLastFails()
+        {
+            using (new PlayerHarness().Boot())
+            {
+                var service = Resolve<DailyRewardService>();
+                var day = new DateTime(2030, 5, 1);
+                DailyRewardResultData result = null;
+                Exception error = null;
+                Action claim = () => service.CustomClaimDailyReward(day, r => result = r, e => error = e);
+
+                claim();
+                Assert.Equal(1, result.claimNumber);
+                Assert.Same(result, Resolve<BookKeepingDailyRewardData>().unseenDailyRewardResultData);
+                Assert.Equal(50, (int)Player().coin.Value);
+                claim();
+                Assert.Null(result);
+                Assert.Equal(50, (int)Player().coin.Value);
+
+                day = day.AddDays(-1);
+                claim();
+                Assert.Contains("before the last claim", error.Message);
+                day = day.AddDays(2);
+                claim();
+                day = day.AddDays(1);
+                claim();
+                Assert.Equal(3, result.claimNumber);
+                Assert.Equal(150, (int)Player().coin.Value);
+                Assert.Equal(3600d, (double)Player().unlimitedLifeRemainingTime.Value, 0);
+            }
+        }
+
+        [Fact]
+        public void DailyDealIsOnePackADayThatCanBeBoughtOnce()
+        {
+            using (new PlayerHarness().Boot())
+            {
+                var service = Resolve<DailyDealService>();
+                var deals = Resolve<BookKeepingDailyDealData>();
+                Assert.False(deals.IsLevelValidForDailyDeal);
+                DailyDealData deal = null;
+                service.GetDailyDeal(d => deal = d, e => throw e);
+                Assert.Equal("com.studio.game.lives_pack", deal.item.IapID);
+                Assert.True(deals.IsDailyDealValid);
+
+                Resolve<GlobalSignal.PurchaseDailyDealSignal>().Fire(deal);
+                Assert.True(deals.IsAllDealPurchased);
+                Assert.False(deals.IsDailyDealValid);
+                service.GetDailyDeal(d => Assert.Same(deal, d), e => throw e);
+                Assert.False(deals.IsDailyDealValid);
+
+                service.GetCustomDailyDeal(d => Assert.False(d.isPurchased), e => throw e);
+                Assert.True(deals.IsDailyDealValid);
+            }
+        }
+
+        [Fact]
+        public void WinStreakAndWinLevelTiersAreRewardedOncePerEvent()
+        {
+            using (new PlayerHarness().Boot())
+            {
+                var streak = Resolve<GlobalWinStreakRewardSystem>();
+                var gown = Resolve<GlobalWinLevelRewardSystem>();
+                End(MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN, 2);
+                Assert.False(streak.IsWinStreakRewardForCurrentWinStreak());
+                End(MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN);
+                Assert.True(streak.IsWinStreakRewardForCurrentWinStreak());
+                Assert.Equal(3, streak.GetCurrentWinStreakRewardActionData().winStreakData[0].winStreakCount);
+                Assert.Equal(100 + 200, (int)Player().coin.Value);
+
+                End(MatchThreeSignal.EndPlaySignal.EndPlaySource.LOSE);
+                Assert.Equal(0, (int)Player().playerWinStreakCount.Value);
+                End(MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN, 3);
+                Assert.Equal(300, (int)Player().coin.Value);
+                Assert.True(gown.IsWinLevelCountCompleted());
+                Assert.Equal(3600d, (double)Player().unlimitedLifeRemainingTime.Value, 0);
+                Assert.Equal("gown-event", (string)Player().playerGownWinLevelLastClearedEventId.Value);
+
+                End(MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN);
+                Assert.Equal(6, (int)Player().playerGownWinLevelCount.Value);
+            }
+        }
+
+        [Fact]
+        public void PeriodicChallengeKeepsItsWidgetUntilTheCheatExpiresIt()
+        {
+            using (var game = new PlayerHarness().Boot())
+            {
+                var challenges = Resolve<PeriodicChallengeSystem>();
+                var load = Resolve<BookKeepingLoadData>();
+                Assert.Single(challenges.periodicChallengeData);
+                Assert.Equal(2099, load.widgetPeriodicChallengeList.Single().endDate.Year);
+
+                game.Run("click SRDebugger/Trigger", "click " + Panel + "/Service/Set Periodic Challenge Expired", "frames 1");
+                challenges.CheckPeriodicChallengeWidget();
+                Assert.Empty(challenges.periodicChallengeData);
+                Assert.Empty(load.widgetPeriodicChallengeList);
+                Assert.Equal(2, challenges.expiryPeriodicChallengeData.Value.periodicChallengeData.MaxLevel);
+            }
+        }
+
+        [Fact]
+        public void AnnouncementsFromTheWebServerWaitForTheHomeScreenUnlessHiddenAndEventsGoToTheirSystems()
+        {
+            using (var game = new PlayerHarness().Boot())
+            {
+                Assert.Contains("Announcement: spring-challenge loaded (100", game.Output);
+                var load = Resolve<BookKeepingLoadData>();
+                Assert.Equal(new[] { "news", "coin-offer" }, load.announcements.Select(a => a.GetId()));
+                Assert.Equal("welcome", load.localAnnouncements.Single().GetId());
+                Assert.Equal(6, load.gownEventData.TopWinLevel);
+                Assert.NotNull(load.winStreakEventData);
+
+                load.ApplyAnnouncement();
+                Assert.Equal("New areas", load.currentAnnouncement.Value.GetLocalizedTitle());
+                load.DequeueAnnouncement();
+                load.DequeueAnnouncement();
+                load.ApplyAnnouncement();
+                Assert.Null(load.currentAnnouncement.Value);
+
+                Resolve<PlayerDataManager>().Announcement_SaveDontShowDay("news", Today());
+                Resolve<PlayerDataManager>().SaveLocalAnnouncementEncountered("welcome");
+                game.Boot();
+                load = Resolve<BookKeepingLoadData>();
+                Assert.Equal("coin-offer", load.announcements.Single().GetId());
+                Assert.False(load.IsLocalAnnouncementDataExists);
+            }
+        }
+
+        [Fact]
+        public void AnAnnouncementThatCannotBeLoadedIsReportedAndTheOthersStillCome()
+        {
+            string webRoot = Engine.WebRoot;
+            string server = Path.Combine(Path.GetTempPath(), "game-web-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                Directory.CreateDirectory(Path.Combine(server, AnnouncementHost, "data"));
+                File.WriteAllText(Path.Combine(server, AnnouncementHost, "manifest.json"), "[\"gone\", \"news\", \"broken\"]");
+                File.Copy(Path.Combine(webRoot, AnnouncementHost, "data", "news.json"), Path.Combine(server, AnnouncementHost, "data", "news.json"));
+                File.WriteAllText(Path.Combine(server, AnnouncementHost, "data", "broken.json"), "{ \"id\": \"broken\" }");
+                Engine.WebRoot = server;
+                using (var game = new PlayerHarness().Boot())
+                {
+                    Assert.Equal(new[] { "Announcement: gone: 404 Not Found", "Announcement: broken: Object reference not set to an instance of an object." }, Engine.Errors);
+                    Assert.Equal("news", Resolve<BookKeepingLoadData>().announcements.Single().GetId());
+                    Assert.Contains("Announcement: done", game.Output);
+                }
+            }
+            finally
+            {
+                Engine.WebRoot = webRoot;
+                Directory.Delete(server, true);
+            }
+        }
+
+        [Fact]
+        public void CheatPanelButtonsChangeCoinsLivesBoostersAndLevelAndCrashReportsStart()
+        {
+            using (var game = new PlayerHarness().Boot())
+            {
+                game.Run("click SRDebugger/Trigger");
+                game.Run("click " + Panel + "/Cheat Variables/Coin/Up", "click " + Panel + "/Cheat/Add Coin");
+                game.Run("click " + Panel + "/Cheat Variables/Life/Down", "click " + Panel + "/Cheat/Add Life");
+                game.Run("click " + Panel + "/Cheat Variables/Level/Up", "click " + Panel + "/Cheat Variables/Level/Up", "click " + Panel + "/Cheat/Set Level");
+                game.Run("click " + Panel + "/Booster Variables/Magic Wand/Up", "click " + Panel + "/Booster/Add Magic Wand");
+                Assert.Contains("Coin \"100000\"", game.Run("show " + Panel + "/Cheat Variables"));
+                Assert.Equal(100000, (int)Player().coin.Value);
+                Assert.Equal(9, (int)Player().life.Value);
+                Assert.Equal(3, (int)Player().level.Value);
+                Assert.Equal(1, Resolve<PlayerBoosterDataMutator>().GetBoosterAmount(BoosterType.SHOVEL));
+                Assert.True(Resolve<PlayerBoosterDataMutator>().IsBoosterUnlock(BoosterType.SHOVEL));
+                Assert.Contains("Ads Result FINISHED", game.Run("click " + Panel + "/Service/Show Forced Ads"));
+
+                game.Run("click " + Panel + "/Match 3/Reshuffle");
+                Assert.Empty(Engine.Errors);
+
+                Assert.NotNull(GamePlayer.Player.Find("ProjectContext/Bugsnag GO").GetComponent<Bugsnag>());
+                Assert.Equal(Bugsnag.LogSeverity.Error, Bugsnag.NotifyLevel);
+            }
+        }
+
+        [Fact]
+        public void ImageDownloaderFetchesOnceThenReadsItsCacheAndAMissingImageFails()
+        {
+            using (var game = new PlayerHarness().Boot())
+            {
+                var downloader = Resolve<ImageDownloader>();
+                string source = Path.Combine(game.DataDir, "source.png");
+                File.Copy(Path.Combine(Engine.WebRoot, AnnouncementHost, "images", "news.png"), source);
+                string url = new Uri(source).AbsoluteUri;
+
+                Texture2D texture = null;
+                downloader.LoadTextureFromCacheOrDownload(url).Subscribe(t => texture = t);
+                Assert.Equal(4, texture.width);
+                Assert.Contains("Success saving texture to disk", game.Output);
+                File.Delete(source);
+                Sprite sprite = null;
+                downloader.LoadSpriteFromCacheOrDownload(url).Subscribe(s => sprite = s);
+                Assert.Equal(2, sprite.texture.height);
+                Assert.Contains("Texture found in disk", game.Output);
+
+                Exception error = null;
+                downloader.LoadTextureFromCacheOrDownload("https://" + AnnouncementHost + "/images/gone.png").Subscribe(t => { }, e => error = e);
+                Assert.Equal("404 Not Found", error.Message);
+            }
+        }
+    }
+}
