@@ -34,6 +34,28 @@ namespace GamePlayer
             };
         }
 
+        /// <summary>
+        /// Builds the home's level download windows under parent (call inside Engine.Prefabs()): LevelDownloading (the
+        /// ProgressBar slider and the Info text) and LevelDownloading_Failed (a message and OK); returns their states.
+        /// </summary>
+        public static UIState[] LevelDownload(Transform parent)
+        {
+            UIWindowBehaviour downloading = UiPrefab.Window(parent, "LevelDownloading", EnumWindowName.LevelDownloading);
+            var progress = downloading.gameObject.AddComponent<DownloadingLevelsViewController>();
+            SceneKit.Set(progress, "progressBar", SceneKit.Child(downloading.transform, "ProgressBar").AddComponent<Slider>());
+            SceneKit.Set(progress, "textInfo", SceneKit.Text(downloading.transform, "Info", ""));
+
+            UIWindowBehaviour failed = UiPrefab.Window(parent, "LevelDownloadingFailed", EnumWindowName.LevelDownloading_Failed);
+            SceneKit.Text(failed.transform, "Message", "The new levels could not be downloaded.");
+            SceneKit.Set(failed.gameObject.AddComponent<DownlaadingLevelsFailedWindowViewController>(), "okButton", SceneKit.Button(failed.transform, "OK", "OK"));
+
+            return new[]
+            {
+                UiPrefab.State(EnumState.LevelDownloading, EnumWindowBehavior.None, EnumWindowName.LevelDownloading),
+                UiPrefab.State(EnumState.LevelDownloading_Failed, EnumWindowBehavior.None, EnumWindowName.LevelDownloading_Failed),
+            };
+        }
+
         static void NavigationButton(Transform parent, string name, EnumButtonBehavior behavior, EnumState target)
         {
             Button button = SceneKit.Button(parent, name, name == "Close" ? "X" : name);

@@ -3,7 +3,7 @@ using static InitialLoadSignal.PatchSystemSignal;
 
 /// <summary>
 /// Declares the patch system's signals (start, progress, success, error and end of the level and asset download),
-/// which the download windows listen to.
+/// which the download windows listen to, and binds the level download.
 /// </summary>
 public static class PatchSystemInstaller
 {
@@ -14,5 +14,6 @@ public static class PatchSystemInstaller
         container.DeclareSignal<ConfigStream_Success_Signal>();
         container.DeclareSignal<ConfigStream_Error_Signal>();
         container.DeclareSignal<ConfigStream_End_Signal>();
+        container.BindInterfacesAndSelfTo<LevelPatchDownloader>().AsSingle();
     }
 }

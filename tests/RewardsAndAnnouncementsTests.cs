@@ -235,5 +235,46 @@ namespace Game.Tests
                 Assert.Equal("404 Not Found", error.Message);
             }
         }
+
+        [Fact]
+        public void NewLevelsDownloadShowingTheirProgressAndAFailedDownloadShowsTheFailedWindowWhoseOkGoesOn()
+        {
+            const string Home = "SceneContext/UI(Clone)/Home(Clone)";
+            using (var game = new PlayerHarness().Boot())
+            {
+                Resolve<PlayerStateDataMutator>().SetLevel(4);
+                ServicesTests.GoHome(game);
+                Assert.Contains("Info \"Level 4 (1/1)\"", game.Run("show " + Home + "/LevelDownloading"));
+                Assert.Equal(1f, GamePlayer.Player.Find(Home + "/LevelDownloading/ProgressBar").GetComponent<UnityEngine.UI.Slider>().value);
+                Assert.Equal(4, Resolve<BookKeepingLoadData>().levelDataManifestContainer.Count);
+                Assert.Equal(EnumState.MainMenu, UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name);
+                game.Boot();
+                Assert.Equal(15, Resolve<LevelGoalModelLoader>().GetLevelFromLevelNumber(4).levelContentData.moveLimit);
+            }
+
+            string webRoot = Engine.WebRoot;
+            string server = Path.Combine(Path.GetTempPath(), "game-web-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(server, "assets.studio.example"));
+            try
+            {
+                Engine.WebRoot = server;
+                using (var game = new PlayerHarness().Boot())
+                {
+                    Resolve<PlayerStateDataMutator>().SetLevel(4);
+                    ServicesTests.GoHome(game);
+                    game.Run("frames 60");
+                    Assert.Equal(EnumState.LevelDownloading_Failed, UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name);
+                    Assert.Contains("Level download failed: 404 Not Found", game.Output);
+                    game.Run("click " + Home + "/LevelDownloadingFailed/OK", "frames 60");
+                    Assert.Equal(EnumState.MainMenu, UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name);
+                    Assert.Equal(3, Resolve<BookKeepingLoadData>().levelDataManifestContainer.Count);
+                }
+            }
+            finally
+            {
+                Engine.WebRoot = webRoot;
+                Directory.Delete(server, true);
+            }
+        }
     }
 }

@@ -29,7 +29,7 @@ namespace Game.Tests
         static PlayerStateData Player() { return Resolve<PlayerStateData>(); }
 
         /// <summary>Splash Play, skip the intro, through the loading screen home.</summary>
-        static void GoHome(PlayerHarness game)
+        internal static void GoHome(PlayerHarness game)
         {
             game.Run("frames 5", "click SceneContext/UI(Clone)/Splash(Clone)/MainMenu/Play", "frames 30", "key Escape", "frames 150");
             Assert.Equal("04-Environment", SceneManager.GetActiveScene().name);

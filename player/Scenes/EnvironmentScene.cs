@@ -79,7 +79,7 @@ namespace GamePlayer
                 window.buttonClose = SceneKit.Button(loadout.transform, "Close", "X");
 
                 Prefabs();
-                services = ServiceWindows.Build(home.transform);
+                services = ServiceWindows.Build(home.transform).Concat(ServiceWindows.LevelDownload(home.transform)).ToArray();
             }
 
             var installer = SceneKit.Installer<EnvironmentInstaller>();

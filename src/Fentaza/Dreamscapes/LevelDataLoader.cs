@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using Newtonsoft.Json;
 using UnityEngine;
 using Zenject;
@@ -6,8 +7,9 @@ using Zenject;
 namespace Fentaza.Dreamscapes
 {
     /// <summary>
-    /// Loads the level manifest, the ids of the levels in play order, into BookKeepingLoadData;
-    /// without one the levels are taken by number.
+    /// Loads the level manifest, the ids of the levels in play order, into BookKeepingLoadData: the
+    /// downloaded one (LevelPatchDownloader) before the one that comes with the game; without one the
+    /// levels are taken by number.
     /// </summary>
     public class LevelDataLoader : IInitializable
     {
@@ -17,10 +19,11 @@ namespace Fentaza.Dreamscapes
 
         public void Initialize()
         {
-            TextAsset manifest = Resources.Load<TextAsset>(MANIFEST);
+            string downloaded = Path.Combine(LevelPatchDownloader.LevelFolder, "manifest.json");
+            string manifest = File.Exists(downloaded) ? File.ReadAllText(downloaded) : Resources.Load<TextAsset>(MANIFEST)?.text;
             if (manifest != null)
             {
-                bookKeepingLoadData.levelDataManifestContainer = JsonConvert.DeserializeObject<List<LevelDataManifestModel>>(manifest.text);
+                bookKeepingLoadData.levelDataManifestContainer = JsonConvert.DeserializeObject<List<LevelDataManifestModel>>(manifest);
             }
         }
     }

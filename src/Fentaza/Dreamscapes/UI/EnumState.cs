@@ -44,6 +44,8 @@ namespace Fentaza.Dreamscapes.UI
         PeriodicChallengeMenu,
         WinLevel_Info,
         WinStreak_Info,
-        Cloud_Save_Synchronization
+        Cloud_Save_Synchronization,
+        LevelDownloading,
+        LevelDownloading_Failed
     }
 }

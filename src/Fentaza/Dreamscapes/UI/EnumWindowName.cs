@@ -24,6 +24,8 @@ namespace Fentaza.Dreamscapes.UI
         MatchThree_Result,
         MatchThree_Lose,
         Lives,
-        IAP_Shop
+        IAP_Shop,
+        LevelDownloading,
+        LevelDownloading_Failed
     }
 }
