@@ -207,6 +207,9 @@ namespace GamePlayer
         static void Show(GameObject go, int depth)
         {
             if (!go.activeInHierarchy) return;
+            // A sprite that is not drawn (a board frame piece the cell does not need) is left out.
+            var drawn = go.GetComponent<SpriteRenderer>();
+            if (drawn != null && !drawn.enabled && go.transform.childCount == 0) return;
             string line = new string(' ', depth * 2) + go.name;
             Transform parent = go.transform.parent;
             if (parent != null)

@@ -56,7 +56,7 @@ namespace GamePlayer
             };
         }
 
-        static void NavigationButton(Transform parent, string name, EnumButtonBehavior behavior, EnumState target)
+        internal static void NavigationButton(Transform parent, string name, EnumButtonBehavior behavior, EnumState target)
         {
             Button button = SceneKit.Button(parent, name, name == "Close" ? "X" : name);
             var navigation = button.gameObject.AddComponent<UIButtonBehaviour>();

@@ -21,7 +21,8 @@ public class GameConfigGetter
     public ObscuredInt? GameConfig_Misc_GetTimeOutOperationDuration() { return gameEconomyConfig.miscRow.timeOutOperationDuration; }
 
     /// <summary>
-    /// The play-on offer after loseCount losses of the level; the rewarded-ads offer when useAds is set.
+    /// The play-on offer after loseCount losses of the level (the first row after the first); the rewarded-ads
+    /// offer when useAds is set.
     /// </summary>
     public PlayOnRewardData GameConfig_PlayOn_GetPlayOnRewardData(int loseCount, bool useAds = false)
     {
@@ -30,7 +31,7 @@ public class GameConfigGetter
             return gameEconomyConfig.rewardedAdsPlayOnRow.adsPlayOnRewardData;
         }
         var rows = gameEconomyConfig.playOnRewardData;
-        return rows[System.Math.Max(0, System.Math.Min(loseCount, rows.Count - 1))];
+        return rows[System.Math.Max(0, System.Math.Min(loseCount - 1, rows.Count - 1))];
     }
 
     public ObscuredInt? GameConfig_RewardedAds_GetMaxWatch(string currencyId)

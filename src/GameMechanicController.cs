@@ -1,8 +1,13 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Zenject;
+using Fentaza.Dreamscapes;
 
 /// <summary>
-/// Decides what follows each resolved move: win, loss, next turn, first-turn start or reshuffle.
+/// Decides what follows each resolved move: first the end of the turn (a chocolate spreads unless one was
+/// cleared, then the board elements act one after another in their order and the board resolves again),
+/// then win, loss, next turn, first-turn start or reshuffle; once won, the win system finishes the board.
 /// </summary>
 public class GameMechanicController : IInitializable, ITickable
 {
@@ -16,6 +21,14 @@ public class GameMechanicController : IInitializable, ITickable
     [Inject] private Fentaza.Dreamscapes.BookKeepingMatchThreeData bookKeepingMatchThreeData;
     [Inject] private MatchThreeGoalController matchThreeGoalController;
     [Inject] private GameConfigGetter gameConfigGetter;
+    [Inject] private MatchThreeSpecialSetting _specialSetting;
+    [Inject] private MatchThreeBoard _grids;
+    [Inject] private BoardPool _boardPool;
+    [Inject] private MatchThreeSignal.TileDespawnedSignal _tileDespawnedSignal;
+
+    private bool chocolateCleared;
+    private Queue<ISpecialEndTurn> endTurnSpecials;
+    private ISpecialEndTurn currentSpecial;
 
     //signal
     [Inject] private EndTurnSignal _endTurnSignal;
@@ -29,13 +42,62 @@ public class GameMechanicController : IInitializable, ITickable
     public void Initialize()
     {
         _gameStateAfterSignal.Listen(OnGameStateChanged);
+        _tileDespawnedSignal.Listen((tile, despawner) => chocolateCleared |= tile is ChocolateTile);
     }
 
     #region Tick Method
+    /// <summary>
+    /// Starts the next board element of the end of the turn once the one before has finished; after the last,
+    /// the board resolves again.
+    /// </summary>
     public void Tick()
     {
+        if (endTurnSpecials == null || (currentSpecial != null && !currentSpecial.finishSpecial))
+        {
+            return;
+        }
+        if (endTurnSpecials.Count == 0)
+        {
+            endTurnSpecials = null;
+            currentSpecial = null;
+            _gameController.ChangeGameState(GameState.ON_ANIMATION);
+            return;
+        }
+        currentSpecial = endTurnSpecials.Dequeue();
+        currentSpecial.OnSpecialEndTurn();
     }
     #endregion
+
+    /// <summary>
+    /// Spreads the chocolate and starts the board elements; false when no element acts.
+    /// </summary>
+    private bool StartEndTurn()
+    {
+        if (!_specialSetting.requireChocoNotDestroyed || !chocolateCleared)
+        {
+            List<ChocolateTile> chocolates = new List<ChocolateTile>();
+            _grids.ExecuteActionOnAllTile(tile =>
+            {
+                ChocolateTile chocolate = tile as ChocolateTile;
+                if (chocolate != null && chocolate.IsValidToSpreadChocolate() && chocolate.GetChocolateCandidates().Count > 0) chocolates.Add(chocolate);
+            });
+            for (int i = 0; i < _specialSetting.maxChocolateReplicate && chocolates.Count > 0; i++)
+            {
+                ChocolateTile chocolate = chocolates[Random.Range(0, chocolates.Count)];
+                chocolates.Remove(chocolate);
+                chocolate.ChangeRandomNeighbourToChocolate();
+            }
+        }
+        chocolateCleared = false;
+        endTurnSpecials = new Queue<ISpecialEndTurn>(_boardPool.specialTiles.OfType<ISpecialEndTurn>().OrderBy(special => special.endTurnOrder));
+        if (endTurnSpecials.Count == 0)
+        {
+            endTurnSpecials = null;
+            return false;
+        }
+        _gameController.ChangeGameState(GameState.ON_IDLE_0);
+        return true;
+    }
     #region PrivateMethod
 
     private void OnGameStateChanged(GameState newGameState)
@@ -66,6 +128,19 @@ public class GameMechanicController : IInitializable, ITickable
     /// </summary>
     public void CheckGoal()
     {
+        if (bookKeepingMatchThreeData.Win)
+        {
+            _winSystem.SetOffNextBonusBomb();
+            return;
+        }
+        if (_gameController.gameStarted && !bookKeepingMatchThreeData.endTurnTriggered)
+        {
+            bookKeepingMatchThreeData.endTurnTriggered = true;
+            if (StartEndTurn())
+            {
+                return;
+            }
+        }
         // The Win flag stops the win sequence from running a second time.
         if (matchThreeGoalController.CheckWin() && !bookKeepingMatchThreeData.Win)
         {

@@ -4,7 +4,9 @@ using Fentaza.Dreamscapes.UI;
 
 /// <summary>
 /// The limit is used up with goals left: the player is offered to play on when that is possible,
-/// else the level is lost: it costs a life and the lose screen is shown.
+/// else the level is lost: it costs a life and the lose screen is shown. After a first play-on, the offer
+/// is a rewarded ad instead of coins while ads are on, the last ad play-on is offerIntervalInSeconds old
+/// and at least goalRequirementForPlayOnAds of the goals' items are collected.
 /// </summary>
 public class LoseSystem
 {
@@ -16,12 +18,24 @@ public class LoseSystem
     [Inject] private MatchThreeSignal.PlayerLoseSignal _playerLoseSignal;
     [Inject] private MatchThreeSignal.EndPlaySignal _endPlaySignal;
     [Inject] private UIEvent _uiEvent;
+    [Inject] private GameEconomyConfig _gameEconomyConfig;
+    [Inject] private PlayerStateData _playerStateData;
 
     public void Execute()
     {
         if (_bookKeepingMatchThreeData.CanPlayOn)
         {
             _bookKeepingMatchThreeData.loseCount++;
+            RewardedAdsPlayOnRow ads = _gameEconomyConfig.rewardedAdsPlayOnRow;
+            float target = 0, collected = 0;
+            foreach (GoalProgress goal in _bookKeepingMatchThreeData.goalProgresses)
+            {
+                target += goal.Target;
+                collected += goal.progress;
+            }
+            _bookKeepingMatchThreeData.isUsingPlayOnRewardedAds = ads.isPlayOnAdsEnabled && _playerStateData.playerEverPlayOn.Value
+                && DateTimeUtility.GetUnixTimestampNow() - _playerStateData.lastPlayOnAds.Value >= ads.offerIntervalInSeconds
+                && collected >= ads.goalRequirementForPlayOnAds * target;
             // The board waits while the offer shows; playing on sets it animating again.
             _gameController.ChangeGameState(GameState.ON_PAUSE);
             _playOnTriggerSignal.Fire();

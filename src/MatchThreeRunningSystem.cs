@@ -3,8 +3,9 @@ using Zenject;
 using Fentaza.Dreamscapes;
 
 /// <summary>
-/// Resolves the board each frame while it animates: empty cells pull the tiles above them or are
-/// dealt new ones, and once nothing moves the lines of three or more are cleared; when the board
+/// Resolves the board each frame while it animates and no blast is running: empty cells pull the tiles
+/// above them or are dealt new ones, and once nothing moves (and no tile is on its way off the board)
+/// the lines of three or more are cleared, each making the bomb its shape calls for; when the board
 /// is settled with no line left, the turn is over and GameMechanicController decides what follows.
 /// </summary>
 public class MatchThreeRunningSystem : BaseSystem
@@ -13,14 +14,17 @@ public class MatchThreeRunningSystem : BaseSystem
     [Inject] private GameController _gameController;
     [Inject] private GameMechanicController _gameMechanicController;
     [Inject] private BookKeepingMatchThreeData _bookKeepingMatchThreeData;
+    [Inject] private BoardPool _boardPool;
+    [Inject] private SmartBombController _smartBombController;
+    [Inject] private SolutionCheckerSystem _solutionCheckerSystem;
 
     protected override void ExecuteSystem()
     {
-        if (_gameController.currentGameState != GameState.ON_ANIMATION)
+        if (_gameController.currentGameState != GameState.ON_ANIMATION || (ExplosionRadius.expRadiuses != null && ExplosionRadius.expRadiuses.Count > 0))
         {
             return;
         }
-        bool settling = false;
+        bool settling = _boardPool.expectedTileCount > 0;
         foreach (List<GridTile> column in _grids)
         {
             for (int r = column.Count - 1; r >= 0; r--)
@@ -36,17 +40,27 @@ public class MatchThreeRunningSystem : BaseSystem
         List<Solution> solutions = GetSolutions();
         if (solutions.Count == 0)
         {
+            _smartBombController.swapPair = null;
             _gameMechanicController.CheckGoal();
             return;
         }
         foreach (Solution solution in solutions)
         {
             _bookKeepingMatchThreeData.solutionComboCount++;
+            SmartBomb bomb = _smartBombController.GetSmartBomb(solution);
+            if (bomb != null)
+            {
+                _solutionCheckerSystem.pendingSmartBombList.Add(bomb);
+            }
             foreach (Tile tile in solution)
             {
-                tile.Despawn(null, false);
+                if (bomb == null || tile != bomb.chosenTile)
+                {
+                    tile.Despawn(null, false);
+                }
             }
         }
+        _solutionCheckerSystem.RecreatePendingSmartBomb();
     }
 
     /// <summary>

@@ -4,7 +4,8 @@ using Fentaza.Dreamscapes;
 /// <summary>
 /// Scene installer of the match-three scenes: binds the level chosen in the loadout (and starts
 /// its goals), the board settings, the two object pools, the board model and systems, the turn, goal and pick handlers,
-/// and declares the scene's signals.
+/// the bombs, the in-game boosters (the shovels; the stripe and area ones make the scene's bombs 0 and 1), the bonus
+/// bomb spawner, the combo text and match glow, and declares the scene's signals.
 /// </summary>
 public class MatchThreeSceneInstaller : MonoInstaller<MatchThreeSceneInstaller>
 {
@@ -17,6 +18,9 @@ public class MatchThreeSceneInstaller : MonoInstaller<MatchThreeSceneInstaller>
     public DynamicPoolManager dynamicPoolExplosion;
     public SolutionTracker solutionTracker;
     public GoalObjectPool goalObjectPool;
+    public InGameBoosterController inGameBoosterController;
+    public BonusBombSpawner bonusBombSpawner;
+    public MatchThreeSpecialAsset matchThreeSpecialAsset;
 
     public override void InstallBindings()
     {
@@ -31,6 +35,12 @@ public class MatchThreeSceneInstaller : MonoInstaller<MatchThreeSceneInstaller>
         Container.BindInstance(dynamicPoolExplosion).WithId("DynamicPoolExplosion");
         Container.BindInstance(solutionTracker);
         Container.BindInstance(goalObjectPool);
+        Container.BindInstance(inGameBoosterController);
+        Container.BindInstance(bonusBombSpawner);
+        Container.BindInstance(matchThreeSpecialAsset);
+        Container.BindInstance<IInGameBooster>(new InGameBooster(BoosterType.SHOVEL));
+        Container.BindInstance<IInGameBooster>(new InGameBooster(BoosterType.SHOVEL_STRIPE, 0));
+        Container.BindInstance<IInGameBooster>(new InGameBooster(BoosterType.SHOVEL_AREA, 1));
 
         Container.Bind<GameController>().AsSingle();
         if (levelContentData.timeLimit > 0)
@@ -49,8 +59,14 @@ public class MatchThreeSceneInstaller : MonoInstaller<MatchThreeSceneInstaller>
         Container.Bind<MatchThreeRunningSystem>().AsSingle();
         Container.Bind<TileSpawnerSystem>().AsSingle();
         Container.Bind<ReshuffleSystem>().AsSingle();
-        Container.Bind<WinSystem>().AsSingle();
+        Container.BindInterfacesAndSelfTo<WinSystem>().AsSingle();
         Container.Bind<LoseSystem>().AsSingle();
+        Container.Bind<QuitSystem>().AsSingle();
+        Container.Bind<SmartBombController>().AsSingle();
+        Container.Bind<MatchThreeExplosionPoolIniator>().AsSingle();
+        Container.Bind<Fentaza.Dreamscapes.Audio.MatchPoolAudioControlSystem>().AsSingle();
+        Container.BindInterfacesAndSelfTo<MatchThreeComboViewController>().AsSingle();
+        Container.BindInterfacesAndSelfTo<MatchThreeTileMatchViewController>().AsSingle();
         Container.Bind<GameplayTutorialManager>().AsSingle();
         Container.Bind<BoosterSystem>().AsSingle();
         Container.BindInterfacesAndSelfTo<PlayerInputController>().AsSingle();

@@ -4,8 +4,10 @@ using Fentaza.Dreamscapes;
 
 /// <summary>
 /// The player's taps on the board while it is the player's turn: a tap picks a tile, a tap on a
-/// neighbour swaps the two. A swap that makes a line costs a move and sets the board resolving; one
-/// that makes none swaps back and costs nothing. A tap off the tiles drops the pick.
+/// neighbour swaps the two. A swap that makes a line, or moves a bomb, costs a move and sets the board
+/// resolving (a moved bomb goes off, two bombs together as a combo); one that makes none swaps back and
+/// costs nothing. A tap off the tiles drops the pick. With an in-game booster picked, a tap on a tile
+/// uses the booster on it; a tap on an empty cell does nothing.
 /// </summary>
 public class PlayerInputController : ITickable
 {
@@ -16,6 +18,8 @@ public class PlayerInputController : ITickable
     [Inject] private MatchThreeRunningSystem _matchThreeRunningSystem;
     [Inject] private BookKeepingMatchThreeData _bookKeepingMatchThreeData;
     [Inject] private MatchThreeSignal.TilePickedSignal _tilePickedSignal;
+    [Inject] private SmartBombController _smartBombController;
+    [InjectOptional] private InGameBoosterController _inGameBoosterController;
 
     private Tile picked;
     private SwapTilePair swapBack;
@@ -33,7 +37,14 @@ public class PlayerInputController : ITickable
             return;
         }
         GridTile grid = GetGridAt(Camera.main.ScreenToWorldPoint(Input.mousePosition));
-        if (grid == null || !grid.IsInteractable())
+        if (_bookKeepingMatchThreeData.onInGameBooster)
+        {
+            if (grid != null && grid.HasTile() && _inGameBoosterController.activeBooster != null && _inGameBoosterController.boosterReady.Value)
+            {
+                _inGameBoosterController.UseActiveBooster(grid.tile);
+            }
+        }
+        else if (grid == null || !grid.IsInteractable())
         {
             Pick(null);
         }
@@ -101,8 +112,24 @@ public class PlayerInputController : ITickable
             return;
         }
         _bookKeepingMatchThreeData.solutionComboCount = 0;
+        _smartBombController.swapPair = pair;
         _gameRule.UseMove();
         _matchThreeRunningSystem.AnimateTime();
+        if (pair.HasExplosion)
+        {
+            Tile bomb = Rank(pair.tile1) >= Rank(pair.tile2) ? pair.tile1 : pair.tile2;
+            bomb.Despawn(null, false, false, true, NeighbourDirection.SELF, bomb == pair.tile1 ? pair.tile2 : pair.tile1);
+        }
+    }
+
+    /// <summary>
+    /// Of two tiles swapped together, the one whose blast leads (and takes the other up into a combo): a rainbow,
+    /// then a stripe, then an area bomb.
+    /// </summary>
+    private static int Rank(Tile tile)
+    {
+        ExplosiveTile bomb = tile as ExplosiveTile;
+        return bomb == null ? -1 : bomb.ExplosiveData.explosiveType == ExplosiveType.RAINBOW ? 2 : bomb.ExplosiveData.explosiveType == ExplosiveType.STRIPE ? 1 : 0;
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ namespace Game.Tests
             "BYPRGBY",
         };
 
-        static readonly Dictionary<char, string> Kinds = new Dictionary<char, string>
+        internal static readonly Dictionary<char, string> Kinds = new Dictionary<char, string>
         {
             { 'R', "Red" }, { 'G', "Green" }, { 'B', "Blue" }, { 'Y', "Yellow" }, { 'P', "Purple" }, { 'O', "Orange" },
         };
@@ -39,11 +39,11 @@ namespace Game.Tests
                 + string.Join("\", \"", board ?? Board) + "\"], \"goals\": [" + goals + "] }";
         }
 
-        static T Project<T>() { return ProjectContext.Instance.Container.Resolve<T>(); }
+        internal static T Project<T>() { return ProjectContext.Instance.Container.Resolve<T>(); }
 
-        static T Scene<T>() { return UnityEngine.Object.FindObjectOfType<SceneContext>().Container.Resolve<T>(); }
+        internal static T Scene<T>() { return UnityEngine.Object.FindObjectOfType<SceneContext>().Container.Resolve<T>(); }
 
-        static BookKeepingMatchThreeData Data { get { return Project<BookKeepingMatchThreeData>(); } }
+        internal static BookKeepingMatchThreeData Data { get { return Project<BookKeepingMatchThreeData>(); } }
 
         /// <summary>Boots the player and opens 05-Match-Three on the level text, as the loadout would, up to the player's turn.</summary>
         internal static PlayerHarness Play(string level)
@@ -57,10 +57,11 @@ namespace Game.Tests
             return game;
         }
 
-        /// <summary>Runs frames until the board waits for the player (or the level is over).</summary>
+        /// <summary>Runs frames until the board waits for the player (or the level is over): through blasts, the end of the turn and the end bonus.</summary>
         internal static void Settle(PlayerHarness game)
         {
-            for (int i = 0; i < 100 && (!GameController.Instance.gameStarted || GameController.Instance.currentGameState == GameState.ON_ANIMATION); i++)
+            var busy = new[] { GameState.ON_ANIMATION, GameState.ON_EXPLODE, GameState.ON_IDLE_0, GameState.ON_FINISHING, GameState.ON_RESHUFFLE };
+            for (int i = 0; i < 300 && (!GameController.Instance.gameStarted || busy.Contains(GameController.Instance.currentGameState)); i++)
                 game.Run("frames 10");
         }
 
@@ -80,13 +81,13 @@ namespace Game.Tests
         }
 
         /// <summary>7 x 7 rows of five kinds where no two neighbours are alike.</summary>
-        static string[] Filler()
+        internal static string[] Filler()
         {
             return Enumerable.Range(0, 7).Select(r => new string(Enumerable.Range(0, 7).Select(c => "RGBYP"[(c + 2 * r) % 5]).ToArray())).ToArray();
         }
 
         /// <summary>Turns the tiles into the kinds of the rows, where they stand.</summary>
-        static void Fill(string[] rows)
+        internal static void Fill(string[] rows)
         {
             MatchThreeBoard grids = Scene<MatchThreeBoard>();
             for (int r = 0; r < rows.Length; r++)
@@ -115,7 +116,7 @@ namespace Game.Tests
                     Tap(game, pair.tile1.column, pair.tile1.row);
                     Tap(game, pair.tile2.column, pair.tile2.row);
                     Settle(game);
-                    Assert.Equal(left - 1, GameRule.Instance.currentProgress);
+                    Assert.Equal(Data.Win ? 0 : left - 1, GameRule.Instance.currentProgress);
                     moves++;
                 }
                 Assert.Equal(GameState.ON_WIN, GameController.Instance.currentGameState);

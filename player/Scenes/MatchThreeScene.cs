@@ -1,5 +1,8 @@
+using System.Collections;
 using System.Linq;
+using System.Reflection;
 using Fentaza.Dreamscapes;
+using Fentaza.Dreamscapes.Utility;
 using Fentaza.Dreamscapes.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,9 +14,12 @@ namespace GamePlayer
     /// "05-Match-Three": the level of BookKeepingMatchThreeLoadData.currentLoadoutData. An orthographic camera of size 8
     /// sees 120 screen points a board unit, and cells are 1 unit apart around the screen centre (540, 960), so cell
     /// (column, row) of a C x R board is at x = 540 + 120 * (column - (C - 1) / 2), y = 960 + 120 * ((R - 1) / 2 - row).
-    /// Board: cells "Board/Grid c,r", tiles "Tiles/Tile c,r" with their kind's sprite on "Frame". UI: the HUD with the
-    /// goals (MatchThree_InGame), the out-of-moves offer to play on (MatchThree_OutOfMoves), the result (MatchThree_Result)
-    /// and the lose screen (MatchThree_Lose).
+    /// Board: cells "Board/Grid c,r" with their frame, tiles "Tiles/Tile c,r" with their colour's (or kind's) sprite on
+    /// "Frame" (a bomb shows its kind below it: "Across" or "Down" for a stripe, "Area", "Rainbow"), decorations and
+    /// elements under "Board"; blasts, effects and combo texts under "Effects". UI: the HUD with the goals, the boosters
+    /// and the settings with Quit (MatchThree_InGame), the quit question (MatchThree_Quit), the booster advice
+    /// (MatchThree_Advice), the retry loadout (Generic_Loadout) and reward (MainMenu_Reward) it leads to, the out-of-moves
+    /// offer to play on (MatchThree_OutOfMoves), the result (MatchThree_Result) and the lose screen (MatchThree_Lose).
     /// </summary>
     public static class MatchThreeScene
     {
@@ -29,8 +35,8 @@ namespace GamePlayer
             var effects = new GameObject("Effects").AddComponent<DynamicPoolManager>();
             new GameObject("TileController").AddComponent<TileController>();
             var tracker = new GameObject("SolutionTracker").AddComponent<SolutionTracker>();
-            tracker.particleSuggester = SceneKit.Child(tracker.transform, "Hint");
-            tracker.additionalParticleSuggester = SceneKit.Child(tracker.transform, "Hint Pair");
+            tracker.particleSuggester = Sprite(tracker.transform, "Hint", "Effects/Hint").gameObject;
+            tracker.additionalParticleSuggester = Sprite(tracker.transform, "Hint Pair", "Effects/Hint").gameObject;
             var reshuffle = new GameObject("Reshuffle");
             reshuffle.AddComponent<Animator>();
             var canvasReshuffle = reshuffle.AddComponent<CanvasReshuffle>();
@@ -40,14 +46,36 @@ namespace GamePlayer
             var goalPool = new GameObject("Goal Pops").AddComponent<GoalObjectPool>();
             var goalObjects = ScriptableObject.CreateInstance<GoalObjectMapData>();
             var assets = ScriptableObject.CreateInstance<MatchThreeAssets>();
+            var boosters = new GameObject("Boosters").AddComponent<InGameBoosterController>();
+            var bonusBombs = new GameObject("Bonus Bombs").AddComponent<BonusBombSpawner>();
+            bonusBombs.transform.position = new Vector3(0, 7, 0);
+            var bonusCoins = new GameObject("Bonus Coins");
+            bonusCoins.AddComponent<DynamicPoolManager>();
+            var coinSpawner = bonusCoins.AddComponent<BonusCoinCollectSpawner>();
+            coinSpawner.collectPoint = SceneKit.Child(bonusCoins.transform, "Coin Counter").transform;
+            coinSpawner.collectPoint.position = new Vector3(4, 7, 0);
+            bonusCoins.AddComponent<BonusCoinTextUpdater>();
+            var rule = new GameObject("Rule Effect").AddComponent<RuleParticleEffect>();
+            var specialAsset = ScriptableObject.CreateInstance<MatchThreeSpecialAsset>();
             GameObject ui;
             UIState[] services;
             using (Engine.Prefabs())
             {
-                assets.gridPrefab = new GameObject("Grid", typeof(GridTile));
-                assets.tilePrefab = TilePrefab();
+                assets.gridPrefab = GridPrefab<GridTile>("Grid");
+                var tileAnimator = TileAnimator();
+                assets.tilePrefab = TilePrefab<Tile>("Tile", tileAnimator);
                 assets.tileSpawnerPrefab = new GameObject("Tile Spawner", typeof(TileSpawner));
                 goalPool.goalObjectPopPrefab = GoalPopPrefab(goalObjects);
+                BoardKinds(assets, tileAnimator);
+                bonusBombs.bonusBombParticlePrefab = Pooled<BonusBombParticle>("Bonus Bomb");
+                bonusBombs.bonusBombParticlePrefab.GetComponent<BonusBombParticle>().changeBombEffectPrefab = Effect("Bomb Change", 0.3f);
+                coinSpawner.bonusCollectCoinPrefab = Pooled<BonusCoinCollectParticle>("Coin");
+                var coinAnimator = new RuntimeAnimatorController("Coin");
+                coinAnimator.AddState("Idle", new AnimationClip("Coin@Idle", 1f));
+                coinSpawner.bonusCollectCoinPrefab.AddComponent<Animator>().runtimeAnimatorController = coinAnimator;
+                rule.ruleParticleEffectPrefab = Effect("Extra Moves", 0.3f);
+                foreach (string combo in new[] { null, null, "Sweet!", "Great!", "Amazing!" })
+                    specialAsset.matchThreeComboTextEffectDataList.Add(new MatchThreeSpecialAsset.MatchThreeComboTextEffectData { comboTextEffectPrefab = combo == null ? null : ComboText(combo) });
                 ui = Windows();
                 services = ServiceWindows.Build(ui.transform);
             }
@@ -61,12 +89,16 @@ namespace GamePlayer
                 tileSpeed = 6,
                 tileAcceleration = 30,
                 maxSpeed = 20,
+                gridMask = LayerMask.GetMask("Grid"),
             };
-            installer.matchThreeSpecialSetting = new MatchThreeSpecialSetting();
+            installer.matchThreeSpecialSetting = new MatchThreeSpecialSetting { requireChocoNotDestroyed = true };
             installer.dynamicPoolTile = tiles;
             installer.dynamicPoolExplosion = effects;
             installer.solutionTracker = tracker;
             installer.goalObjectPool = goalPool;
+            installer.inGameBoosterController = boosters;
+            installer.bonusBombSpawner = bonusBombs;
+            installer.matchThreeSpecialAsset = specialAsset;
             SceneContext context = SceneKit.Context(installer, SceneKit.Installer<GameplayUIInstaller>());
 
             var assetsInstaller = ScriptableObject.CreateInstance<MatchThreeAssetsInstaller>();
@@ -81,35 +113,173 @@ namespace GamePlayer
 
             UiPrefab.Install(context, "05-Match-Three", new[] { ui }, services.Concat(new[] {
                 UiPrefab.State(EnumState.MatchThree_InGame, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_InGame),
+                UiPrefab.State(EnumState.MatchThree_Quit, EnumWindowBehavior.None, EnumWindowName.MatchThree_Quit),
+                UiPrefab.State(EnumState.MatchThree_Advice, EnumWindowBehavior.None, EnumWindowName.MatchThree_Advice),
+                UiPrefab.State(EnumState.Generic_Loadout, EnumWindowBehavior.None, EnumWindowName.Generic_Loadout),
+                UiPrefab.State(EnumState.MainMenu_Reward, EnumWindowBehavior.None, EnumWindowName.MainMenu_Reward),
                 UiPrefab.State(EnumState.MatchThree_OutOfMoves, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_OutOfMoves),
                 UiPrefab.State(EnumState.MatchThree_Result, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_Result),
                 UiPrefab.State(EnumState.MatchThree_Lose, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_Lose) }).ToArray());
         }
 
-        /// <summary>
-        /// A tile: the Tile with its selection, and the "Frame" child that shows the kind and plays the match (0.2 s,
-        /// then the tile goes back to its pool).
-        /// </summary>
-        static GameObject TilePrefab()
+        /// <summary>The frame animation of the tiles: Idle, and Match (0.2 s, then the tile goes back to its pool).</summary>
+        static RuntimeAnimatorController TileAnimator()
         {
-            var root = new GameObject("Tile");
-            var frame = new GameObject("Frame");
-            frame.transform.SetParent(root.transform, false);
             var controller = new RuntimeAnimatorController("Tile");
             controller.AddState("Idle");
             controller.AddState("Match", new AnimationClip("Tile@Match", 0.2f)).AddStateMachineBehaviour<TileFrameFinishMatchAnimationBehavior>();
             controller.GetState("Match").AddExitTransition("Idle");
             controller.AddAnyStateTransition("Match", "Match");
+            return controller;
+        }
+
+        /// <summary>
+        /// A tile of the class: the tile with its selection and its views, and the "Frame" child that shows the kind and
+        /// plays the match.
+        /// </summary>
+        static GameObject TilePrefab<T>(string name, RuntimeAnimatorController controller) where T : Tile
+        {
+            var root = new GameObject(name);
+            root.AddComponent<MatchThreeBaseTileViewController>();
+            var frame = new GameObject("Frame");
+            frame.transform.SetParent(root.transform, false);
             frame.AddComponent<Animator>().runtimeAnimatorController = controller;
             var renderer = frame.AddComponent<SpriteRenderer>();
+            frame.AddComponent<MatchThreeTileViewComponent>().component = renderer;
             var frameAnimator = frame.AddComponent<TileFrameAnimator>();
-            var tile = root.AddComponent<Tile>();
+            var tile = root.AddComponent<T>();
             tile.spriteRenderer = renderer;
             tile.tileFrameAnimator = frameAnimator;
             frameAnimator.tile = tile;
             tile.tileSelectable = root.AddComponent<TileSelectable>();
             tile.tileSelectable.tileFrameAnimator = frameAnimator;
             return root;
+        }
+
+        /// <summary>A cell of the class: on the "Grid" layer that blasts look for, with its frame's sixteen pieces.</summary>
+        static GameObject GridPrefab<T>(string name) where T : GridTile
+        {
+            var grid = new GameObject(name, typeof(T), typeof(BoxCollider2D)) { layer = LayerMask.NameToLayer("Grid") };
+            var border = grid.AddComponent<GridBorder>();
+            foreach (FieldInfo piece in typeof(GridBorder).GetFields())
+                piece.SetValue(border, new GameObject(piece.Name, typeof(SpriteRenderer)) { transform = { parent = grid.transform } }.GetComponent<SpriteRenderer>());
+            return grid;
+        }
+
+        static TileData Kind(string id) { return TileDataCenter.Instance.GetData<TileData>(id); }
+
+        static T Board<T>(string id) where T : AbstractAssetData { return TileDataCenter.Instance.GetData<T>(id); }
+
+        /// <summary>
+        /// What stands for each kind of the board's data on it: the chocolate, the bombs with their blasts, the exit cell
+        /// (for clovers), the lotus, the ice over tiles, the gnome, the teleporter, the clover receiver and the colour
+        /// switcher; and the board's frame.
+        /// </summary>
+        static void BoardKinds(MatchThreeAssets assets, RuntimeAnimatorController tileAnimator)
+        {
+            Kind("Chocolate").prefab = TilePrefab<ChocolateTile>("Chocolate", tileAnimator);
+            GameObject stripe = Bomb<StripeExplosiveTile>("Stripe", Pooled<StripeBombController>("Stripe Blast"), assets, tileAnimator);
+            var stripeTile = stripe.GetComponent<StripeExplosiveTile>();
+            stripeTile.hStaffSpriteRenderer = Sprite(stripe.transform, "Across", "Bombs/Stripe Across");
+            stripeTile.vStaffSpriteRenderer = Sprite(stripe.transform, "Down", "Bombs/Stripe Down");
+            Bomb<ExplosiveTile>("Area", Pooled<AreaBombRadius>("Area Blast"), assets, tileAnimator);
+            GameObject rainbowBlast = Pooled<RainbowRadius>("Rainbow Blast");
+            var trail = new GameObject("Trail", typeof(TrailRenderer));
+            trail.AddComponent<RainbowTrailEffect>()._trailRenderer = trail.GetComponent<TrailRenderer>();
+            rainbowBlast.GetComponent<RainbowRadius>().rainbowTrailEffectPrefab = trail;
+            Bomb<ExplosiveTile>("Rainbow", rainbowBlast, assets, tileAnimator);
+
+            Board<AbstractAssetData>("Wayout").prefab = GridPrefab<WayoutGrid>("Wayout");
+            Board<AbstractAssetData>("Wayout").prefab.GetComponent<WayoutGrid>().desiredTileData = Kind("Clover");
+            var lotus = new GameObject("Lotus", typeof(SpriteRenderer)).AddComponent<Lotus>();
+            lotus.lotusMoveEffect = SceneKit.Child(lotus.transform, "Move").AddComponent<ParticleSystem>();
+            lotus.lotusMoveTransform = lotus.lotusMoveEffect.transform;
+            Board<AbstractAssetData>("Lotus").prefab = lotus.gameObject;
+            var ice = new GameObject("Ice").AddComponent<TileDecoration>();
+            SceneKit.Set(ice, "frontSpriteRenderer", SceneKit.Child(ice.transform, "Front").AddComponent<SpriteRenderer>());
+            SceneKit.Set(ice, "backSpriteRenderer", SceneKit.Child(ice.transform, "Back").AddComponent<SpriteRenderer>());
+            Board<AbstractAssetData>("Ice").prefab = ice.gameObject;
+            Board<AbstractAssetData>("Gnome").prefab = new GameObject("Gnome", typeof(SpriteRenderer), typeof(Gnome));
+            var teleporter = new GameObject("Teleporter").AddComponent<Teleporter>();
+            teleporter.teleportReceiver = SceneKit.Child(teleporter.transform, "Teleport Receiver").AddComponent<TeleportReceiver>();
+            teleporter.teleportSpawner = SceneKit.Child(teleporter.transform, "Teleport Spawner").AddComponent<TeleportSpawner>();
+            Board<AbstractAssetData>("Teleporter").prefab = teleporter.gameObject;
+            var receiver = new GameObject("Clover Receiver").AddComponent<CloverReceiver>();
+            receiver.receiverTransform = receiver.transform;
+            receiver.spriteRenderer = receiver.gameObject.AddComponent<SpriteRenderer>();
+            receiver.cloverTileData = Kind("Clover");
+            Board<AbstractAssetData>("Clover Receiver").prefab = receiver.gameObject;
+            var switcher = new GameObject("Color Switcher").AddComponent<ColorSwitcher>();
+            switcher.spriteRenderer = switcher.gameObject.AddComponent<SpriteRenderer>();
+            switcher.changeColorParticlePrefab = Effect("Color Change", 0.3f);
+            Board<AbstractAssetData>("Color Switcher").prefab = switcher.gameObject;
+
+            assets.borderData = ScriptableObject.CreateInstance<BorderData>();
+            foreach (FieldInfo piece in typeof(BorderData).GetFields())
+                piece.SetValue(assets.borderData, Resources.Load<Sprite>("Border/" + piece.Name));
+            assets.particleGridGlowPrefab = Effect("Glow", 0.3f);
+        }
+
+        /// <summary>
+        /// A bomb kind of the scene (in the order stripe, area, rainbow): its tile, made from the tile's frame animation,
+        /// its blast, and what shows its kind while it waits.
+        /// </summary>
+        static GameObject Bomb<T>(string id, GameObject blast, MatchThreeAssets assets, RuntimeAnimatorController tileAnimator) where T : ExplosiveTile
+        {
+            var data = (ExplosiveData)Kind(id);
+            data.prefab = TilePrefab<T>(id, tileAnimator);
+            data.explosiveRadiusPrefab = blast;
+            data.frameAnimator = tileAnimator;
+            if (!(data.prefab.GetComponent<T>() is StripeExplosiveTile))
+                data.prefab.GetComponent<T>().idleEffect = Sprite(data.prefab.transform, id, "Bombs/" + id).gameObject;
+            assets.explosives.Add(data);
+            return data.prefab;
+        }
+
+        static SpriteRenderer Sprite(Transform parent, string name, string sprite)
+        {
+            var renderer = SceneKit.Child(parent, name).AddComponent<SpriteRenderer>();
+            renderer.sprite = Resources.Load<Sprite>(sprite);
+            return renderer;
+        }
+
+        /// <summary>An object of the explosion pool with its component.</summary>
+        static GameObject Pooled<T>(string name) where T : Component
+        {
+            return new GameObject(name, typeof(DynamicPoolObject), typeof(T));
+        }
+
+        /// <summary>An effect that shows for its length, then turns itself off.</summary>
+        static GameObject Effect(string name, float seconds)
+        {
+            var effect = new GameObject(name);
+            effect.AddComponent<EffectLifetime>().seconds = seconds;
+            return effect;
+        }
+
+        /// <summary>A combo text, shown at the board's centre for a second.</summary>
+        static GameObject ComboText(string text)
+        {
+            GameObject combo = Effect("Combo", 1f);
+            combo.AddComponent<Text>().text = text;
+            return combo;
+        }
+
+        /// <summary>Plays Unity's part of an effect prefab: a particle effect that disables its object when it stops.</summary>
+        sealed class EffectLifetime : MonoBehaviour
+        {
+            public float seconds;
+
+            void OnEnable()
+            {
+                StartCoroutine(TurnOff());
+            }
+
+            IEnumerator TurnOff()
+            {
+                yield return new WaitForSeconds(seconds);
+                gameObject.SetActive(false);
+            }
         }
 
         /// <summary>
@@ -138,12 +308,16 @@ namespace GamePlayer
             goalPop.additionalScaleXAlongMove = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0));
             goalPop.additionalScaleYAlongMove = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0));
             map.defaultGoalObjectData.popObjectPrefab = pop;
-            foreach (TileData kind in Resources.LoadAll<TileData>("Data/Tile Data"))
+            foreach (AbstractAssetData kind in Resources.LoadAll<TileData>("Data/Tile Data").Concat(Resources.LoadAll<AbstractAssetData>("Data/Board Data")))
                 map.goalObjectDataList.Add(new GoalObjectMapData.GoalObjectData { goalData = kind, basePopAnimator = controller });
             return pop;
         }
 
-        /// <summary>The windows: the HUD (goal panels, settings), the result and the lose screen, both leading home.</summary>
+        /// <summary>
+        /// The windows: the HUD (goal panels, bonus coins, the three shovels with their counts, settings with Quit), the
+        /// quit question, the booster advice with the retry loadout and the reward it leads to, the out-of-moves offer
+        /// (coins or a rewarded ad, and the bombs it gives), the result and the lose screen, both leading home.
+        /// </summary>
         static GameObject Windows()
         {
             GameObject root = SceneKit.Child(null, "MatchThree");
@@ -151,8 +325,56 @@ namespace GamePlayer
             UIWindowBehaviour game = UiPrefab.Window(root.transform, "Game", EnumWindowName.MatchThree_InGame);
             var hud = game.gameObject.AddComponent<CanvasGUIGame>();
             hud.textLimitLeft = SceneKit.Text(game.transform, "Limit", "");
+            hud.textBonusCoin = SceneKit.Text(game.transform, "Bonus", "");
             hud.panelGoalContainer = SceneKit.Child(game.transform, "Goals").transform;
             hud.panelSettings = SceneKit.Child(game.transform, "Settings", false);
+            ServiceWindows.NavigationButton(hud.panelSettings.transform, "Quit", EnumButtonBehavior.GoToState, EnumState.MatchThree_Quit);
+            // The shovels lie along the bottom of the screen, under the board.
+            GameObject shovels = SceneKit.Child(game.transform, "Boosters");
+            shovels.transform.localPosition = new Vector3(0, -860, 0);
+            shovels.AddComponent<Animator>().runtimeAnimatorController = BoosterAnimator();
+            var toggle = shovels.AddComponent<ToggleBoosterUsedAnimator>();
+            toggle.eventOnBoosterActivated = new UnityEngine.Events.UnityEvent();
+            toggle.eventOnBoosterDeactivated = new UnityEngine.Events.UnityEvent();
+            foreach (var (name, type) in new[] { ("Shovel", BoosterType.SHOVEL), ("Shovel Stripe", BoosterType.SHOVEL_STRIPE), ("Shovel Area", BoosterType.SHOVEL_AREA) })
+            {
+                var shovel = ScriptableObject.CreateInstance<BoosterData>();
+                shovel.name = name;
+                shovel.boosterType = type;
+                shovel.boosterIcon = Resources.Load<Sprite>("Boosters/" + name);
+                hud.boosters.Add(shovel);
+                hud.boosterButtons.Add(SceneKit.Button(shovels.transform, name, name));
+                hud.boosterButtons.Last().transform.localPosition = new Vector3(300 * hud.boosters.Count - 600, 0, 0);
+                hud.boosterAmounts.Add(SceneKit.Text(hud.boosterButtons.Last().transform, "Amount", ""));
+            }
+
+            UIWindowBehaviour quit = UiPrefab.Window(root.transform, "Quit", EnumWindowName.MatchThree_Quit);
+            var quitPanel = quit.gameObject.AddComponent<CanvasGUIQuitMatchThree>();
+            SceneKit.Text(quit.transform, "Title", "Quit the level? It counts as lost.");
+            SceneKit.Button(quit.transform, "Quit", "Quit").onClick.AddPersistentListener(quitPanel.Quit);
+            SceneKit.Button(quit.transform, "Close", "X").onClick.AddPersistentListener(quitPanel.Close);
+
+            UIWindowBehaviour adviceWindow = UiPrefab.Window(root.transform, "Advice", EnumWindowName.MatchThree_Advice);
+            var advice = adviceWindow.gameObject.AddComponent<CanvasGUIAdviceWindow>();
+            advice.boosterImage = SceneKit.Image(adviceWindow.transform, "Icon");
+            advice.informationText = SceneKit.Text(adviceWindow.transform, "Information", "");
+            advice.useSection = SceneKit.Child(adviceWindow.transform, "Use");
+            advice.buySection = SceneKit.Child(adviceWindow.transform, "Buy");
+            advice.textBoosterAmount = SceneKit.Text(advice.buySection.transform, "Amount", "");
+            advice.textCost = SceneKit.Text(advice.buySection.transform, "Cost", "");
+            advice.buttonBuy = SceneKit.Button(adviceWindow.transform, "Ok", "Ok");
+            advice.buttonClose = SceneKit.Button(adviceWindow.transform, "Close", "X");
+            advice.eventOnClose = new UnityEngine.Events.UnityEvent();
+
+            UIWindowBehaviour loadout = UiPrefab.Window(root.transform, "Loadout", EnumWindowName.Generic_Loadout);
+            var retry = loadout.gameObject.AddComponent<CanvasGUILoadoutBooster>();
+            retry.textTitle = SceneKit.Text(loadout.transform, "Title", "");
+            retry.buttonPlay = SceneKit.Button(loadout.transform, "Play", "Play");
+            retry.buttonClose = SceneKit.Button(loadout.transform, "Close", "X");
+
+            UIWindowBehaviour reward = UiPrefab.Window(root.transform, "Reward", EnumWindowName.MainMenu_Reward);
+            SceneKit.Text(reward.transform, "Title", "Bought!");
+            ServiceWindows.NavigationButton(reward.transform, "Close", EnumButtonBehavior.PopState, EnumState.None);
             GameObject goal = SceneKit.Child(null, "Goal");
             hud.panelGoalPrefab = goal.AddComponent<GUIPanelGoal>();
             hud.panelGoalPrefab.imageGoal = SceneKit.Image(goal.transform, "Icon");
@@ -173,8 +395,10 @@ namespace GamePlayer
             playOn.textRuleExtender = SceneKit.Text(outOfMoves.transform, "Extra", "");
             playOn.buttonPlayOn = SceneKit.Button(outOfMoves.transform, "PlayOn", "Play on");
             playOn.textCost = SceneKit.Text(playOn.buttonPlayOn.transform, "Cost", "");
+            playOn.buttonPlayOnAds = SceneKit.Button(outOfMoves.transform, "PlayOnAds", "Watch an ad to play on");
             playOn.buttonClose = SceneKit.Button(outOfMoves.transform, "Close", "X");
             playOn.boosterContainer = SceneKit.Child(outOfMoves.transform, "Boosters").transform;
+            SceneKit.Text(playOn.boosterContainer, "Label", "And bombs:");
             GameObject booster = SceneKit.Child(null, "Booster");
             var boosterView = booster.AddComponent<GUIPanelPlayOnBooster>();
             boosterView.imageBooster = SceneKit.Image(booster.transform, "Icon");
@@ -191,6 +415,17 @@ namespace GamePlayer
             SceneKit.Text(lose.transform, "Title", "Level failed");
             SceneKit.Button(lose.transform, "Continue", "Continue").onClick.AddPersistentListener(postWin.BackToEnvironmentAfterWin);
             return root;
+        }
+
+        /// <summary>The booster bar's animation: "On" while a booster waits for a tile, "Off" once it is put back or used.</summary>
+        static RuntimeAnimatorController BoosterAnimator()
+        {
+            var controller = new RuntimeAnimatorController("Boosters");
+            controller.AddState("Off");
+            controller.AddState("On");
+            controller.AddAnyStateTransition("On", "Trigger-Enter");
+            controller.AddAnyStateTransition("Off", "Trigger-Exit");
+            return controller;
         }
     }
 }

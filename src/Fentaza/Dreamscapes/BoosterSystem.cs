@@ -28,7 +28,7 @@ namespace Fentaza.Dreamscapes
                     if (plain.Count == 0) return;
                     Tile chosen = plain[Random.Range(0, plain.Count)];
                     chosen.DespawnTileOnly();
-                    chosen.ChangeToTile(explosiveData);
+                    chosen.TurnToNewExplosive(explosiveData, new SmartBomb { chosenTile = chosen }).FireBombSpawnedEvent();
                 }
             }
         }

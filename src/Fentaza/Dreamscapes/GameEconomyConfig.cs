@@ -48,8 +48,8 @@ namespace Fentaza.Dreamscapes
             RewardedAdsCurrencyConstant = new List<RewardedAdsCurrencyRow> { new RewardedAdsCurrencyRow { ID = "COINS" } };
             playOnRewardData = new List<PlayOnRewardData>
             {
-                new PlayOnRewardData { playOnCost = 900, moveRuleExtend = gameplayRow.addTurnPerContinue, timeRuleExtend = 15f },
-                new PlayOnRewardData { playOnCost = 1900, moveRuleExtend = gameplayRow.addTurnPerContinue, timeRuleExtend = 15f },
+                new PlayOnRewardData { playOnCost = 900, moveRuleExtend = gameplayRow.addTurnPerContinue, timeRuleExtend = 15f, explosives = { new PlayOnRewardData.ExplosiveReward { explosiveType = ExplosiveType.STRIPE, amount = 1 } } },
+                new PlayOnRewardData { playOnCost = 1900, moveRuleExtend = gameplayRow.addTurnPerContinue, timeRuleExtend = 15f, explosives = { new PlayOnRewardData.ExplosiveReward { explosiveType = ExplosiveType.AREA, amount = 1 }, new PlayOnRewardData.ExplosiveReward { explosiveType = ExplosiveType.STRIPE, amount = 1 } } },
             };
             rewardedAdsPlayOnRow = new RewardedAdsPlayOnRow();
             rewardedAdsPlayOnRow.adsPlayOnRewardData.moveRuleExtend = gameplayRow.addTurnPerContinue;

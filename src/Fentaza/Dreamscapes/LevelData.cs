@@ -4,8 +4,8 @@ using UnityEngine;
 namespace Fentaza.Dreamscapes
 {
     /// <summary>
-    /// A level's board: its size, the cells that exist, the tiles the level places itself, and the
-    /// kinds dealt at random everywhere else.
+    /// A level's board: its size, the cells that exist, the tiles the level places itself, the
+    /// kinds dealt at random everywhere else, and what else lies on the board (decorations, elements).
     /// </summary>
     public class LevelData
     {
@@ -14,6 +14,7 @@ namespace Fentaza.Dreamscapes
         public List<RandomTileData> RandomTilesList = new List<RandomTileData>();
         public List<GridEntityData> grids = new List<GridEntityData>();
         public List<TileEntityData> tiles = new List<TileEntityData>();
+        public List<EntityBehaviourData> entities = new List<EntityBehaviourData>();
 
         public GridEntityData GetGridEntityData(int column, int row)
         {

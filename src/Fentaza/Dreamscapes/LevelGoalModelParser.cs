@@ -7,10 +7,14 @@ namespace Fentaza.Dreamscapes
 {
     /// <summary>
     /// Reads a level file: {"hard": false, "moves": 20 (or "time": seconds), "tiles": ["Red", ...],
-    /// "board": ["..x..", ...], "goals": [{"tile": "Red", "count": 10}, {"tile": "Rock", "type":
-    /// "CLEAR_TILE"}]}. "tiles" are the kinds dealt at random; in "board", one string a row, '.' is
-    /// a random tile, 'x' a hole, and a letter the tile of the first listed kind whose id starts
-    /// with it. Kinds are tile ids (TileDataCenter).
+    /// "kinds": {"C": "Chocolate"}, "board": ["..x..", ...], "elements": [{"data": "TeleporterData",
+    /// "kind": "Teleporter", "col": 0, "row": 6, "spawnerColumn": 3, "spawnerRow": 0}, ...], "goals":
+    /// [{"tile": "Red", "count": 10}, {"tile": "Rock", "type": "CLEAR_TILE"}]}. "tiles" are the kinds
+    /// dealt at random; in "board", one string a row, '.' is a random tile, 'x' a hole, and a letter
+    /// the kind "kinds" gives it, else the first listed random kind whose id starts with it. Each
+    /// element is the level data class "data" names (EntityBehaviourData when none) with its fields,
+    /// of the kind "kind": a GridEntityData makes its cell of that kind; decorations and board elements
+    /// go to LevelData.entities. Kinds are ids (TileDataCenter).
     /// </summary>
     public static class LevelGoalModelParser
     {
@@ -27,6 +31,7 @@ namespace Fentaza.Dreamscapes
                 {
                     levelData.RandomTilesList.Add(new RandomTileData(GetTileData(id)));
                 }
+                JObject kinds = (JObject)json["kinds"] ?? new JObject();
                 List<string> board = json["board"].ToObject<List<string>>();
                 levelData.Row = board.Count;
                 levelData.Column = board[0].Length;
@@ -39,10 +44,19 @@ namespace Fentaza.Dreamscapes
                         if (cell == 'x') continue;
                         levelData.grids.Add(new GridEntityData { col = c, row = r });
                         if (cell == '.') continue;
+                        string kindId = (string)kinds[cell.ToString()];
                         RandomTileData kind = levelData.RandomTilesList.Find(t => char.ToUpperInvariant(t.TileData.TileId[0]) == char.ToUpperInvariant(cell));
-                        if (kind == null) throw new FormatException("no tile kind for '" + cell + "'");
-                        levelData.tiles.Add(new TileEntityData(kind.TileData) { col = c, row = r });
+                        if (kindId == null && kind == null) throw new FormatException("no tile kind for '" + cell + "'");
+                        levelData.tiles.Add(new TileEntityData(kindId != null ? GetTileData(kindId) : kind.TileData) { col = c, row = r });
                     }
+                }
+                foreach (JToken element in json["elements"] ?? new JArray())
+                {
+                    EntityBehaviourData entity = (EntityBehaviourData)element.ToObject(typeof(EntityBehaviourData).Assembly.GetType("Fentaza.Dreamscapes." + ((string)element["data"] ?? "EntityBehaviourData"), true));
+                    entity.entityData = GetAsset((string)element["kind"]);
+                    int cellIndex = levelData.grids.FindIndex(g => g.col == entity.col && g.row == entity.row);
+                    if (entity is GridEntityData) levelData.grids[cellIndex] = (GridEntityData)entity;
+                    else levelData.entities.Add(entity);
                 }
                 LevelContentData content = new LevelContentData
                 {
@@ -54,7 +68,7 @@ namespace Fentaza.Dreamscapes
                 foreach (JToken goal in json["goals"])
                 {
                     GoalType type = (GoalType)Enum.Parse(typeof(GoalType), (string)goal["type"] ?? "COLLECT");
-                    content.goals.Add(new Goal(type, GetTileData((string)goal["tile"]), (int?)goal["count"] ?? 0));
+                    content.goals.Add(new Goal(type, GetAsset((string)goal["tile"]), (int?)goal["count"] ?? 0));
                 }
                 return new LevelGoalModel { levelId = levelId, isHardLevel = (bool?)json["hard"] ?? false, levelContentData = content };
             }
@@ -70,6 +84,13 @@ namespace Fentaza.Dreamscapes
             TileData tileData = TileDataCenter.Instance.GetData<TileData>(id);
             if (tileData == null) throw new FormatException("no tile kind " + id);
             return tileData;
+        }
+
+        private static AbstractAssetData GetAsset(string id)
+        {
+            AbstractAssetData asset = TileDataCenter.Instance.GetData<AbstractAssetData>(id);
+            if (asset == null) throw new FormatException("no kind " + id);
+            return asset;
         }
     }
 }

@@ -42,6 +42,9 @@ namespace UnityEngine
         /// <summary>A float in [0, 1], both ends included.</summary>
         private static float NextFloat() => (NextUInt() & 0x7FFFFFu) / (float)0x7FFFFF;
 
+        /// <summary>A float in [0, 1], both ends included.</summary>
+        public static float value => NextFloat();
+
         /// <summary>A float in [min, max], both ends included.</summary>
         public static float Range(float min, float max) => min + (max - min) * NextFloat();
 

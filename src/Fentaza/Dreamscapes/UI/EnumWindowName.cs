@@ -26,6 +26,8 @@ namespace Fentaza.Dreamscapes.UI
         Lives,
         IAP_Shop,
         LevelDownloading,
-        LevelDownloading_Failed
+        LevelDownloading_Failed,
+        MatchThree_Advice,
+        MainMenu_Reward
     }
 }
