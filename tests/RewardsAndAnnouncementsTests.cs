@@ -246,7 +246,7 @@ namespace Game.Tests
                 ServicesTests.GoHome(game);
                 Assert.Contains("Info \"Level 4 (1/1)\"", game.Run("show " + Home + "/LevelDownloading"));
                 Assert.Equal(1f, GamePlayer.Player.Find(Home + "/LevelDownloading/ProgressBar").GetComponent<UnityEngine.UI.Slider>().value);
-                Assert.Equal(4, Resolve<BookKeepingLoadData>().levelDataManifestContainer.Count);
+                Assert.Equal(7, Resolve<BookKeepingLoadData>().levelDataManifestContainer.Count);
                 Assert.Equal(EnumState.MainMenu, UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name);
                 game.Boot();
                 Assert.Equal(15, Resolve<LevelGoalModelLoader>().GetLevelFromLevelNumber(4).levelContentData.moveLimit);

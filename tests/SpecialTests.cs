@@ -52,7 +52,7 @@ namespace Game.Tests
         [Fact]
         public void LinesOfFourAndFiveAndAnLMakeTheirBombsAndABombWillNotSwapWithAnIcedTile()
         {
-            using (var game = Play(LevelFile("4")))
+            using (var game = Play(LevelFile("Specials")))
             {
                 Tap(game, 4, 1);
                 Tap(game, 4, 0);
