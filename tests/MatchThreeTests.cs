@@ -72,7 +72,7 @@ namespace Game.Tests
         }
 
         /// <summary>The board as rows of kind initials (' ' for an empty cell).</summary>
-        static string[] Rows()
+        internal static string[] Rows()
         {
             MatchThreeBoard grids = Scene<MatchThreeBoard>();
             return Enumerable.Range(0, grids[0].Count)

@@ -189,8 +189,9 @@ namespace GamePlayer
             rainbowBlast.GetComponent<RainbowRadius>().rainbowTrailEffectPrefab = trail;
             Bomb<ExplosiveTile>("Rainbow", rainbowBlast, assets, tileAnimator);
 
-            Board<AbstractAssetData>("Wayout").prefab = GridPrefab<WayoutGrid>("Wayout");
-            Board<AbstractAssetData>("Wayout").prefab.GetComponent<WayoutGrid>().desiredTileData = Kind("Clover");
+            GameObject wayout = Board<AbstractAssetData>("Wayout").prefab = GridPrefab<WayoutGrid>("Wayout");
+            wayout.GetComponent<WayoutGrid>().desiredTileData = Kind("Clover");
+            Sprite(wayout.transform, "Exit", "Board/Wayout");
             var lotus = new GameObject("Lotus", typeof(SpriteRenderer)).AddComponent<Lotus>();
             lotus.lotusMoveEffect = SceneKit.Child(lotus.transform, "Move").AddComponent<ParticleSystem>();
             lotus.lotusMoveTransform = lotus.lotusMoveEffect.transform;

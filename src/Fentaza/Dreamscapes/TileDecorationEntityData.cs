@@ -1,3 +1,5 @@
+using System.Runtime.Serialization;
+
 namespace Fentaza.Dreamscapes
 {
     /// <summary>
@@ -6,7 +8,7 @@ namespace Fentaza.Dreamscapes
     [System.Serializable]
     public class TileDecorationEntityData : EntityBehaviourData
     {
-        public int Hp = 1;
+        [DataMember] public int Hp = 1;
 
         public TileDecorationData TileDecorationData
         {
