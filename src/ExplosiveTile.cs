@@ -39,6 +39,12 @@ public class ExplosiveTile : Tile
         get { return ExplosiveEntityData != null && ExplosiveEntityData.tileColor != null ? ExplosiveEntityData.tileColor : Kind; }
     }
 
+    protected override void InitBool()
+    {
+        base.InitBool();
+        analytics_bombSource = AnalyticsConst.BombSource.MATCH;
+    }
+
     public override Tile Init(TileData td)
     {
         InitBool();

@@ -85,7 +85,7 @@ public class Tile : EntityBehaviour
         return this;
     }
 
-    protected void InitBool()
+    protected virtual void InitBool()
     {
         isExploded = false;
         pullLocked = false;

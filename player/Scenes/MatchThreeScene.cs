@@ -117,6 +117,7 @@ namespace GamePlayer
                 UiPrefab.State(EnumState.MatchThree_Advice, EnumWindowBehavior.None, EnumWindowName.MatchThree_Advice),
                 UiPrefab.State(EnumState.Generic_Loadout, EnumWindowBehavior.None, EnumWindowName.Generic_Loadout),
                 UiPrefab.State(EnumState.MainMenu_Reward, EnumWindowBehavior.None, EnumWindowName.MainMenu_Reward),
+                UiPrefab.State(EnumState.Transition_BlockerModal, EnumWindowBehavior.None),
                 UiPrefab.State(EnumState.MatchThree_OutOfMoves, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_OutOfMoves),
                 UiPrefab.State(EnumState.MatchThree_Result, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_Result),
                 UiPrefab.State(EnumState.MatchThree_Lose, EnumWindowBehavior.Replace, EnumWindowName.MatchThree_Lose) }).ToArray());

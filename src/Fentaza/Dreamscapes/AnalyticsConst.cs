@@ -22,7 +22,7 @@ namespace Fentaza.Dreamscapes
 
         public enum BombType { }
 
-        public enum BombSource { BONUS_RULE, CLOWN }
+        public enum BombSource { MATCH, BONUS_RULE, CLOWN }
 
         public enum AddBonusMoveSource { }
 
