@@ -6,7 +6,8 @@ using Fentaza.Dreamscapes;
 /// <summary>
 /// Object pools by prefab, their objects made through the container (so they are injected) under
 /// this object. A spawned object is taken from the free ones; when none is free the pool makes one
-/// more, or, for an Oldest pool, takes back the one out longest.
+/// more, or, for an Oldest pool, takes back the one out longest that has switched itself off (an effect
+/// that has played), so that nothing still running (a blast going off) is cut short.
 /// </summary>
 public class DynamicPoolManager : MonoBehaviour
 {
@@ -45,11 +46,10 @@ public class DynamicPoolManager : MonoBehaviour
             obj = pool.free[0];
             pool.free.RemoveAt(0);
         }
-        else if (pool.expand == PoolExpandMethods.Oldest && pool.used.Count > 0)
+        else if (pool.expand == PoolExpandMethods.Oldest && pool.used.Exists(o => !o.gameObject.activeSelf))
         {
-            obj = pool.used[0];
-            pool.used.RemoveAt(0);
-            obj.gameObject.SetActive(false);
+            obj = pool.used.Find(o => !o.gameObject.activeSelf);
+            pool.used.Remove(obj);
         }
         else
         {
