@@ -161,7 +161,7 @@ namespace Game.Tests
         [Fact]
         public void OnAWinTheMovesLeftBecomeBonusBombsThatGoOffAndPayBonusCoins()
         {
-            using (var game = Play(Level("\"moves\": 10", "{ \"tile\": \"Orange\", \"count\": 3 }")))
+            using (var game = Play(Level("\"moves\": 25", "{ \"tile\": \"Orange\", \"count\": 3 }")))
             {
                 int bonusBombs = 0, coins = 0;
                 Scene<MatchThreeSignal.BombDespawnedSignal>().Listen((type, source) => bonusBombs += source == AnalyticsConst.BombSource.BONUS_RULE ? 1 : 0);
@@ -170,11 +170,11 @@ namespace Game.Tests
                 Tap(game, 2, 1);
                 game.Run("frames 120");
                 Assert.Equal(GameState.ON_IDLE_0, GameController.Instance.currentGameState);
-                Assert.InRange(GameRule.Instance.currentProgress, 1, 7);
+                Assert.InRange(GameRule.Instance.currentProgress, 1, 23);
                 Settle(game);
                 Assert.Equal(GameState.ON_WIN, GameController.Instance.currentGameState);
                 Assert.Equal(0, GameRule.Instance.currentProgress);
-                Assert.Equal(9, bonusBombs);
+                Assert.Equal(24, bonusBombs);
                 Assert.Equal(0, Bombs());
                 Assert.Equal(coins, Scene<WinSystem>().bonusCoin);
                 Assert.Equal(50 + coins, (int)Project<PlayerStateData>().coin.Value);
