@@ -221,6 +221,8 @@ namespace GamePlayer
             if (text != null && text.enabled) line += " \"" + text.text + "\"";
             Sprite sprite = go.GetComponent<Image>()?.sprite ?? go.GetComponent<SpriteRenderer>()?.sprite;
             if (sprite != null) line += " [" + sprite.name + "]";
+            var raw = go.GetComponent<RawImage>();
+            if (raw != null && raw.enabled && raw.texture != null) line += " [" + raw.texture.name + "]";
             var audio = go.GetComponent<AudioController>();
             if (audio != null)
                 line += " (playing: " + string.Join(", ", audio.AudioCategories.SelectMany(c => c.AudioItems).Select(i => i.Name).Where(AudioController.IsPlaying)) + ")";

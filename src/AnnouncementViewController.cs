@@ -1,6 +1,6 @@
 using System;
 using Fentaza.Dreamscapes;
-using Fentaza.Dreamscapes.GlobalSignal;
+using static Fentaza.Dreamscapes.GlobalSignal;
 using Fentaza.Dreamscapes.UI;
 using UniRx;
 using UnityEngine;
@@ -87,12 +87,12 @@ public class AnnouncementViewController : MonoBehaviour {
             announcementStartSignal.Fire();
             actionBannerClicked = null;
 
-            // A local banner gets its texture at once but never calls SetAnnouncementBannerAction,
-            // so clicking it does nothing.
+            // A local banner gets its texture and its action at once.
             if (data.isLocal) {
                 //Local Mode
                 var texture = assetLoader.LoadResources<Texture2D>("Announcement Local Data/Textures/" + data.spriteAnnouncementURL);
                 announcementView.SetAnnouncementTexture(texture);
+                SetAnnouncementBannerAction(data.actionData);
 
             } else {
                 // The banner action is bound only after the remote image arrives; until then, and
@@ -190,7 +190,10 @@ public class AnnouncementViewController : MonoBehaviour {
         }
     }
 
-    private void OpenIAPAction() { }
+    private void OpenIAPAction() {
+        var data = (OpenIAPActionData) announcementViewModelData.actionData;
+        _iapService.Purchase(data.iapBundleName).Subscribe(OnPurchaseComplete, OnPurchaseError);
+    }
 
     /// <summary>
     /// Shows the failure modal and skips the reward when the result has an error, was cancelled or
@@ -229,6 +232,7 @@ public class AnnouncementViewController : MonoBehaviour {
     /// Drops the action before closing so a second click cannot run it again.
     /// </summary>
     private void GetRewardAction() {
+        rewardClaimer.ClaimRewardList(((GetRewardActionData) announcementViewModelData.actionData).rewards);
         SetAnnouncementBannerAction(null);
         CloseWindow();
     }

@@ -1,3 +1,4 @@
+using Fentaza.Dreamscapes;
 using UnityEngine;
 
 /// <summary>
@@ -11,16 +12,17 @@ public class AnnouncementViewModelData {
 
     public AnnouncementViewModelData(Announcement announcementData) {
         if (announcementData != null) {
+            string language = LocalizationWrapper.GetLanguage().Substring(0, 2);
             ID = announcementData.GetId();
             actionData = announcementData.GetAction().actionData;
 
             if (announcementData is LocalAnnouncement) {
                 // Local announcements hold a resource path under the local textures folder, not a
                 // URL.
-                spriteAnnouncementURL = ((LocalAnnouncement) announcementData).GetLocalizedImageLocalPath(string.Empty);
+                spriteAnnouncementURL = ((LocalAnnouncement) announcementData).GetLocalizedImageLocalPath(language);
                 isLocal = true;
             } else {
-                spriteAnnouncementURL = announcementData.GetLocalizedImageURL(string.Empty);
+                spriteAnnouncementURL = announcementData.GetLocalizedImageURL(language);
                 isLocal = false;
             }
         }

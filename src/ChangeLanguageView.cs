@@ -4,7 +4,6 @@ using Fentaza.Dreamscapes;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
-using IsolationInjection;
 
 /// <summary>
 /// Prefab-backed view for the language picker; it only raises events and builds rows, and leaves

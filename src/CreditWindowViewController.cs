@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Fentaza.Dreamscapes.UI;
+using Newtonsoft.Json;
 using UnityEngine;
 using Zenject;
 
@@ -13,6 +15,10 @@ public class CreditWindowViewController : MonoBehaviour
     void Awake()
     {
         creditWindowView = GetComponent<CreditWindowView>();
+    }
+    void Start()
+    {
+        creditWindowView.SetCreditData(JsonConvert.DeserializeObject<List<CreditViewData>>(Resources.Load<TextAsset>("Data/Credits").text));
     }
     private void OnEnable()
     {

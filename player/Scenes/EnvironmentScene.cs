@@ -79,9 +79,10 @@ namespace GamePlayer
                 window.buttonClose = SceneKit.Button(loadout.transform, "Close", "X");
 
                 Prefabs();
-                services = ServiceWindows.Build(home.transform).Concat(ServiceWindows.LevelDownload(home.transform)).ToArray();
+                services = ServiceWindows.Build(home.transform).Concat(ServiceWindows.LevelDownload(home.transform)).Concat(HomeWindows.Build(home.transform, menu.transform)).ToArray();
             }
 
+            HomeWindows.Notifications();
             var installer = SceneKit.Installer<EnvironmentInstaller>();
             var areas = new AreasManager.SceneSettings();
             SceneKit.Set(areas, "nodesContainer", nodes.transform);

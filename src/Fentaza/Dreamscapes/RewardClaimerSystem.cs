@@ -12,9 +12,9 @@ namespace Fentaza.Dreamscapes
         [Inject] private PlayerStateDataMutator playerStateDataMutator;
         [Inject] private LifeSystem lifeSystem;
 
-        public void ClaimRewardList(List<GenericReward> rewards)
+        public void ClaimRewardList(IEnumerable<IRewardData> rewards)
         {
-            foreach (GenericReward reward in rewards)
+            foreach (IRewardData reward in rewards)
             {
                 switch (reward.RewardType)
                 {

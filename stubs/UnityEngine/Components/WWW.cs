@@ -72,7 +72,7 @@ namespace UnityEngine
             get
             {
                 if (error != null) return null;
-                var image = new Texture2D(8, 8);
+                var image = new Texture2D(8, 8) { name = Path.GetFileName(new Uri(url).AbsolutePath) };
                 image.LoadImage(bytes);
                 return image;
             }

@@ -46,6 +46,8 @@ namespace Fentaza.Dreamscapes.UI
         WinStreak_Info,
         Cloud_Save_Synchronization,
         LevelDownloading,
-        LevelDownloading_Failed
+        LevelDownloading_Failed,
+        MainMenu_ChangeLanguage,
+        MainMenu_Credits
     }
 }

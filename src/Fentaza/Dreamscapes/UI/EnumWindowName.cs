@@ -28,6 +28,10 @@ namespace Fentaza.Dreamscapes.UI
         LevelDownloading,
         LevelDownloading_Failed,
         MatchThree_Advice,
-        MainMenu_Reward
+        MainMenu_Reward,
+        MainMenu_Announcement,
+        MainMenu_ChangeLanguage,
+        MainMenu_Credits,
+        MainMenu_ComingSoon
     }
 }

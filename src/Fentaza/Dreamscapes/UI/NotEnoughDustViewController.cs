@@ -3,11 +3,7 @@ using UnityEngine.UI;
 using Sirenix.OdinInspector;
 using Zenject;
 using Fentaza.Dreamscapes;
-using Fentaza.Dreamscapes.Tween;
 using UnityEngine.Events;
-using IsolationInjection.Systems;
-using FentaZa.BaseSystem.Controls;
-using Img2UI;
 
 
 namespace Fentaza.Dreamscapes.UI

@@ -1,0 +1,165 @@
+using Fentaza.Dreamscapes;
+using Fentaza.Dreamscapes.UI;
+using I2.Loc;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GamePlayer
+{
+    /// <summary>
+    /// The home's popups and settings windows: the announcement (MainMenu_Announcement: the banner with its picture, the
+    /// loading images, Don't show, Close), the language picker (MainMenu_ChangeLanguage: a row per language, OK, Close),
+    /// the credits (MainMenu_Credits: a row per credit, two closes) and coming soon (MainMenu_ComingSoon: the level or
+    /// quest notice and banner, Follow, Close); the home menu's Language and Credits buttons open the two settings windows.
+    /// Fixed texts show localization terms in the current language (I2's Localize).
+    /// </summary>
+    public static class HomeWindows
+    {
+        /// <summary>Builds the windows under parent and the menu's buttons (call inside Engine.Prefabs()); returns their states.</summary>
+        public static UIState[] Build(Transform parent, Transform menu)
+        {
+            Localized(menu.Find("Play/Text"), "UI-new/home/play");
+            ServiceWindows.NavigationButton(menu, "Language", EnumButtonBehavior.GoToState, EnumState.MainMenu_ChangeLanguage);
+            Localized(menu.Find("Language/Text"), "UI-new/home/language");
+            ServiceWindows.NavigationButton(menu, "Credits", EnumButtonBehavior.GoToState, EnumState.MainMenu_Credits);
+            Localized(menu.Find("Credits/Text"), "UI-new/home/credits");
+
+            UIWindowBehaviour announcement = UiPrefab.Window(parent, "Announcement", EnumWindowName.MainMenu_Announcement);
+            var view = announcement.gameObject.AddComponent<AnnouncementView>();
+            view.imageAnnouncementLoadingDark = SceneKit.Image(announcement.transform, "LoadingDark");
+            view.imageAnnouncementLoading = SceneKit.Image(announcement.transform, "Loading");
+            view.buttonBanner = SceneKit.Button(announcement.transform, "Banner");
+            view.imageAnnouncement = SceneKit.Child(view.buttonBanner.transform, "Picture").AddComponent<RawImage>();
+            view.buttonDontShow = LocalizedButton(announcement.transform, "DontShow", "UI-new/announcement/dont-show");
+            view.buttonClose = SceneKit.Button(announcement.transform, "Close", "X");
+            announcement.gameObject.AddComponent<AnnouncementViewController>();
+
+            UIWindowBehaviour language = UiPrefab.Window(parent, "ChangeLanguage", EnumWindowName.MainMenu_ChangeLanguage);
+            Localized(SceneKit.Text(language.transform, "Title", "").transform, "UI-new/home/language");
+            var picker = language.gameObject.AddComponent<ChangeLanguageView>();
+            picker.layoutElementContainer = SceneKit.Child(language.transform, "Languages").transform;
+            picker.toggleLanguageGroup = picker.layoutElementContainer.gameObject.AddComponent<ToggleGroup>();
+            picker.changeLanguageLayoutElementPrefab = LanguageRow();
+            picker.buttonOK = LocalizedButton(language.transform, "OK", "UI-new/button/ok");
+            picker.buttonClose = SceneKit.Button(language.transform, "Close", "X");
+            language.gameObject.AddComponent<ChangeLanguageViewController>();
+
+            UIWindowBehaviour credits = UiPrefab.Window(parent, "Credits", EnumWindowName.MainMenu_Credits);
+            Localized(SceneKit.Text(credits.transform, "Title", "").transform, "UI-new/home/credits");
+            var creditList = credits.gameObject.AddComponent<CreditWindowView>();
+            creditList.creditLayoutElementContainer = SceneKit.Child(credits.transform, "Rows").transform;
+            creditList.creditLayoutElementPrefab = CreditRow();
+            creditList.buttonCloseTopRight = SceneKit.Button(credits.transform, "CloseTopRight", "X");
+            creditList.buttonClose = LocalizedButton(credits.transform, "Close", "UI-new/button/ok");
+            credits.gameObject.AddComponent<CreditWindowViewController>();
+
+            UIWindowBehaviour soon = UiPrefab.Window(parent, "ComingSoon", EnumWindowName.MainMenu_ComingSoon);
+            Localized(SceneKit.Text(soon.transform, "Title", "").transform, "UI-new/coming-soon/title");
+            var notice = soon.gameObject.AddComponent<ComingSoonView>();
+            notice.textInfoLevel = Localized(SceneKit.Text(soon.transform, "InfoLevel", "").transform, "UI-new/coming-soon/level");
+            notice.textInfoQuest = Localized(SceneKit.Text(soon.transform, "InfoQuest", "").transform, "UI-new/coming-soon/quest");
+            notice.bannerLevel = SceneKit.Image(soon.transform, "BannerLevel", "UI/ComingSoon/Level").gameObject;
+            notice.bannerQuest = SceneKit.Image(soon.transform, "BannerQuest", "UI/ComingSoon/Quest").gameObject;
+            notice.buttonCheckFacebook = LocalizedButton(soon.transform, "Follow", "UI-new/coming-soon/follow");
+            notice.buttonClose = SceneKit.Button(soon.transform, "Close", "X");
+            soon.gameObject.AddComponent<ComingSoonViewController>();
+
+            return new[]
+            {
+                UiPrefab.State(EnumState.MainMenu_Announcement, EnumWindowBehavior.None, EnumWindowName.MainMenu_Announcement),
+                UiPrefab.State(EnumState.MainMenu_ChangeLanguage, EnumWindowBehavior.None, EnumWindowName.MainMenu_ChangeLanguage),
+                UiPrefab.State(EnumState.MainMenu_Credits, EnumWindowBehavior.None, EnumWindowName.MainMenu_Credits),
+                UiPrefab.State(EnumState.MainMenu_ComingSoon, EnumWindowBehavior.None, EnumWindowName.MainMenu_ComingSoon),
+            };
+        }
+
+        /// <summary>
+        /// Two notifications over the home, outside the UI states. "Notification", filled by its SimpleNotificationModel
+        /// at Awake: the title, the Message and Hint texts, the Icon picture (the Badge has no sprite in the data, so it
+        /// keeps its own), OK hides it; it hides itself after 5 s. "LeaveNotification", filled by TestCreateNotificationData
+        /// at Start: the title, the Message text, Yes (logs YES and hides it), Quit (ends the game), a Later button the data
+        /// names but the window lacks; it stays until Close.
+        /// </summary>
+        public static void Notifications()
+        {
+            var model = new GameObject("NotificationModel").AddComponent<SimpleNotificationModel>();
+            NotificationWindow welcome = Notification("Notification", "Message", "Hint");
+            welcome.Images.Add("Icon", SceneKit.Image(welcome.transform, "Icon"));
+            welcome.Images.Add("Badge", SceneKit.Image(welcome.transform, "Badge", "UI/Notification/Badge"));
+            var data = new NotificationData { Title = LocalizationManager.GetTranslation("UI-new/notification/welcome/title"), LifeTime = 5f };
+            data.Messages.Add("Message", LocalizationManager.GetTranslation("UI-new/notification/welcome/message"));
+            data.Messages.Add("Hint", LocalizationManager.GetTranslation("UI-new/notification/welcome/hint"));
+            data.NotificationSprites.Add("Icon", new StringNotificationSpriteDictionary.NotificationSprite { Sprite = Resources.Load<Sprite>("UI/Notification/Garden") });
+            data.NotificationSprites.Add("Badge", null);
+            data.NotificationButtons.Add(new NotificationButton { Id = "OK", HideOnClick = true });
+            welcome.Buttons.Add("OK", SceneKit.Button(welcome.transform, "OK", "OK"));
+            SceneKit.Set(model, "notificationData", data);
+            SceneKit.Set(model, "notificationWindow", welcome);
+
+            NotificationWindow leave = Notification("LeaveNotification", "Message");
+            var test = leave.gameObject.AddComponent<TestCreateNotificationData>();
+            var leaveData = new NotificationData { Title = LocalizationManager.GetTranslation("UI-new/notification/leave/title") };
+            leaveData.Messages.Add("Message", LocalizationManager.GetTranslation("UI-new/notification/leave/message"));
+            var yes = new NotificationButton { Id = "Yes", Text = LocalizationManager.GetTranslation("UI-new/modal/button/yes"), HideOnClick = true };
+            yes.OnClick.AddPersistentListener(test.SayYes);
+            var quit = new NotificationButton { Id = "Quit", Text = LocalizationManager.GetTranslation("UI-new/modal/title/quit") };
+            quit.OnClick.AddPersistentListener(test.QuitGame);
+            leaveData.NotificationButtons.AddRange(new[] { yes, quit, new NotificationButton { Id = "Later" } });
+            leave.Buttons.Add("Yes", SceneKit.Button(leave.transform, "Yes", ""));
+            leave.Buttons.Add("Quit", SceneKit.Button(leave.transform, "Quit", ""));
+            leave.Buttons.Add("Later", null);
+            SceneKit.Set(test, "window", leave);
+            SceneKit.Set(test, "notificationData", leaveData);
+        }
+
+        /// <summary>A notification window on its own canvas: Title, Close and a text per label key.</summary>
+        static NotificationWindow Notification(string name, params string[] labels)
+        {
+            Canvas canvas = SceneKit.Canvas(name, 50);
+            var window = canvas.gameObject.AddComponent<NotificationWindow>();
+            window.canvas = canvas;
+            SceneKit.Set(window, "labelTitle", SceneKit.Text(canvas.transform, "Title", ""));
+            SceneKit.Set(window, "closeButton", SceneKit.Button(canvas.transform, "Close", "X"));
+            foreach (string label in labels) window.Labels.Add(label, SceneKit.Text(canvas.transform, label, ""));
+            return window;
+        }
+
+        /// <summary>The prefab of one language row: a toggle with the language's flag and name, and its on and off panels.</summary>
+        static GameObject LanguageRow()
+        {
+            Toggle toggle = SceneKit.Toggle(null, "LanguageRow");
+            var row = toggle.gameObject.AddComponent<ChangeLanguageLayoutElementView>();
+            row.toggleLanguage = toggle;
+            row.imageLanguageIcon = SceneKit.Image(toggle.transform, "Flag");
+            row.textLanguageName = SceneKit.Text(toggle.transform, "Name", "");
+            row.activePanel = SceneKit.Child(toggle.transform, "Selected", false);
+            row.inactivePanel = SceneKit.Child(toggle.transform, "NotSelected");
+            toggle.gameObject.AddComponent<ChangeLanguageLayoutElementViewController>();
+            return toggle.gameObject;
+        }
+
+        /// <summary>The prefab of one credits row: its title and content.</summary>
+        static GameObject CreditRow()
+        {
+            GameObject go = SceneKit.Child(null, "CreditRow");
+            var row = go.AddComponent<CreditLayoutElementView>();
+            row.textTitle = SceneKit.Text(go.transform, "Title", "");
+            row.textContent = SceneKit.Text(go.transform, "Content", "");
+            go.AddComponent<CreditLayoutElementViewController>();
+            return go;
+        }
+
+        static Button LocalizedButton(Transform parent, string name, string term)
+        {
+            Button button = SceneKit.Button(parent, name, "");
+            Localized(button.transform.Find("Text"), term);
+            return button;
+        }
+
+        static GameObject Localized(Transform text, string term)
+        {
+            text.gameObject.AddComponent<Localize>().Term = term;
+            return text.gameObject;
+        }
+    }
+}
