@@ -11,6 +11,8 @@ namespace GamePlayer
     /// loading images, Don't show, Close), the language picker (MainMenu_ChangeLanguage: a row per language, OK, Close),
     /// the credits (MainMenu_Credits: a row per credit, two closes) and coming soon (MainMenu_ComingSoon: the level or
     /// quest notice and banner, Follow, Close); the home menu's Language and Credits buttons open the two settings windows.
+    /// The other popups the home queue and the services open (daily reward and deal, reward, win streak, win level, rate
+    /// us, special offer, periodic challenge) show a title and Close; the blocker state has no window.
     /// Fixed texts show localization terms in the current language (I2's Localize).
     /// </summary>
     public static class HomeWindows
@@ -70,7 +72,25 @@ namespace GamePlayer
                 UiPrefab.State(EnumState.MainMenu_ChangeLanguage, EnumWindowBehavior.None, EnumWindowName.MainMenu_ChangeLanguage),
                 UiPrefab.State(EnumState.MainMenu_Credits, EnumWindowBehavior.None, EnumWindowName.MainMenu_Credits),
                 UiPrefab.State(EnumState.MainMenu_ComingSoon, EnumWindowBehavior.None, EnumWindowName.MainMenu_ComingSoon),
+                UiPrefab.State(EnumState.Transition_BlockerModal, EnumWindowBehavior.None),
+                Notice(parent, EnumState.DailyReward, EnumWindowName.DailyReward, "UI-new/daily-reward/title"),
+                Notice(parent, EnumState.DailyDeal, EnumWindowName.DailyDeal, "UI-new/daily-deal/title"),
+                Notice(parent, EnumState.MainMenu_Reward, EnumWindowName.MainMenu_Reward, "UI-new/reward/title"),
+                Notice(parent, EnumState.WinStreak_Info, EnumWindowName.WinStreak_Info, "UI-new/win-streak/title"),
+                Notice(parent, EnumState.WinLevel_Info, EnumWindowName.WinLevel_Info, "UI-new/win-level/title"),
+                Notice(parent, EnumState.MainMenu_RateUs, EnumWindowName.MainMenu_RateUs, "UI-new/rate-us/title"),
+                Notice(parent, EnumState.IAP_SpecialOffer, EnumWindowName.IAP_SpecialOffer, "UI-new/special-offer/title"),
+                Notice(parent, EnumState.PeriodicChallengeMenu, EnumWindowName.PeriodicChallengeMenu, "UI-new/periodic-challenge/title"),
             };
+        }
+
+        /// <summary>A popup whose view the game doesn't hold: its title and a Close that pops its state; returns the state.</summary>
+        static UIState Notice(Transform parent, EnumState state, EnumWindowName name, string term)
+        {
+            UIWindowBehaviour notice = UiPrefab.Window(parent, name.ToString(), name);
+            Localized(SceneKit.Text(notice.transform, "Title", "").transform, term);
+            ServiceWindows.NavigationButton(notice.transform, "Close", EnumButtonBehavior.PopState, EnumState.None);
+            return UiPrefab.State(state, EnumWindowBehavior.None, name);
         }
 
         /// <summary>

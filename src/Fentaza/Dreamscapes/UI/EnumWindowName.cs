@@ -32,6 +32,13 @@ namespace Fentaza.Dreamscapes.UI
         MainMenu_Announcement,
         MainMenu_ChangeLanguage,
         MainMenu_Credits,
-        MainMenu_ComingSoon
+        MainMenu_ComingSoon,
+        DailyReward,
+        DailyDeal,
+        WinStreak_Info,
+        WinLevel_Info,
+        MainMenu_RateUs,
+        IAP_SpecialOffer,
+        PeriodicChallengeMenu
     }
 }
