@@ -56,13 +56,14 @@ namespace GamePlayer
             };
         }
 
-        internal static void NavigationButton(Transform parent, string name, EnumButtonBehavior behavior, EnumState target)
+        internal static Button NavigationButton(Transform parent, string name, EnumButtonBehavior behavior, EnumState target)
         {
             Button button = SceneKit.Button(parent, name, name == "Close" ? "X" : name);
             var navigation = button.gameObject.AddComponent<UIButtonBehaviour>();
             navigation.button = button;
             navigation.stateTransitionBehavior = behavior;
             navigation.targetState = target;
+            return button;
         }
     }
 }

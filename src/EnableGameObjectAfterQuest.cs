@@ -1,6 +1,6 @@
 using AdvancedInspector;
 using Fentaza.Dreamscapes;
-using Fentaza.Dreamscapes.GlobalSignal;
+using static Fentaza.Dreamscapes.GlobalSignal;
 using UnityEngine;
 using Zenject;
 

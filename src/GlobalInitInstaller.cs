@@ -27,6 +27,7 @@ public class GlobalInitInstaller : MonoInstaller<GlobalInitInstaller>
         Container.BindInterfacesAndSelfTo<Fentaza.Economy.PFEconomyService>().AsSingle();
         Container.BindInterfacesAndSelfTo<LocalNotificationService>().AsSingle();
         Container.BindInterfacesAndSelfTo<SegmentedOfferStore>().AsSingle();
+        Container.BindInterfacesAndSelfTo<Fentaza.Dreamscapes.UI.SegmentedOfferSystem>().AsSingle();
         Container.Install<AnnouncementInstaller>();
 
         Container.Install<LocalizationInstaller>();

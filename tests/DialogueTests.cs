@@ -52,7 +52,7 @@ namespace Game.Tests
                 Assert.Contains("Picture [Cutscenes/Intro/Garden]", game.Run("show " + Intro));
                 Assert.StartsWith("Let's start", Line);
 
-                game.Run("frames 120", Tap, "frames 350");
+                game.Run("frames 120", Tap, "frames 240");
                 Assert.Equal("04-Environment", SceneManager.GetActiveScene().name);
                 Assert.Empty(Engine.Errors);
             }

@@ -21,7 +21,7 @@ namespace Game.Tests
     {
         static T Scene<T>() { return Object.FindObjectOfType<SceneContext>().Container.Resolve<T>(); }
 
-        /// <summary>Boots on a save holding the given sections, opens the home and lets its camera hold pass.</summary>
+        /// <summary>Boots on a save holding the given sections, opens the home past the first level (so it stays home) and lets its camera hold pass.</summary>
         static PlayerHarness Home(string save = null)
         {
             var game = new PlayerHarness();
@@ -31,6 +31,7 @@ namespace Game.Tests
                 File.WriteAllText(Path.Combine(game.DataDir, "PlayerData.json"), "{" + save + "}");
             }
             game.Boot();
+            ProjectContext.Instance.Container.Resolve<PlayerStateDataMutator>().SetLevel(2);
             SceneManager.LoadScene("04-Environment");
             game.Run("frames 150");
             return game;

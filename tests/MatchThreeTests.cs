@@ -101,7 +101,7 @@ namespace Game.Tests
             using (var game = new PlayerHarness().Boot())
             {
                 SceneManager.LoadScene("04-Environment");
-                game.Run("frames 5", "click SceneContext/UI(Clone)/Home(Clone)/MainMenu/Play", "frames 60", "click SceneContext/UI(Clone)/Home(Clone)/Loadout/Play", "frames 200");
+                game.Run("frames 400");
                 Assert.Equal("05-Match-Three", SceneManager.GetActiveScene().name);
                 Settle(game);
                 Assert.Equal(GameState.ON_PLAYER_CHOOSE, GameController.Instance.currentGameState);

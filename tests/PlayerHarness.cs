@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using GamePlayer;
 using UnityEngine;
 using Xunit;
@@ -44,6 +45,9 @@ namespace Game.Tests
         public void Dispose()
         {
             Engine.Reset();
+            // As in a new process, no scene load is under way (a test may end in the middle of one).
+            SceneLoaderWrapper.isLoading = false;
+            typeof(SceneLoaderWrapper).GetField("targetLoadingSceneName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "");
             Engine.Output = Console.Out;
             Environment.SetEnvironmentVariable("LANG", previousLang);
             if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);

@@ -28,9 +28,10 @@ namespace Game.Tests
 
         static PlayerStateData Player() { return Resolve<PlayerStateData>(); }
 
-        /// <summary>Splash Play, skip the intro, through the loading screen home.</summary>
+        /// <summary>Splash Play, skip the intro, through the loading screen home (past the first level, so home stays).</summary>
         internal static void GoHome(PlayerHarness game)
         {
+            Resolve<PlayerStateDataMutator>().SetLevel(2);
             game.Run("frames 5", "click SceneContext/UI(Clone)/Splash(Clone)/MainMenu/Play", "frames 30", "key Escape", "frames 150");
             Assert.Equal("04-Environment", SceneManager.GetActiveScene().name);
         }

@@ -5,7 +5,13 @@ using Assets.UltimateIsometricToolkit.Scripts.Pathfinding;
 using Com.LuisPedroFonseca.ProCamera2D;
 using Fentaza.Dreamscapes;
 using Fentaza.Dreamscapes.Environment;
+using Fentaza.Dreamscapes.Environment.UI;
+using Fentaza.Dreamscapes.Cinematics.Manager;
 using Fentaza.Dreamscapes.UI;
+using Fentaza.Dreamscape.Environment;
+using Slash.Unity.DataBind.Core.Presentation;
+using Slash.Unity.DataBind.Foundation.Commands;
+using Slash.Unity.DataBind.Foundation.Setters;
 using Spine.Unity;
 using UltimateIsometricToolkit.physics;
 using UnityEngine;
@@ -61,16 +67,26 @@ namespace GamePlayer
             SceneKit.Bind("CinematicTarget", cinematicTarget);
             SceneKit.Bind("EnvironmentCameraHelper", uiCameraHelper);
             SceneKit.Bind("UICamera-Environment", uiCamera);
+            Canvas constant = SceneKit.Canvas("Environment Constant Canvas");
+            var fillBar = SceneKit.Child(constant.transform, "DecorateFillBar").AddComponent<NewDecorateFillBar>();
+            Image fill = SceneKit.Image(fillBar.transform, "Fill");
+            fill.type = Image.Type.Filled;
+            SceneKit.Set(fillBar, "fillImage", fill);
+            SceneKit.Bind("EnvironmentConstant", constant);
+            SceneKit.Bind(null, fillBar);
 
             GameObject home;
-            UIState[] services;
+            UIState[] services, windows;
             using (Engine.Prefabs())
             {
                 home = SceneKit.Child(null, "Home");
+                home.AddComponent<MainMenuWindowGroupViewController>();
 
                 UIWindowBehaviour menu = UiPrefab.Window(home.transform, "MainMenu", EnumWindowName.MainMenu);
                 Button play = SceneKit.Button(menu.transform, "Play", "Play");
                 play.onClick.AddPersistentListener(play.gameObject.AddComponent<UIOpenLoadout>().OpenLoadoutWindow);
+                ServiceWindows.NavigationButton(menu.transform, "Quests", EnumButtonBehavior.GoToState, EnumState.Encyclopedia_Quest);
+                ServiceWindows.NavigationButton(menu.transform, "Edit", EnumButtonBehavior.GoToState, EnumState.DecorateEdit);
 
                 UIWindowBehaviour loadout = UiPrefab.Window(home.transform, "Loadout", EnumWindowName.Generic_Loadout);
                 var window = loadout.gameObject.AddComponent<CanvasGUILoadoutBooster>();
@@ -80,25 +96,113 @@ namespace GamePlayer
 
                 Prefabs();
                 services = ServiceWindows.Build(home.transform).Concat(ServiceWindows.LevelDownload(home.transform)).Concat(HomeWindows.Build(home.transform, menu.transform)).ToArray();
+                windows = QuestWindows(home.transform);
             }
 
             HomeWindows.Notifications();
             var installer = SceneKit.Installer<EnvironmentInstaller>();
             var areas = new AreasManager.SceneSettings();
             SceneKit.Set(areas, "nodesContainer", nodes.transform);
+            var interaction = new InteractableController.DataSettings();
+            SceneKit.Set(interaction, "decorateTrigger", InteractableController.Trigger.LongTap);
+            SceneKit.Set(interaction, "gestureSettings", new InteractableController.GestureSettings { ValidLayers = LayerMask.GetMask("Interactable") });
+            SceneKit.Set(interaction, "longTapCircleSettings", new InteractableController.LongTapCircleSettings());
             SceneKit.Set(installer, "settings", new EnvironmentInstaller.Settings
             {
                 AreaManagerSceneSettings = areas,
                 DecorationsManagerSceneSettings = new DecorationsManager.SceneSettings(),
                 CinematicsControllerSceneSettings = new NewCinematicsController.SceneSettings { CameraTarget = cinematicTarget },
                 SceneParticlesControllerSettings = new ParticlesController.SceneSettings { ParticlesContainers = new ParticlesController.StringParticlesContainerDictionary() },
+                StateDecorateSceneSettings = new EnvironmentStateDecorate.SceneSettings(),
+                InteractableControllerSettings = interaction,
+                EnvironmentTutorialControllerSceneSettings = new EnvironmentTutorialController.SceneSettings(),
+                EnvironmentBoosterTutorialListenerSceneSettings = new EnvironmentBoosterTutorialListener.SceneSettings
+                {
+                    environmentBoosterTutorialSequenceDatas = new Fentaza.Dreamscapes.Tutorial.EnvironmentTutorialSequenceData[0]
+                },
             });
             SceneContext context = SceneKit.Context(installer, SceneKit.Installer<EnvironmentAudioInstaller>());
             context.ScriptableObjectInstallers.Add(Resources.Load<EnvironmentSettingsInstaller>("ScriptableObject/Environment Settings"));
 
-            UiPrefab.Install(context, "04-Environment", new[] { home }, services.Concat(new[] {
+            UiPrefab.Install(context, "04-Environment", new[] { home }, services.Concat(windows).Concat(new[] {
                 UiPrefab.State(EnumState.MainMenu, EnumWindowBehavior.Replace, EnumWindowName.MainMenu),
                 UiPrefab.State(EnumState.Generic_Loadout, EnumWindowBehavior.None, EnumWindowName.Generic_Loadout) }).ToArray());
+        }
+
+        /// <summary>
+        /// The windows of the quest flow: the quest list (Encyclopedia_Quest: a row per active quest with its dust cost,
+        /// Close); the decorate window (Decorate: its own CanvasGroup, an Items toggle group that keeps a toggle per
+        /// preview item, with its icon, Name and Price, Confirm and Cancel, bound to the DecorateWindowContext); edit mode
+        /// (DecorateEdit: Back); the area restored, day complete and new day notices, and the empty state of the end of the
+        /// day's fade.
+        /// </summary>
+        static UIState[] QuestWindows(Transform parent)
+        {
+            UIWindowBehaviour quests = UiPrefab.Window(parent, "Quests", EnumWindowName.Encyclopedia_Quest);
+            var list = quests.gameObject.AddComponent<QuestListViewController>();
+            list.rowContainer = SceneKit.Child(quests.transform, "Rows").transform;
+            list.rowTemplate = SceneKit.Button(quests.transform, "RowTemplate");
+            SceneKit.Text(list.rowTemplate.transform, "Cost", "");
+            list.rowTemplate.gameObject.SetActive(false);
+            ServiceWindows.NavigationButton(quests.transform, "Close", EnumButtonBehavior.PopState, EnumState.None);
+
+            UIWindowBehaviour decorate = UiPrefab.Window(parent, "Decorate", EnumWindowName.Decorate);
+            decorate.gameObject.AddComponent<CanvasGroup>();
+            decorate.gameObject.AddComponent<ContextHolder>().ContextType = typeof(DecorateWindowContext).FullName;
+            var window = decorate.gameObject.AddComponent<DecorateWindowController>();
+            GameObject items = SceneKit.Child(decorate.transform, "Items");
+            items.AddComponent<ToggleGroup>();
+            Toggle item = SceneKit.Toggle(decorate.transform, "Item");
+            item.gameObject.AddComponent<ContextHolder>();
+            Bind(item.gameObject, "#1.ToggleGroup", "Toggle.group");
+            Bind(item.gameObject, "IconSprite", "Image.sprite");
+            Bind(item.gameObject, "BeginAsOn", "Toggle.isOn");
+            item.gameObject.AddComponent<Command>().Path = "#1.SelectItem";
+            Bind(SceneKit.Text(item.transform, "Name", "").gameObject, "ItemName", "Text.text");
+            Bind(SceneKit.Text(item.transform, "Price", "").gameObject, "PriceText", "Text.text");
+            item.gameObject.SetActive(false);
+            var itemsSetter = items.AddComponent<ItemsSetter>();
+            itemsSetter.Path = "PreviewItems";
+            itemsSetter.Prefab = item.gameObject;
+            Button confirm = SceneKit.Button(decorate.transform, "Confirm", "OK");
+            confirm.gameObject.AddComponent<Command>().Path = "Confirm";
+            Button cancel = SceneKit.Button(decorate.transform, "Cancel", "X");
+            cancel.gameObject.AddComponent<Command>().Path = "Cancel";
+            SceneKit.Set(window, "buttonConfirm", confirm);
+            SceneKit.Set(window, "buttonCancel", cancel);
+
+            UIWindowBehaviour edit = UiPrefab.Window(parent, "EditMode", EnumWindowName.DecorateEdit);
+            edit.gameObject.AddComponent<EnvironmentEditModeWindowController>().backButton =
+                ServiceWindows.NavigationButton(edit.transform, "Back", EnumButtonBehavior.PopState, EnumState.None);
+
+            Notice(parent, "AreaRestored", EnumWindowName.MainMenu_AreaRestored, "Area restored!", "Close", EnumButtonBehavior.PopState, EnumState.None);
+            Notice(parent, "DayComplete", EnumWindowName.MainMenu_DayComplete, "Day complete!", "Continue", EnumButtonBehavior.GoToState, EnumState.MainMenu_NewDay);
+            Notice(parent, "NewDay", EnumWindowName.MainMenu_NewDay, "A new day", "Continue", EnumButtonBehavior.GoToState, EnumState.MainMenu);
+            return new[]
+            {
+                UiPrefab.State(EnumState.Encyclopedia_Quest, EnumWindowBehavior.None, EnumWindowName.Encyclopedia_Quest),
+                UiPrefab.State(EnumState.Decorate, EnumWindowBehavior.Replace, EnumWindowName.Decorate),
+                UiPrefab.State(EnumState.DecorateEdit, EnumWindowBehavior.Replace, EnumWindowName.DecorateEdit),
+                UiPrefab.State(EnumState.MainMenu_AreaRestored, EnumWindowBehavior.None, EnumWindowName.MainMenu_AreaRestored),
+                UiPrefab.State(EnumState.MainMenu_DayComplete, EnumWindowBehavior.Replace, EnumWindowName.MainMenu_DayComplete),
+                UiPrefab.State(EnumState.MainMenu_NewDay, EnumWindowBehavior.Replace, EnumWindowName.MainMenu_NewDay),
+                UiPrefab.State(EnumState.Empty, EnumWindowBehavior.Replace),
+            };
+        }
+
+        /// <summary>A setter of the data binding: the member target ("Component.member") of the object shows the value at path.</summary>
+        static void Bind(GameObject go, string path, string target)
+        {
+            var setter = go.AddComponent<ComponentSetter>();
+            setter.Path = path;
+            setter.Target = target;
+        }
+
+        static void Notice(Transform parent, string objectName, EnumWindowName name, string title, string button, EnumButtonBehavior behavior, EnumState target)
+        {
+            UIWindowBehaviour notice = UiPrefab.Window(parent, objectName, name);
+            SceneKit.Text(notice.transform, "Title", title);
+            ServiceWindows.NavigationButton(notice.transform, button, behavior, target);
         }
 
         /// <summary>
@@ -127,7 +231,9 @@ namespace GamePlayer
 
         /// <summary>
         /// The assets the data names: each area's pathfinding nodes and particle container, the NPCs, the art of every
-        /// decoration model (a blank sprite named after it) and the home's audio objects.
+        /// decoration model (a blank sprite named after it), the quests' cutscenes (one per data file of a quest under
+        /// Resources/Cutscenes), the cinematics' particle, edit mode's view model and button, the pool manager and the
+        /// home's audio objects.
         /// </summary>
         static void Prefabs()
         {
@@ -152,6 +258,26 @@ namespace GamePlayer
                 Sprite(art.transform, "Decorations/" + name);
                 Engine.RegisterPrefab("Decorations/" + name, art);
             }
+            foreach (string file in Directory.GetFiles(Path.Combine(Engine.ResourcesPath, "Cutscenes"), "A*.json"))
+            {
+                string name = Path.GetFileNameWithoutExtension(file);
+                Engine.RegisterPrefab(DecorateCinematicManager.CutscenePath + name, new GameObject(name).AddComponent<Slate.Cutscene>().gameObject);
+            }
+            var sparkle = new GameObject("Sparkle");
+            sparkle.AddComponent<ParticlesContainer>();
+            new GameObject("Particles").AddComponent<ParticleSystem>().transform.SetParent(sparkle.transform, false);
+            Engine.RegisterPrefab("Environment/Particles/Sparkle", sparkle);
+            var editMode = new GameObject("DecorateEditViewModel");
+            editMode.AddComponent<Canvas>();
+            editMode.AddComponent<GraphicRaycaster>();
+            editMode.AddComponent<DecorateEditViewModel>();
+            Engine.RegisterPrefab("Environment/UI/Decorate Edit", editMode);
+            Button editButton = SceneKit.Button(null, "EditButton");
+            var edit = editButton.gameObject.AddComponent<DecorateEditButton>();
+            SceneKit.Set(edit, "button", editButton);
+            SceneKit.Set(edit, "icon", editButton.GetComponent<Image>());
+            Engine.RegisterPrefab("Environment/UI/Edit Button", editButton.gameObject);
+            Engine.RegisterPrefab("Environment/Pool Manager", new GameObject("Pool Manager").AddComponent<DynamicPoolManager>().gameObject);
             Engine.RegisterPrefab("Audio Environment FootStep Map", new GameObject("Audio Environment FootStep Map"));
             Engine.RegisterPrefab("Environment Audio Objects", new GameObject("Environment Audio Objects"));
         }

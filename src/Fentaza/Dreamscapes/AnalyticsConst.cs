@@ -31,5 +31,14 @@ namespace Fentaza.Dreamscapes
         public enum SaveLoadType { }
 
         public enum SocialEventType { }
+
+        /// <summary>
+        /// The names analytics gives to the game's assets: the home's tutorial sequences by their asset name.
+        /// </summary>
+        public static class TranslateString
+        {
+            public static readonly System.Collections.Generic.Dictionary<string, string> EnvironmentTutorialDictionary =
+                new System.Collections.Generic.Dictionary<string, string>();
+        }
     }
 }

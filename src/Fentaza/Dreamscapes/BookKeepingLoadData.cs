@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UniRx;
+using Zenject;
 
 namespace Fentaza.Dreamscapes
 {
@@ -7,10 +8,14 @@ namespace Fentaza.Dreamscapes
     /// Data carried across scene loads: how the last level ended, the downloaded level manifest
     /// (empty while none was downloaded, so bundled levels are used), the announcements waiting
     /// for the home screen (remote and local, each shown in turn as currentAnnouncement), the
-    /// running win-streak and win-level (gown) events, and the home screen's widgets.
+    /// running win-streak and win-level (gown) events, the offer shown now, whether the cloud save
+    /// conflicts with this one, and the home screen's widgets (the periodic challenges' and the
+    /// offers', each showing until its end date).
     /// </summary>
     public class BookKeepingLoadData
     {
+        [Inject] private PlayerIAPData playerIAPData;
+
         public GameState lastGameState = GameState.ON_START;
         public List<LevelDataManifestModel> levelDataManifestContainer = new List<LevelDataManifestModel>();
 
@@ -20,9 +25,13 @@ namespace Fentaza.Dreamscapes
 
         public WinStreakRewardActionData winStreakEventData;
         public WinLevelRewardActionData gownEventData;
+        public bool cloudPlayerDataConflict;
+
+        public ReactiveProperty<OfferBundle> currentIAPOffer = new ReactiveProperty<OfferBundle>();
 
         public ReactiveCollection<WidgetViewModelData> widgetList = new ReactiveCollection<WidgetViewModelData>();
         public List<WidgetViewModelData> widgetPeriodicChallengeList = new List<WidgetViewModelData>();
+        public List<WidgetViewModelData> widgetIapOfferList = new List<WidgetViewModelData>();
 
         public bool IsAnnouncementDataExists
         {
@@ -58,6 +67,26 @@ namespace Fentaza.Dreamscapes
         public void ApplyLocalAnnouncement()
         {
             currentAnnouncement.Value = localAnnouncements.Count > 0 ? localAnnouncements.Peek() : null;
+        }
+
+        public void SetCurrentIapOffer(OfferBundle offer)
+        {
+            currentIAPOffer.Value = offer;
+        }
+
+        /// <summary>
+        /// The offer's widget shows for the offer's duration from when it was last shown.
+        /// </summary>
+        public void AddIapOfferWidget(OfferBundle offer)
+        {
+            widgetIapOfferList.Add(new WidgetViewModelData { endDate = playerIAPData.lastTimeShowOffer.AddSeconds(offer.duration) });
+        }
+
+        public void RefreshWidget()
+        {
+            widgetList.Clear();
+            foreach (WidgetViewModelData widget in widgetPeriodicChallengeList) widgetList.Add(widget);
+            foreach (WidgetViewModelData widget in widgetIapOfferList) widgetList.Add(widget);
         }
 
         public void DequeueLocalAnnouncement()

@@ -19,6 +19,22 @@ namespace Fentaza.Dreamscapes
         }
 
         /// <summary>
+        /// Announcements show on the home screen from the announcement level on.
+        /// </summary>
+        public bool ShouldShowAnnouncement
+        {
+            get { return playerStateData.level.Value >= gameEconomyConfig.miscRow.announcementUILevel; }
+        }
+
+        /// <summary>
+        /// The win-level (gown) event shows from its live-ops level on.
+        /// </summary>
+        public bool ShouldShowWinLevelGown
+        {
+            get { return playerStateData.level.Value >= gameEconomyConfig.miscRow.winLevelGownLiveOpsLevel; }
+        }
+
+        /// <summary>
         /// No life left and no unlimited-life time running.
         /// </summary>
         public bool IsPlayerLifeEmpty

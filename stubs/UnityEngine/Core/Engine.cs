@@ -113,8 +113,8 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) { Input.QueueKey(key); }
 
-        /// <summary>A touch at a screen point: down in the next frame, up in the one after.</summary>
-        public static void Tap(float x, float y) { Input.QueueTap(new Vector2(x, y)); }
+        /// <summary>A touch at a screen point: down in the next frame, held still for holdFrames frames, then up.</summary>
+        public static void Tap(float x, float y, int holdFrames = 0) { Input.QueueTap(new Vector2(x, y), holdFrames); }
 
         internal static void RequestQuit()
         {

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input, fed by the player's commands: a key press lasts one frame; a tap is a touch and a left
-// click down in one frame and up in the next, at a screen point.
+// click down in one frame and up in the next (or held still for some frames between), at a screen point.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -21,6 +21,8 @@ namespace UnityEngine
     {
         static readonly Queue<KeyCode> queuedKeys = new Queue<KeyCode>();
         static readonly Queue<Vector2> queuedTaps = new Queue<Vector2>();
+        static readonly Queue<int> queuedHolds = new Queue<int>();
+        static int holding;
         static KeyCode frameKey;
         static Vector2? releaseAt;
         static bool mouseDown, mouseUp;
@@ -46,14 +48,23 @@ namespace UnityEngine
 
         internal static void QueueKey(KeyCode key) { queuedKeys.Enqueue(key); }
 
-        internal static void QueueTap(Vector2 point) { queuedTaps.Enqueue(point); }
+        internal static void QueueTap(Vector2 point, int holdFrames)
+        {
+            queuedTaps.Enqueue(point);
+            queuedHolds.Enqueue(holdFrames);
+        }
 
         internal static void BeginFrame()
         {
             frameKey = queuedKeys.Count > 0 ? queuedKeys.Dequeue() : KeyCode.None;
             mouseDown = mouseUp = false;
             frameTouches = new Touch[0];
-            if (releaseAt.HasValue)
+            if (releaseAt.HasValue && holding > 0)
+            {
+                holding--;
+                frameTouches = new[] { new Touch { position = releaseAt.Value, phase = TouchPhase.Stationary, tapCount = 1 } };
+            }
+            else if (releaseAt.HasValue)
             {
                 mouseUp = true;
                 mousePosition = releaseAt.Value;
@@ -63,6 +74,7 @@ namespace UnityEngine
             else if (queuedTaps.Count > 0)
             {
                 Vector2 point = queuedTaps.Dequeue();
+                holding = queuedHolds.Dequeue();
                 mouseDown = true;
                 mousePosition = point;
                 frameTouches = new[] { new Touch { position = point, phase = TouchPhase.Began, tapCount = 1 } };
@@ -74,6 +86,8 @@ namespace UnityEngine
         {
             queuedKeys.Clear();
             queuedTaps.Clear();
+            queuedHolds.Clear();
+            holding = 0;
             releaseAt = null;
             frameKey = KeyCode.None;
             mouseDown = mouseUp = false;

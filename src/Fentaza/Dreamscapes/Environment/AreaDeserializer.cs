@@ -91,6 +91,9 @@ namespace Fentaza.Dreamscapes.Environment
                 {
                     var decorationObject = new DecorationObjectRuntime(newObj);
                     decorationObjectProcessor.ConvertFromSurrogateObject(structure.decorationObject, decorationObject);
+                    newObj.layer = LayerMask.NameToLayer("Interactable");
+                    newObj.AddComponent<BoxCollider2D>();
+                    newObj.AddComponent<DecorationObject>().Runtime = decorationObject;
 
                     area.decorationObjectList.Add(decorationObject);
                     // These two lists stay index-aligned with decorationObjectList so the culling

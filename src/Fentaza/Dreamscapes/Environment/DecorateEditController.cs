@@ -30,12 +30,12 @@ namespace Fentaza.Dreamscapes.Environment
             uiChangeStateSignal.Unlisten(OnChangeStateSignal);
         }
 
-        void OnChangeStateSignal(UI.EnumButtonBehavior enumButtonBehaviour, UI.EnumState enumState)
+        void OnChangeStateSignal(Fentaza.Dreamscapes.UI.EnumButtonBehavior enumButtonBehaviour, Fentaza.Dreamscapes.UI.EnumState enumState)
         {
             // Every other UI state is ignored here.
             switch(enumState)
             {
-                case UI.EnumState.DecorateEdit:
+                case Fentaza.Dreamscapes.UI.EnumState.DecorateEdit:
                     stateHandler.ChangeState(EnvironmentStates.DecorateEditMode);
                     break;
             }

@@ -5,7 +5,8 @@ namespace Fentaza.Dreamscapes.Environment
 {
     /// <summary>
     /// A decoration spot placed in the editor, with its quest states; DecorationObjectConverter turns it into a
-    /// DecorationObjectRuntime.
+    /// DecorationObjectRuntime. An area built from data puts one on each of its decorations, pointing at the runtime
+    /// decoration (Runtime), whose active quest state it then reports, so that taps on the decoration find it.
     /// </summary>
     public class DecorationObject : MonoBehaviour
     {
@@ -17,6 +18,8 @@ namespace Fentaza.Dreamscapes.Environment
 
         public List<QuestState> QuestStates { get { return questStates; } }
 
-        public QuestState ActiveQuestState { get { return activeQuestState; } }
+        public IDecorationObject Runtime { get; set; }
+
+        public QuestState ActiveQuestState { get { return Runtime != null ? Runtime.ActiveQuestState : activeQuestState; } }
     }
 }

@@ -46,25 +46,34 @@ namespace Fentaza.Dreamscapes.Environment
 			Container.BindInterfacesAndSelfTo<EnvironmentSFXPlayer>().AsSingle();
 			Container.BindInterfacesAndSelfTo<QuestGateway>().AsSingle();
 
+			Container.Bind<EnvironmentStateFactory>().AsSingle();
+			Container.BindInterfacesAndSelfTo<EnvironmentStateHandler>().AsSingle();
+
 			Container.BindInterfacesAndSelfTo<AreaDeserializer>().AsSingle();
 			Container.Bind<AreasManager>().AsSingle();
 			Container.Bind<AreaLockController>().AsSingle();
 
 			Container.BindInterfacesAndSelfTo<DecorationsManager>().AsSingle();
+			Container.BindInterfacesAndSelfTo<DecorateEditController>().AsSingle();
+			Container.BindInterfacesAndSelfTo<InteractableController>().AsSingle();
 			Container.Bind<DecorationUtils>().AsSingle();
 
 			Container.BindInterfacesAndSelfTo<EnvironmentController>().AsSingle();
 			Container.BindInterfacesAndSelfTo<NewCinematicsController>().AsSingle();
 			Container.Bind<NewTransitionsController>().AsSingle();
+			Container.BindInterfacesAndSelfTo<EnvironmentQuestController>().AsSingle();
 			Container.BindInterfacesAndSelfTo<NpcsQuestManager>().AsSingle();
 			Container.BindInterfacesAndSelfTo<ParticleManager>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();
 
+			Container.BindInterfacesAndSelfTo<EnvironmentCinematicController>().AsSingle();
 			// Two separate NpcsController singletons are told apart only by id, so an injection
 			// point has to ask for "Game" or "Cinematics"; an injection without an id matches
 			// neither.
 			Container.Bind<NpcsController>().WithId("Game").AsSingle();
 			Container.Bind<NpcsController>().WithId("Cinematics").AsSingle();
 			Container.BindInterfacesAndSelfTo<ParticlesController>().AsSingle();
+			Container.BindInterfacesAndSelfTo<EnvironmentTutorialController>().AsSingle();
+			Container.BindInterfacesAndSelfTo<EnvironmentBoosterTutorialListener>().AsSingle();
 		}
 
 		/// <summary>
@@ -76,8 +85,12 @@ namespace Fentaza.Dreamscapes.Environment
 		{
 			Container.BindInstance(settings.AreaManagerSceneSettings);
 			Container.BindInstance(settings.DecorationsManagerSceneSettings);
+			Container.BindInstance(settings.StateDecorateSceneSettings);
+			Container.BindInstance(settings.InteractableControllerSettings);
 			Container.BindInstance(settings.CinematicsControllerSceneSettings);
 			Container.BindInstance(settings.SceneParticlesControllerSettings);
+			Container.BindInstance(settings.EnvironmentTutorialControllerSceneSettings);
+			Container.BindInstance(settings.EnvironmentBoosterTutorialListenerSceneSettings);
 		}
 
         private void DeclareSignals() {
@@ -89,6 +102,9 @@ namespace Fentaza.Dreamscapes.Environment
             Container.DeclareSignal<EnvironmentSignal.DecorateEditSignal>();
             Container.DeclareSignal<EnvironmentSignal.DecorateStateBeginSignal>();
             Container.DeclareSignal<EnvironmentSignal.DecorateStateFinishSignal>();
+            Container.DeclareSignal<EnvironmentSignal.DecorateBeginSignal>();
+            Container.DeclareSignal<EnvironmentSignal.DecorateFinishSignal>();
+            Container.DeclareSignal<EnvironmentSignal.RewardDaySignal>();
         }
 
 		void InstallSupportBindings()
@@ -104,8 +120,12 @@ namespace Fentaza.Dreamscapes.Environment
 		{
 			public AreasManager.SceneSettings AreaManagerSceneSettings;
 			public DecorationsManager.SceneSettings DecorationsManagerSceneSettings;
+			public EnvironmentStateDecorate.SceneSettings StateDecorateSceneSettings;
+			public InteractableController.DataSettings InteractableControllerSettings;
 			public NewCinematicsController.SceneSettings CinematicsControllerSceneSettings;
 			public ParticlesController.SceneSettings SceneParticlesControllerSettings;
+			public EnvironmentTutorialController.SceneSettings EnvironmentTutorialControllerSceneSettings;
+			public EnvironmentBoosterTutorialListener.SceneSettings EnvironmentBoosterTutorialListenerSceneSettings;
 		}
 	}
 }

@@ -1,6 +1,3 @@
-using PygmyMonkey.EventWork;
-using Fentaza.Dreamscapes.InjectionBinders;
-using Fentaza.Dreamscapes.Zenject;
 using Zenject;
 
 namespace Fentaza.Dreamscapes.Environment

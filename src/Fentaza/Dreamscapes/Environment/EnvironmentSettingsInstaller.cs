@@ -17,6 +17,9 @@ namespace Fentaza.Dreamscapes.Environment
         private AreasManager.DataSettings mapDataSettings;
 
         [SerializeField]
+        private EnvironmentTutorialController.DataSettings tutorialDataSettings;
+
+        [SerializeField]
         private DecorationsManager.DataSettings decorationManagerSettings;
 
         [SerializeField]
@@ -28,20 +31,39 @@ namespace Fentaza.Dreamscapes.Environment
         [SerializeField]
         private EndDayRewardDataContainer endDayRewardContainer;
 
+        [SerializeField]
+        private EnvironmentStateDecorateEdit.DataSettings environmentStateDecorateEditSettings;
+
         /// <summary>
         /// Exposes the serialized settings and databases as injectable instances for the
         /// environment context.
         /// </summary>
         public override void InstallBindings()
         {
+            Container.BindInstance(databaseSettings.EnvironmentCinematicDatabase);
             Container.BindInstance(databaseSettings.ParticleDatabase);
             Container.BindInstance(databaseSettings.EnvironmentAudioDatabase);
             Container.BindInstance(mapDataSettings);
+            Container.BindInstance(tutorialDataSettings);
             
             Container.BindInstance(decorationManagerSettings);
             Container.BindInstance(cinematicsControllerSettings);
             Container.BindInstance(endDayRewardContainer);
             Container.BindInstance(npcsControllerSettings);
+            
+            InstallPrefabs();
+        }
+        
+        /// <summary>
+        /// The view model and pool manager are single instances from new prefab copies; edit
+        /// buttons come from a factory that makes a new prefab copy for each Create call.
+        /// </summary>
+        private void InstallPrefabs()
+        {
+            Container.Bind<DecorateEditViewModel>().FromComponentInNewPrefab(environmentStateDecorateEditSettings.DecorateEditViewModelPrefab).AsSingle();
+            Container.Bind<DynamicPoolManager>().FromComponentInNewPrefab(environmentStateDecorateEditSettings.EnvironmentPoolManager).AsSingle();
+            Container.BindFactory<DecorateEditButton, DecorateEditButton.Factory>()
+                .FromComponentInNewPrefab(environmentStateDecorateEditSettings.EditButtonPrefab);
         }
 
         /// <summary>
@@ -50,6 +72,9 @@ namespace Fentaza.Dreamscapes.Environment
         [System.Serializable]
         public class DatabaseSettings
         {
+            [SerializeField]
+            private EnvironmentCinematicDatabase environmentCinematicDatabase;
+
             [SerializeField] 
             private ParticleDatabase particleDatabase;
             
@@ -60,6 +85,11 @@ namespace Fentaza.Dreamscapes.Environment
             public ParticleDatabase ParticleDatabase
             {
                 get { return particleDatabase; }
+            }
+
+            public EnvironmentCinematicDatabase EnvironmentCinematicDatabase
+            {
+                get { return environmentCinematicDatabase; }
             }
 
             public EnvironmentCinematicAudioDatabase EnvironmentAudioDatabase

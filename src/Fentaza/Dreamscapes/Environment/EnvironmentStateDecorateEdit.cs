@@ -1,10 +1,7 @@
 using AdvancedInspector;
-using PygmyMonkey.EventWork;
 using Fentaza.Dreamscapes.Cinematics.Manager;
 using Fentaza.Dreamscapes.Environment.UI;
 using Fentaza.Dreamscapes.UI;
-using Fentaza.Dreamscapes.Utilities;
-using Fentaza.Dreamscapes.Zenject;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Zenject;

@@ -8,6 +8,9 @@ namespace Fentaza.Dreamscapes.Environment
         private readonly DecorateEditController decorateEditController;
         private readonly PlayerMovementController playerMovementController;
 
+        [Inject]
+        private InteractableController interactableController;
+
         public EnvironmentStateDefault(EnvironmentStateHandler stateHandler,
             EnvironmentQuestController questController, DecorateEditController decorateEditController,
             PlayerMovementController playerMovementController) : base(stateHandler)
@@ -25,12 +28,14 @@ namespace Fentaza.Dreamscapes.Environment
         {
             questController.Activate();
             decorateEditController.Activate();
+            interactableController.Activate();
         }
 
         public override void Deactivate()
         {
             questController.Deactivate();
             decorateEditController.Deactivate();
+            interactableController.Deactivate();
         }
 
         /// <summary>
@@ -40,6 +45,7 @@ namespace Fentaza.Dreamscapes.Environment
         {
             questController.Deactivate();
             decorateEditController.Deactivate();
+            interactableController.Deactivate();
         }
     }
 }

@@ -1,10 +1,8 @@
 using System;
 using Dreamscapes.Quest;
-using Fentaza.Dreamscapes.Menu;
 using Fentaza.Dreamscapes.UI;
 using UnityEngine;
 using Zenject;
-using Dreamscapes.QuestClassToDetermineFate;
 using Fentaza.Dreamscapes.Cinematics.Manager;
 
 namespace Fentaza.Dreamscapes.Environment

@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using CotcSdk;
 using UnityEngine;
 using Zenject;
 using Dreamscapes.Quest;
-using Fentaza.Dreamscapes.Menu;
 using Fentaza.Dreamscapes.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Vellaro.Extension;
@@ -197,7 +195,7 @@ namespace Fentaza.Dreamscapes.Environment
                     playerStateDataMutator.AddAreaProgress(1);
                     // Progress is incremented first, so the new progress value is the index of the
                     // area being unlocked.
-                    areaLockController.UnlockArea((int)playerStateData.currentAreaProgress.Value, true);
+                    areaLockController.UnlockArea((int)playerStateData.currentAreaProgress.Value, true, true);
                 }
             }
         }

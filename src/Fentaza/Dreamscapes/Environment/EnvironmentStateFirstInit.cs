@@ -2,10 +2,6 @@ using Slate;
 using Fentaza.Dreamscapes.Cinematics.Manager;
 using Zenject;
 using UnityEngine;
-using Fentaza.DataPipeline;
-using Fentaza.DataPipeline.DataStructs;
-using Fentaza.Dreamscapes.CustomAttributes;
-using Dreamscapes.MatchThree;
 using Dreamscapes.Quest;
 
 namespace Fentaza.Dreamscapes.Environment

@@ -135,6 +135,7 @@ namespace Fentaza.Dreamscapes.Environment
             {
                 // The decoration data is filled and announced before the area-restored or dialogue
                 // flow starts.
+                Fix();
                 FireChangeDecorationData();
                 OnCoFixDone();
                 observer.OnNext(Unit.Default);

@@ -79,7 +79,7 @@ namespace Fentaza.Dreamscapes.Environment
         [Inject] private BookKeepingDecorationData decorationData;
         [Inject] private DecorationsManager decorationsManager;
         [Inject] private NewDecorateFillBar decorateFillBar;
-        [Inject] private QuestDatabase questDatabase;
+        [Inject] private IQuestDataProvider questDatabase;
 
         public InteractableController(DataSettings dataSettings)
         {

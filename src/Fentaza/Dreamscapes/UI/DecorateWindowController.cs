@@ -1,6 +1,4 @@
-using Vellaro.Event.EventDelegates;
 using Vellaro.UI.DataBind;
-using Vellaro.UI.UIControls;
 using Fentaza.Dreamscapes.Environment;
 using Fentaza.Dreamscapes.UI.DataBinding;
 using System;

@@ -39,6 +39,10 @@ namespace Fentaza.Dreamscapes.UI
         WinLevel_Info,
         MainMenu_RateUs,
         IAP_SpecialOffer,
-        PeriodicChallengeMenu
+        PeriodicChallengeMenu,
+        Encyclopedia_Quest,
+        Decorate,
+        DecorateEdit,
+        MainMenu_AreaRestored
     }
 }

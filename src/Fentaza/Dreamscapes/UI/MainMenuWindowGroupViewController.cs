@@ -4,19 +4,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UniRx;
-using Dreamscapes.Analytics;
 using Zenject;
-using SimpleUI;
-using DreamscapesUtils;
 using Fentaza.Dreamscapes.UI;
-using Fentaza.Dreamscapes.UI.MainMenu.Logo;
 using Fentaza.Dreamscapes.Tutorial;
-using Fentaza.Dreamscapes.Sound;
 using Fentaza.Dreamscapes.Environment;
 using Fentaza.Dreamscapes.Cinematics.Manager;
 using UnityEngine.SceneManagement;
-using Fentaza.Dreamscapes.Tween;
-using Dreamscapes.Infra;
 
 namespace Fentaza.Dreamscapes.UI 
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Fentaza.Dreamscapes.Zenject;
 using UnityEngine;
 using Zenject;
 
