@@ -265,7 +265,8 @@ namespace Game.Tests
                     game.Run("frames 60");
                     Assert.Equal(EnumState.LevelDownloading_Failed, UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name);
                     Assert.Contains("Level download failed: 404 Not Found", game.Output);
-                    game.Run("click " + Home + "/LevelDownloadingFailed/OK", "frames 60");
+                    // OK goes back to the welcome announcement the popup queue showed below the failed window.
+                    game.Run("click " + Home + "/LevelDownloadingFailed/OK", "frames 60", "click " + Home + "/Announcement/Close", "frames 60");
                     Assert.Equal(EnumState.MainMenu, UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name);
                     Assert.Equal(3, Resolve<BookKeepingLoadData>().levelDataManifestContainer.Count);
                 }
