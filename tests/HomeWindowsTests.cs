@@ -85,6 +85,7 @@ namespace Game.Tests
             using (var game = new PlayerHarness().Boot())
             {
                 ServicesTests.GoHome(game);
+                game.Run("click " + Home + "/Announcement/Close", "frames 60");
                 game.Run("click " + Home + "/MainMenu/Language", "frames 60", "click " + Home + "/ChangeLanguage/Languages/LanguageRow(Clone)[2]",
                     "click " + Home + "/ChangeLanguage/OK", "frames 60");
                 Assert.Equal(EnumState.MainMenu, State());

@@ -244,6 +244,7 @@ namespace Game.Tests
             {
                 Resolve<PlayerStateDataMutator>().SetLevel(4);
                 ServicesTests.GoHome(game);
+                game.Run("click " + Home + "/Announcement/Close", "frames 60");
                 Assert.Contains("Info \"Level 4 (1/1)\"", game.Run("show " + Home + "/LevelDownloading"));
                 Assert.Equal(1f, GamePlayer.Player.Find(Home + "/LevelDownloading/ProgressBar").GetComponent<UnityEngine.UI.Slider>().value);
                 Assert.Equal(7, Resolve<BookKeepingLoadData>().levelDataManifestContainer.Count);

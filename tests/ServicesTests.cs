@@ -28,13 +28,12 @@ namespace Game.Tests
 
         static PlayerStateData Player() { return Resolve<PlayerStateData>(); }
 
-        /// <summary>Splash Play, skip the intro, through the loading screen home (past the first level, so home stays), and close the welcome announcement the home's popup queue shows on top.</summary>
+        /// <summary>Splash Play, skip the intro, through the loading screen home (past the first level, so home stays).</summary>
         internal static void GoHome(PlayerHarness game)
         {
             if ((int)Player().level.Value < 2) Resolve<PlayerStateDataMutator>().SetLevel(2);
             game.Run("frames 5", "click SceneContext/UI(Clone)/Splash(Clone)/MainMenu/Play", "frames 30", "key Escape", "frames 150");
             Assert.Equal("04-Environment", SceneManager.GetActiveScene().name);
-            if (State() == EnumState.MainMenu_Announcement) game.Run("click " + Home + "/Announcement/Close", "frames 60");
         }
 
         static void SpendAllLives() { Resolve<LifeSystem>().DecreaseLife(LifeSystem.PlayerLifeId, 5, false); }
