@@ -11,8 +11,9 @@ namespace GamePlayer
     /// loading images, Don't show, Close), the language picker (MainMenu_ChangeLanguage: a row per language, OK, Close),
     /// the credits (MainMenu_Credits: a row per credit, two closes) and coming soon (MainMenu_ComingSoon: the level or
     /// quest notice and banner, Follow, Close); the home menu's Language and Credits buttons open the two settings windows.
-    /// The other popups the home queue and the services open (daily reward and deal, reward, win streak, win level, rate
-    /// us, special offer, periodic challenge) show a title and Close; the blocker state has no window.
+    /// Day complete (MainMenu_DayComplete) lists the day's rewards. The other popups the home queue and the services open
+    /// (daily reward and deal, reward, win streak, win level, rate us, special offer, periodic challenge) show a title and
+    /// Close; the blocker state has no window.
     /// Fixed texts show localization terms in the current language (I2's Localize).
     /// </summary>
     public static class HomeWindows
@@ -73,6 +74,7 @@ namespace GamePlayer
                 UiPrefab.State(EnumState.MainMenu_Credits, EnumWindowBehavior.None, EnumWindowName.MainMenu_Credits),
                 UiPrefab.State(EnumState.MainMenu_ComingSoon, EnumWindowBehavior.None, EnumWindowName.MainMenu_ComingSoon),
                 UiPrefab.State(EnumState.Transition_BlockerModal, EnumWindowBehavior.None),
+                DayComplete(parent),
                 Notice(parent, EnumState.DailyReward, EnumWindowName.DailyReward, "UI-new/daily-reward/title"),
                 Notice(parent, EnumState.DailyDeal, EnumWindowName.DailyDeal, "UI-new/daily-deal/title"),
                 Notice(parent, EnumState.MainMenu_Reward, EnumWindowName.MainMenu_Reward, "UI-new/reward/title"),
@@ -82,6 +84,35 @@ namespace GamePlayer
                 Notice(parent, EnumState.IAP_SpecialOffer, EnumWindowName.IAP_SpecialOffer, "UI-new/special-offer/title"),
                 Notice(parent, EnumState.PeriodicChallengeMenu, EnumWindowName.PeriodicChallengeMenu, "UI-new/periodic-challenge/title"),
             };
+        }
+
+        /// <summary>
+        /// The day complete window (MainMenu_DayComplete, over the home alone): its title, a cell per reward of the day
+        /// (its picture and amount) and the tap to continue; returns its state.
+        /// </summary>
+        static UIState DayComplete(Transform parent)
+        {
+            UIWindowBehaviour window = UiPrefab.Window(parent, "DayComplete", EnumWindowName.MainMenu_DayComplete);
+            Localized(SceneKit.Text(window.transform, "Title", "").transform, "UI-new/day-complete/title");
+            var view = window.gameObject.AddComponent<DayCompleteView>();
+            view.rewardViewContainer = SceneKit.Child(window.transform, "Rewards").transform;
+            GameObject cell = SceneKit.Child(null, "Reward");
+            var reward = cell.AddComponent<DayCompleteRewardView>();
+            reward.imageReward = SceneKit.Image(cell.transform, "Icon");
+            reward.textAmount = SceneKit.Text(cell.transform, "Amount", "");
+            cell.AddComponent<DayCompleteRewardViewController>();
+            view.prefabDayCompleteReward = cell;
+            view.buttonTapToContinue = LocalizedButton(window.transform, "TapToContinue", "UI-new/day-complete/tap");
+            window.gameObject.AddComponent<DayCompleteViewController>();
+            return UiPrefab.State(EnumState.MainMenu_DayComplete, EnumWindowBehavior.Replace, EnumWindowName.MainMenu_DayComplete);
+        }
+
+        /// <summary>The not-enough-dust panel of a window: its message and Play.</summary>
+        public static void NotEnoughDust(Transform window)
+        {
+            GameObject panel = SceneKit.Child(window, "NotEnoughDust");
+            Localized(SceneKit.Text(panel.transform, "Message", "").transform, "UI-new/dust/not-enough");
+            panel.AddComponent<NotEnoughDustViewController>().buttonPlay = LocalizedButton(panel.transform, "Play", "UI-new/home/play");
         }
 
         /// <summary>A popup whose view the game doesn't hold: its title and a Close that pops its state; returns the state.</summary>

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Fentaza.Dreamscapes;
 using Fentaza.Dreamscapes.UI;
+using UnityEngine.SceneManagement;
 using Xunit;
 using Zenject;
 
@@ -13,17 +16,59 @@ namespace Game.Tests
 
         static T Project<T>() { return ProjectContext.Instance.Container.Resolve<T>(); }
 
-        static T Scene<T>() { return UnityEngine.Object.FindObjectOfType<SceneContext>().Container.Resolve<T>(); }
-
         static EnumState State() { return UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name; }
 
-        /// <summary>Opens the announcement window on the first local or remote announcement, as the home queue does.</summary>
-        static void OpenAnnouncement(PlayerHarness game, bool local)
+        static PlayerStateDataMutator Player { get { return Project<PlayerStateDataMutator>(); } }
+
+        /// <summary>Enters the home after a level ended so, then closes each popup the queue shows; returns their states.</summary>
+        static List<EnumState> Queue(PlayerHarness game, GameState lastGame)
         {
-            if (local) Project<BookKeepingLoadData>().ApplyLocalAnnouncement();
-            else Project<BookKeepingLoadData>().ApplyAnnouncement();
-            Scene<UIEvent>().TriggerChangeActiveState(EnumButtonBehavior.GoToState, EnumState.MainMenu_Announcement);
-            game.Run("frames 30");
+            Project<BookKeepingLoadData>().lastGameState = lastGame;
+            SceneManager.LoadScene("04-Environment");
+            game.Run("frames 150");
+            var shown = new List<EnumState>();
+            while (State() != EnumState.MainMenu && shown.Count < 12)
+            {
+                shown.Add(State());
+                string window = State() == EnumState.Encyclopedia_Quest ? "Quests" : State() == EnumState.MainMenu_Announcement ? "Announcement" : State().ToString();
+                game.Run("click " + Home + "/" + window + "/Close", "frames 60");
+            }
+            return shown;
+        }
+
+        [Fact]
+        public void HomeQueueShowsWhatIsDueOneAfterAnotherAsEachCloses()
+        {
+            using (var game = new PlayerHarness().Boot())
+            {
+                Player.SetLevel(16);
+                Player.AddStar(5);
+                Player.SetWinStreakCount(3);
+                Project<Dreamscapes.Quest.QuestSystem>().AddQuest("A01-D01-01");
+                Project<DailyRewardService>().ClaimDailyReward(r => { }, e => throw e);
+                Project<DailyDealService>().GetDailyDeal(d => { }, e => throw e);
+                var announcement = EnumState.MainMenu_Announcement;
+                Assert.Equal(new[] { EnumState.Encyclopedia_Quest, announcement, announcement, announcement, EnumState.DailyReward,
+                    EnumState.MainMenu_RateUs, EnumState.WinStreak_Info, EnumState.DailyDeal }, Queue(game, GameState.ON_WIN));
+                Assert.Contains("UI DEQUEUED : GoToState-DailyDeal", game.Output);
+            }
+        }
+
+        [Fact]
+        public void WhatIsNotDueIsSkippedAndADealOrAnAnnouncementShowsOncePerRun()
+        {
+            using (var game = new PlayerHarness().Boot())
+            {
+                Player.SetLevel(16);
+                Player.AddStar(5);
+                Player.SetWinStreakCount(3);
+                Project<LifeSystem>().DecreaseLife(LifeSystem.PlayerLifeId, 5, false);
+                Project<DailyDealService>().GetDailyDeal(d => { }, e => throw e);
+                var announcement = EnumState.MainMenu_Announcement;
+                Assert.Equal(new[] { announcement, announcement, announcement, EnumState.Lives, EnumState.DailyDeal }, Queue(game, GameState.ON_LOSE));
+                Assert.Equal(new[] { EnumState.Lives }, Queue(game, GameState.ON_LOSE));
+                Assert.Empty(Queue(game, GameState.ON_START));
+            }
         }
 
         [Fact]
@@ -31,26 +76,23 @@ namespace Game.Tests
         {
             using (var game = new PlayerHarness("fr_FR.UTF-8").Boot())
             {
+                Player.SetLevel(12);
                 ServicesTests.GoHome(game);
-                OpenAnnouncement(game, true);
                 Assert.Contains("Picture [Announcement Local Data/Textures/welcome-fr]", game.Run("show " + Home + "/Announcement"));
                 Assert.Contains("Ne plus afficher", game.Run("show " + Home + "/Announcement/DontShow"));
-                game.Run("click " + Home + "/Announcement/Banner", "frames 30");
+                game.Run("click " + Home + "/Announcement/Banner", "frames 60");
                 Assert.Equal(50, (int)Project<PlayerStateData>().coin.Value);
-                Assert.Equal(EnumState.MainMenu, State());
 
-                OpenAnnouncement(game, false);
                 Assert.Contains("Picture [news-fr.png]", game.Run("show " + Home + "/Announcement"));
                 Assert.Contains("[OpenURL] https://assets.studio.example/game/news.html", game.Run("click " + Home + "/Announcement/Banner"));
-                game.Run("click " + Home + "/Announcement/Close", "frames 30");
-                Assert.Equal(EnumState.MainMenu, State());
+                game.Run("click " + Home + "/Announcement/Close", "frames 60");
 
-                Project<BookKeepingLoadData>().DequeueAnnouncement();
-                OpenAnnouncement(game, false);
                 Assert.Contains("Picture [offer-fr.png]", game.Run("show " + Home + "/Announcement"));
                 game.Run("click " + Home + "/Announcement/Banner", "frames 30");
                 Assert.Contains("L'achat a échoué.", game.Run("show SceneContext/UI(Clone)/Modal(Clone)"));
                 Assert.Equal(50, (int)Project<PlayerStateData>().coin.Value);
+                game.Run("frames 200", "click " + Home + "/Announcement/Close", "frames 60");
+                Assert.Equal(EnumState.MainMenu, State());
             }
         }
 
@@ -60,22 +102,67 @@ namespace Game.Tests
             var game = new PlayerHarness();
             using (game.Boot())
             {
+                Player.SetLevel(12);
                 ServicesTests.GoHome(game);
-                OpenAnnouncement(game, true);
-                game.Run("click " + Home + "/Announcement/DontShow", "frames 30");
-                OpenAnnouncement(game, false);
-                game.Run("click " + Home + "/Announcement/DontShow", "frames 30");
+                game.Run("click " + Home + "/Announcement/DontShow", "frames 60", "click " + Home + "/Announcement/DontShow", "frames 60",
+                    "click " + Home + "/Announcement/Close", "frames 60");
                 Assert.Equal(EnumState.MainMenu, State());
 
                 game.Boot();
                 var load = Project<BookKeepingLoadData>();
                 Assert.False(load.IsLocalAnnouncementDataExists);
-                Assert.Equal(new[] { "coin-offer" }, System.Linq.Enumerable.Select(load.announcements, a => a.GetId()));
+                Assert.Equal(new[] { "coin-offer" }, load.announcements.Select(a => a.GetId()));
 
                 var save = Project<PlayerDataManager>();
                 save.Announcement_SaveDontShowDay("news", Project<BookKeepingAnalyticsData>().GetDayCount(DateTimeUtility.GetUtcNow()) - 1);
                 game.Boot();
                 Assert.Equal(2, Project<BookKeepingLoadData>().announcements.Count);
+            }
+        }
+
+        [Fact]
+        public void AnEndOfDayQuestShowsTheDaysRewardsAndATapContinues()
+        {
+            var game = new PlayerHarness();
+            Directory.CreateDirectory(game.DataDir);
+            File.WriteAllText(Path.Combine(game.DataDir, "PlayerData.json"), "{\"PlayerQuestData\": {\"activeQuest\": [\"A01-D01-03\"]}}");
+            using (game.Boot())
+            {
+                ServicesTests.GoHome(game);
+                game.Run("click " + Home + "/Announcement/Close", "frames 60", "click " + Home + "/MainMenu/Quests", "frames 60",
+                    "click " + Home + "/Quests/Rows/A01-D01-03", "frames 600");
+                Assert.Equal(EnumState.MainMenu_DayComplete, State());
+                string window = game.Run("show " + Home + "/DayComplete");
+                Assert.Contains("Title \"Day complete!\"", window);
+                Assert.Contains("Icon [Sprites/Coin]", window);
+                Assert.Contains("Amount \"200\"", window);
+                Assert.Contains("Amount \"1800\"", window);
+                game.Run("click " + Home + "/DayComplete/TapToContinue", "frames 60");
+                Assert.Equal(EnumState.MainMenu_NewDay, State());
+            }
+        }
+
+        [Fact]
+        public void NotEnoughDustPlayGoesToTheLoadoutTheLivesOrComingSoonAsThePlayersDataSays()
+        {
+            using (var game = new PlayerHarness().Boot())
+            {
+                ServicesTests.GoHome(game);
+                string play = "click " + Home + "/Quests/NotEnoughDust/Play";
+                game.Run("click " + Home + "/Announcement/Close", "frames 60", "click " + Home + "/MainMenu/Quests", "frames 60");
+                Assert.Contains("Message \"Not enough dust! Play a level to earn more.\"", game.Run("show " + Home + "/Quests/NotEnoughDust"));
+                game.Run(play, "frames 60");
+                Assert.Equal(EnumState.Generic_Loadout, State());
+                game.Run("click " + Home + "/Loadout/Close", "frames 60");
+
+                Project<LifeSystem>().DecreaseLife(LifeSystem.PlayerLifeId, 5, false);
+                game.Run(play, "frames 60");
+                Assert.Equal(EnumState.Lives, State());
+                game.Run("click " + Home + "/Lives/Close", "frames 60");
+
+                Player.SetLevel(51);
+                game.Run(play, "frames 60");
+                Assert.Equal(EnumState.MainMenu_ComingSoon, State());
             }
         }
 

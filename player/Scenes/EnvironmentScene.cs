@@ -133,8 +133,8 @@ namespace GamePlayer
         /// The windows of the quest flow: the quest list (Encyclopedia_Quest: a row per active quest with its dust cost,
         /// Close); the decorate window (Decorate: its own CanvasGroup, an Items toggle group that keeps a toggle per
         /// preview item, with its icon, Name and Price, Confirm and Cancel, bound to the DecorateWindowContext); edit mode
-        /// (DecorateEdit: Back); the area restored, day complete and new day notices, and the empty state of the end of the
-        /// day's fade.
+        /// (DecorateEdit: Back); the not-enough-dust panel; the area restored and new day notices, and the empty state of the
+        /// end of the day's fade.
         /// </summary>
         static UIState[] QuestWindows(Transform parent)
         {
@@ -145,6 +145,7 @@ namespace GamePlayer
             SceneKit.Text(list.rowTemplate.transform, "Cost", "");
             list.rowTemplate.gameObject.SetActive(false);
             ServiceWindows.NavigationButton(quests.transform, "Close", EnumButtonBehavior.PopState, EnumState.None);
+            HomeWindows.NotEnoughDust(quests.transform);
 
             UIWindowBehaviour decorate = UiPrefab.Window(parent, "Decorate", EnumWindowName.Decorate);
             decorate.gameObject.AddComponent<CanvasGroup>();
@@ -176,7 +177,6 @@ namespace GamePlayer
                 ServiceWindows.NavigationButton(edit.transform, "Back", EnumButtonBehavior.PopState, EnumState.None);
 
             Notice(parent, "AreaRestored", EnumWindowName.MainMenu_AreaRestored, "Area restored!", "Close", EnumButtonBehavior.PopState, EnumState.None);
-            Notice(parent, "DayComplete", EnumWindowName.MainMenu_DayComplete, "Day complete!", "Continue", EnumButtonBehavior.GoToState, EnumState.MainMenu_NewDay);
             Notice(parent, "NewDay", EnumWindowName.MainMenu_NewDay, "A new day", "Continue", EnumButtonBehavior.GoToState, EnumState.MainMenu);
             return new[]
             {
@@ -184,7 +184,6 @@ namespace GamePlayer
                 UiPrefab.State(EnumState.Decorate, EnumWindowBehavior.Replace, EnumWindowName.Decorate),
                 UiPrefab.State(EnumState.DecorateEdit, EnumWindowBehavior.Replace, EnumWindowName.DecorateEdit),
                 UiPrefab.State(EnumState.MainMenu_AreaRestored, EnumWindowBehavior.None, EnumWindowName.MainMenu_AreaRestored),
-                UiPrefab.State(EnumState.MainMenu_DayComplete, EnumWindowBehavior.Replace, EnumWindowName.MainMenu_DayComplete),
                 UiPrefab.State(EnumState.MainMenu_NewDay, EnumWindowBehavior.Replace, EnumWindowName.MainMenu_NewDay),
                 UiPrefab.State(EnumState.Empty, EnumWindowBehavior.Replace),
             };

@@ -716,8 +716,7 @@ namespace Fentaza.Dreamscapes.UI
 			if (currentUIQueueData != null)
 			{
 				bool condPopState = buttonBehavior == EnumButtonBehavior.PopState;
-				// Matches MainMenu_Reward, even though the entry opens EnumState.DailyReward.
-				bool condPopNow = _uiModel.prevState.Name == EnumState.MainMenu_Reward;
+				bool condPopNow = _uiModel.prevState.Name == EnumState.DailyReward;
 
 				if (condPopState && condPopNow)
 				{
