@@ -79,13 +79,15 @@ namespace GamePlayer
                     break;
                 case "tap":
                     string[] xy = argument.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                    if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                    int hold = 0;
+                    if ((xy.Length == 2 || xy.Length == 3 && int.TryParse(xy[2], out hold) && hold >= 0)
+                        && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
                         && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
                     {
-                        Engine.Tap(x, y);
-                        Engine.Frames(2);
+                        Engine.Tap(x, y, hold);
+                        Engine.Frames(2 + hold);
                     }
-                    else Say("tap takes X Y");
+                    else Say("tap takes X Y [FRAMES]");
                     break;
                 case "show":
                     Show(argument);
@@ -93,7 +95,7 @@ namespace GamePlayer
                 case "quit":
                     return false;
                 default:
-                    Say("unknown command " + words[0] + " (frames N, click PATH, key NAME, tap X Y, show [PATH], quit)");
+                    Say("unknown command " + words[0] + " (frames N, click PATH, key NAME, tap X Y [FRAMES], show [PATH], quit)");
                     break;
             }
             return !Engine.QuitRequested;

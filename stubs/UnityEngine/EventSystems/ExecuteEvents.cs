@@ -1,4 +1,5 @@
 // Stand-in for UnityEngine.EventSystems.ExecuteEvents: sends an event to the handlers on an object or above it.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -26,7 +27,11 @@ namespace UnityEngine.EventSystems
         {
             var handlers = Handlers<T>(target);
             foreach (var handler in handlers)
-                functor(handler, eventData);
+            {
+                // As in Unity, a handler's exception is logged and the event goes on.
+                try { functor(handler, eventData); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             return handlers.Count > 0;
         }
 

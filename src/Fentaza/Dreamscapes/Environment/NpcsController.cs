@@ -47,7 +47,7 @@ namespace Fentaza.Dreamscapes.Environment
                 npcs.Add(data.Id, npc);
             }
             npc.IsoTransform.Position = data.InitPosition;
-            npc.IsoTransform.GetComponentInChildren<CharacterAnimator>().SetAnimationDirection(data.Direction);
+            npc.IsoTransform.GetComponentInChildren<CharacterAnimator>(true).SetAnimationDirection(data.Direction);
             npc.IsoTransform.gameObject.SetActive(isActive);
         }
 
