@@ -86,6 +86,7 @@ namespace Game.Tests
                 Assert.Equal(EnumState.Encyclopedia_Quest, UiState);
                 Assert.Contains("A01-D01-01\n      Cost \"1\"", Show(game, Home + "/Quests").Replace("\r", ""));
                 Assert.Equal(new[] { "A01-D01-01" }, Ids(Project<PlayerQuestData>().activeQuest));
+                Assert.Empty(Engine.Errors);
             }
         }
 
@@ -160,13 +161,15 @@ namespace Game.Tests
                 game.Run("click " + Home + "/EditMode/Back", "frames 60");
                 Assert.Equal(EnvironmentStates.Default, HomeState);
                 Assert.Equal("DecorateEditViewModel(Clone)", Show(game, "DecorateEditViewModel(Clone)").Trim());
+                Assert.Empty(Engine.Errors);
             }
         }
 
         [Fact]
         public void EndOfDayGivesTheDaysRewardsUnlocksTheNextAreaAndItsFixQuestSwapsTheDecoration()
         {
-            using (var game = AtHome("\"level\": 3, \"coin\": 30", "\"activeQuest\": [\"A01-D01-03\"], \"previousQuestId\": \"A01-D01-02\", " + Day1))
+            using (var game = AtHome("\"level\": 3, \"coin\": 30", "\"activeQuest\": [\"A01-D01-03\"], \"previousQuestId\": \"A01-D01-02\", " + Day1,
+                "\"A01-D01-01\": 1, \"A01-D01-02\": 0"))
             {
                 Assert.Contains("(tinted)", Show(game, "Area 2/Fountain"));
                 TakeQuest(game, "A01-D01-03");
@@ -193,6 +196,7 @@ namespace Game.Tests
                 Assert.Equal(EnvironmentStates.Default, HomeState);
                 Assert.Equal(0, (int)Save(game)["PlayerDecorationData"]["decorationIndex"]["A02-D02-01"]);
                 Assert.Equal(new[] { "A02-D02-02" }, Ids(Project<PlayerQuestData>().activeQuest));
+                Assert.Empty(Engine.Errors);
             }
         }
         [Fact]
