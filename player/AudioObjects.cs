@@ -31,6 +31,7 @@ namespace GamePlayer
                     Item("Ambient Lose Continue", 10f, true), Item("Ambient Day Completed", 5f, false),
                     Item("Ambient Area Restored", 5f, false), Item("Ambient New Day", 5f, false)),
                 Category("SFX", Item("Explosion RAINBOW", 1f, false), Item("SFX Sparkle", 1f, false)),
+                Category("Environment Footstep", Item("Footstep Grass", 0.5f, true), Item("Footstep Stone", 0.5f, true)),
                 Category("UI",
                     Item("UI Button", 0.3f, false), Item("UI Open Window", 0.5f, false), Item("UI Close", 0.3f, false),
                     Item("UI Hammer", 0.5f, false), Item("UI Confirm Decoration", 0.5f, false), Item("UI Play On", 1f, false)),

@@ -1,5 +1,7 @@
+using Fentaza.Dreamscapes.Audio;
 using Fentaza.Dreamscapes.UI;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace GamePlayer
@@ -56,6 +58,7 @@ namespace GamePlayer
             };
         }
 
+        /// <summary>A button that moves the UI (UIButtonBehaviour) with the window's open or close sound.</summary>
         internal static Button NavigationButton(Transform parent, string name, EnumButtonBehavior behavior, EnumState target)
         {
             Button button = SceneKit.Button(parent, name, name == "Close" ? "X" : name);
@@ -63,6 +66,8 @@ namespace GamePlayer
             navigation.button = button;
             navigation.stateTransitionBehavior = behavior;
             navigation.targetState = target;
+            UIAudioControlManager sounds = AudioControlManager.Instance.uiAudioManager;
+            button.onClick.AddPersistentListener(behavior == EnumButtonBehavior.PopState ? sounds.PlayCloseMenuSound : (UnityAction)sounds.PlayOpenMenuSound);
             return button;
         }
     }

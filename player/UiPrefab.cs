@@ -2,8 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Fentaza.Dreamscapes;
 using Fentaza.Dreamscapes.UI;
+using RedBlueGames.Tools.TextTyper;
 using Spine.Unity;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using Zenject;
 
@@ -89,6 +91,23 @@ namespace GamePlayer
             var framework = context.gameObject.AddComponent<UIFrameworkInstaller>();
             framework.uiPrefab = ui;
             context.Installers.Add(framework);
+        }
+
+        /// <summary>
+        /// What a cutscene's dialogue clips change: the speaker's portrait and name, and the line typed by the
+        /// TextDialogueAnimator (a character every 0.05 s) that a tap on TapArea completes or closes.
+        /// </summary>
+        public static void Dialogue(Transform parent)
+        {
+            SceneKit.Image(parent, "Portrait");
+            SceneKit.Text(parent, "Name", "");
+            Text line = SceneKit.Text(parent, "Line", "");
+            line.gameObject.AddComponent<TextTyper>();
+            var dialogue = parent.gameObject.AddComponent<TextDialogueAnimator>();
+            JsonUtility.FromJsonOverwrite("{\"textDialogueDelay\": 0.05}", dialogue);
+            dialogue.textDialogue = new[] { line.gameObject.AddComponent<AnimatedText>() };
+            dialogue.buttonHitArea = SceneKit.Button(parent, "TapArea");
+            dialogue.eventOnFinishedDialogue = new UnityEvent();
         }
 
         /// <summary>The modal dialog: title, message, a blocker behind it, close, yes and no buttons, and a portrait.</summary>

@@ -40,7 +40,7 @@ namespace Game.Tests
         static IsoTransform Amelia { get { return GameObject.Find("Amelia").GetComponent<IsoTransform>(); } }
 
         /// <summary>Taps where an iso tile is on screen now; returns what that printed.</summary>
-        static string Tap(PlayerHarness game, float x, float z)
+        internal static string Tap(PlayerHarness game, float x, float z)
         {
             Vector3 point = Camera.main.WorldToScreenPoint(Isometric.IsoToUnitySpace(new Vector3(x, 0, z)));
             return game.Run(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", point.x, point.y), "frames 30");

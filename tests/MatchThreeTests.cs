@@ -45,10 +45,10 @@ namespace Game.Tests
 
         internal static BookKeepingMatchThreeData Data { get { return Project<BookKeepingMatchThreeData>(); } }
 
-        /// <summary>Boots the player and opens 05-Match-Three on the level text, as the loadout would, up to the player's turn.</summary>
-        internal static PlayerHarness Play(string level)
+        /// <summary>Boots the player (or takes the one booted) and opens 05-Match-Three on the level text, as the loadout would, up to the player's turn.</summary>
+        internal static PlayerHarness Play(string level, PlayerHarness booted = null)
         {
-            var game = new PlayerHarness().Boot();
+            var game = booted ?? new PlayerHarness().Boot();
             LevelGoalModel model = LevelGoalModelParser.ParseLevelGoalModel("test", level);
             Project<BookKeepingMatchThreeLoadData>().currentLoadoutData = new LoadoutData(model);
             SceneManager.LoadScene("05-Match-Three");

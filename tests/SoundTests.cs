@@ -8,7 +8,7 @@ using Zenject;
 
 namespace Game.Tests
 {
-    /// <summary>J22: music per scene and moment, the sound effects of the board, the music setting.</summary>
+    /// <summary>J22: music per scene and moment, the sound effects of the board and the buttons, footsteps, the music setting.</summary>
     public class SoundTests
     {
         static BGMControlManager Music { get { return AudioControlManager.Instance.bgmManager; } }
@@ -53,20 +53,82 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MusicTurnedOffIsSavedAndStaysOffAtTheNextStartUntilTurnedOn()
+        public void AreaRestoredDayCompleteAndNewDayPlayOverTheHomesMusicAndButtonsPlayTheirSounds()
         {
-            using (var game = new PlayerHarness().Boot())
+            const string Home = "SceneContext/UI(Clone)/Home(Clone)";
+            var game = new PlayerHarness();
+            Directory.CreateDirectory(game.DataDir);
+            File.WriteAllText(Path.Combine(game.DataDir, PlayerDataManager.FileName), "{\"PlayerStateData\": {\"level\": 3, \"star\": 2}, "
+                + "\"PlayerQuestData\": {\"activeQuest\": [\"A01-D01-02\"], \"finishedQuest\": [\"A01-D01-01\"], \"previousQuestId\": \"A01-D01-01\"}, "
+                + "\"PlayerDecorationData\": {\"decorationIndex\": {\"A01-D01-01\": 1}}}");
+            using (game.Boot())
             {
-                game.Run("frames 5");
+                SceneManager.LoadScene("04-Environment");
+                game.Run("frames 150", "click " + Home + "/Announcement/Close", "frames 60", "click " + Home + "/MainMenu/Quests");
+                Assert.True(AudioController.IsPlaying("UI Open Window"));
+                game.Run("frames 60", "click " + Home + "/Quests/Rows/A01-D01-02", "frames 120", "click " + Home + "/Decorate/Items/Item(Clone)[0]",
+                    "click " + Home + "/Decorate/Confirm");
+                Assert.True(AudioController.IsPlaying("UI Confirm Decoration"));
+                game.Run("frames 200");
+                Assert.True(AudioController.IsPlaying("Ambient Area Restored"));
+                Assert.Equal(0f, AudioController.GetCategory("BGM").Volume);
+                game.Run("click " + Home + "/AreaRestored/Close");
+                Assert.True(AudioController.IsPlaying("UI Close"));
+                game.Run("frames 120");
+                Assert.Equal(1f, AudioController.GetCategory("BGM").Volume);
+
+                game.Run("click " + Home + "/MainMenu/Quests", "frames 60", "click " + Home + "/Quests/Rows/A01-D01-03", "frames 150");
+                Assert.True(AudioController.IsPlaying("Ambient Day Completed"));
+                Assert.Equal(0f, AudioController.GetCategory("BGM").Volume, 3);
+                game.Run("click " + Home + "/DayComplete/Continue", "frames 60");
+                Assert.True(AudioController.IsPlaying("Ambient New Day"));
+                game.Run("click " + Home + "/NewDay/Continue", "frames 200");
+                Assert.True(AudioController.IsPlaying("Music Decoration"));
+                Assert.Equal(1f, AudioController.GetCategory("BGM").Volume);
+                Assert.Empty(Engine.Errors);
+            }
+        }
+
+        [Fact]
+        public void FootstepsFollowTheGroundUnderAmeliaWhileSheWalks()
+        {
+            using (var game = DialogueTests.SecondDay())
+            {
+                // Off the ground a tap walks nowhere, and no step sounds.
+                game.Run("tap 1000 300", "frames 10");
+                Assert.False(AudioController.IsPlaying("Footstep Stone") || AudioController.IsPlaying("Footstep Grass"));
+
+                // From the stone square of the second area to the lawn of the first.
+                game.Run("tap 180 780", "frames 3");
+                Assert.True(AudioController.IsPlaying("Footstep Stone"));
+                Assert.False(AudioController.IsPlaying("Footstep Grass"));
+                game.Run("frames 40");
+                Assert.True(AudioController.IsPlaying("Footstep Grass"));
+                Assert.False(AudioController.IsPlaying("Footstep Stone"));
+                game.Run("frames 60");
+                Assert.StartsWith("Amelia iso (3, 0, 2)", game.Run("show Amelia"));
+                Assert.False(AudioController.IsPlaying("Footstep Grass"));
+                Assert.Empty(Engine.Errors);
+            }
+        }
+
+        [Fact]
+        public void MusicTurnedOffInTheSettingsIsSavedAndStaysOffAtTheNextStartUntilTurnedOn()
+        {
+            const string Settings = "SceneContext/UI(Clone)/MatchThree(Clone)/Game/Settings";
+            string level = MatchThreeTests.Level("\"moves\": 20", "{ \"tile\": \"Red\", \"count\": 6 }");
+            using (var game = MatchThreeTests.Play(level))
+            {
                 Assert.Equal(0f, MusicVolume);
-                Music.SetMusic(false);
+                game.Run("key Escape", "click " + Settings + "/Music");
                 Assert.Equal(-80f, MusicVolume);
                 Assert.Matches("\"isMusicOn\": false", File.ReadAllText(Path.Combine(game.DataDir, PlayerDataManager.FileName)));
 
-                game.Boot().Run("frames 5");
+                MatchThreeTests.Play(level, game.Boot());
                 Assert.False(Music.IsMusicOn);
                 Assert.Equal(-80f, MusicVolume);
-                Music.SetMusic(true);
+                // The toggle shows on again, as the scene has it: a first click sets off again, the next turns music on.
+                game.Run("key Escape", "click " + Settings + "/Music", "click " + Settings + "/Music");
                 Assert.Equal(0f, MusicVolume);
                 Assert.True(ProjectContext.Instance.Container.Resolve<PlayerAudioSettingData>().isMusicOn.Value);
             }

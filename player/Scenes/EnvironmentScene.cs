@@ -4,6 +4,7 @@ using Assets.UltimateIsometricToolkit.Scripts.Core;
 using Assets.UltimateIsometricToolkit.Scripts.Pathfinding;
 using Com.LuisPedroFonseca.ProCamera2D;
 using Fentaza.Dreamscapes;
+using Fentaza.Dreamscapes.Audio;
 using Fentaza.Dreamscapes.Environment;
 using Fentaza.Dreamscapes.Environment.UI;
 using Fentaza.Dreamscapes.Cinematics.Manager;
@@ -85,6 +86,7 @@ namespace GamePlayer
                 UIWindowBehaviour menu = UiPrefab.Window(home.transform, "MainMenu", EnumWindowName.MainMenu);
                 Button play = SceneKit.Button(menu.transform, "Play", "Play");
                 play.onClick.AddPersistentListener(play.gameObject.AddComponent<UIOpenLoadout>().OpenLoadoutWindow);
+                play.onClick.AddPersistentListener(AudioControlManager.Instance.uiAudioManager.PlayClickButtonSound);
                 ServiceWindows.NavigationButton(menu.transform, "Quests", EnumButtonBehavior.GoToState, EnumState.Encyclopedia_Quest);
                 ServiceWindows.NavigationButton(menu.transform, "Edit", EnumButtonBehavior.GoToState, EnumState.DecorateEdit);
 
@@ -167,6 +169,7 @@ namespace GamePlayer
             itemsSetter.Prefab = item.gameObject;
             Button confirm = SceneKit.Button(decorate.transform, "Confirm", "OK");
             confirm.gameObject.AddComponent<Command>().Path = "Confirm";
+            confirm.onClick.AddPersistentListener(AudioControlManager.Instance.uiAudioManager.PlayConfirmDecorationButtonSound);
             Button cancel = SceneKit.Button(decorate.transform, "Cancel", "X");
             cancel.gameObject.AddComponent<Command>().Path = "Cancel";
             SceneKit.Set(window, "buttonConfirm", confirm);
@@ -206,7 +209,8 @@ namespace GamePlayer
 
         /// <summary>
         /// Amelia, the player: her iso place, walking (PathfindingAgent, WaypointAgent), taps on the Ground layer
-        /// (TapPlayerController), her four-way character, and the fairy's pivot, which turns to the side she walks to.
+        /// (TapPlayerController), her four-way character, the fairy's pivot, which turns to the side she walks to, and her
+        /// footsteps (a trigger that plays the sound of the ground zone it touches while she walks).
         /// </summary>
         static GameObject Amelia(out Transform fairyTarget)
         {
@@ -225,14 +229,21 @@ namespace GamePlayer
             fairyTarget.SetParent(pivot.transform, false);
             fairyTarget.localPosition = new Vector3(0.8f, 1.2f, 0);
             SceneKit.Set(amelia.AddComponent<WaypointAgent>(), "fairyPivot", pivot.transform);
+            Talker(amelia, "Amelia");
+            var steps = new GameObject("FootSteps");
+            steps.transform.SetParent(amelia.transform, false);
+            var trigger = steps.AddComponent<CircleCollider2D>();
+            trigger.isTrigger = true;
+            trigger.radius = 0.1f;
+            steps.AddComponent<FootStepAudioTrigger>();
             return amelia;
         }
 
         /// <summary>
         /// The assets the data names: each area's pathfinding nodes and particle container, the NPCs, the art of every
         /// decoration model (a blank sprite named after it), the quests' cutscenes (one per data file of a quest under
-        /// Resources/Cutscenes), the cinematics' particle, edit mode's view model and button, the pool manager and the
-        /// home's audio objects.
+        /// Resources/Cutscenes), the cinematics' particle, edit mode's view model and button, the pool manager, the
+        /// footstep map (grass over the first area, stone on the second's square) and the home's audio objects.
         /// </summary>
         static void Prefabs()
         {
@@ -244,6 +255,8 @@ namespace GamePlayer
             {
                 var root = new GameObject(npc);
                 root.AddComponent<IsoTransform>();
+                root.AddComponent<IsometricCutsceneListener>();
+                Talker(root, npc);
                 var character = new GameObject("Character");
                 character.transform.SetParent(root.transform, false);
                 character.AddComponent<SkeletonAnimation>();
@@ -260,7 +273,7 @@ namespace GamePlayer
             foreach (string file in Directory.GetFiles(Path.Combine(Engine.ResourcesPath, "Cutscenes"), "A*.json"))
             {
                 string name = Path.GetFileNameWithoutExtension(file);
-                Engine.RegisterPrefab(DecorateCinematicManager.CutscenePath + name, new GameObject(name).AddComponent<Slate.Cutscene>().gameObject);
+                Engine.RegisterPrefab(DecorateCinematicManager.CutscenePath + name, QuestCutscene(name));
             }
             var sparkle = new GameObject("Sparkle");
             sparkle.AddComponent<ParticlesContainer>();
@@ -277,8 +290,48 @@ namespace GamePlayer
             SceneKit.Set(edit, "icon", editButton.GetComponent<Image>());
             Engine.RegisterPrefab("Environment/UI/Edit Button", editButton.gameObject);
             Engine.RegisterPrefab("Environment/Pool Manager", new GameObject("Pool Manager").AddComponent<DynamicPoolManager>().gameObject);
-            Engine.RegisterPrefab("Audio Environment FootStep Map", new GameObject("Audio Environment FootStep Map"));
+            var footsteps = new GameObject("Audio Environment FootStep Map");
+            Ground(footsteps.transform, "Footstep Grass", new Vector2(0, 1.75f), new Vector2(8, 3.5f));
+            Ground(footsteps.transform, "Footstep Stone", new Vector2(5.5f, 5.125f), new Vector2(5, 2.75f));
+            Engine.RegisterPrefab("Audio Environment FootStep Map", footsteps);
             Engine.RegisterPrefab("Environment Audio Objects", new GameObject("Environment Audio Objects"));
+        }
+
+        /// <summary>
+        /// A quest's cutscene (its content is Resources/Cutscenes/NAME): the dialogue box its clips fill, and the talk
+        /// balloon (hidden until a clip points it at an actor).
+        /// </summary>
+        static GameObject QuestCutscene(string name)
+        {
+            var cutscene = new GameObject(name);
+            cutscene.AddComponent<Slate.Cutscene>();
+            Canvas dialogue = SceneKit.Canvas("Dialogue");
+            dialogue.transform.SetParent(cutscene.transform, false);
+            UiPrefab.Dialogue(dialogue.transform);
+            var balloon = new GameObject("Talkballoon");
+            balloon.transform.SetParent(cutscene.transform, false);
+            balloon.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Cinematics/Talkballoon");
+            balloon.GetComponent<SpriteRenderer>().enabled = false;
+            balloon.AddComponent<TalkballoonView>();
+            return cutscene;
+        }
+
+        /// <summary>A character a talk balloon can point at: its isometric id, the balloon 2 units over it.</summary>
+        static void Talker(GameObject character, string id)
+        {
+            var identifier = character.AddComponent<IsometricObjectIdentifier>();
+            identifier.isometric_id = id;
+            SceneKit.Set(identifier, "offset", 2f);
+        }
+
+        /// <summary>A ground zone of the footstep map: a box (world centre and size) whose footsteps are the sound item.</summary>
+        static void Ground(Transform map, string sound, Vector2 center, Vector2 size)
+        {
+            var ground = new GameObject(sound);
+            ground.transform.SetParent(map, false);
+            ground.transform.position = center;
+            ground.AddComponent<BoxCollider2D>().size = size;
+            ground.AddComponent<GroundStepAudioPlayer>().groundStepSound = sound;
         }
 
         /// <summary>

@@ -331,6 +331,9 @@ namespace GamePlayer
             hud.panelGoalContainer = SceneKit.Child(game.transform, "Goals").transform;
             hud.panelSettings = SceneKit.Child(game.transform, "Settings", false);
             ServiceWindows.NavigationButton(hud.panelSettings.transform, "Quit", EnumButtonBehavior.GoToState, EnumState.MatchThree_Quit);
+            Toggle music = SceneKit.Toggle(hud.panelSettings.transform, "Music");
+            music.isOn = true;
+            music.onValueChanged.AddPersistentListener(Fentaza.Dreamscapes.Audio.AudioControlManager.Instance.bgmManager.SetMusic);
             // The shovels lie along the bottom of the screen, under the board.
             GameObject shovels = SceneKit.Child(game.transform, "Boosters");
             shovels.transform.localPosition = new Vector3(0, -860, 0);

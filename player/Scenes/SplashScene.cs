@@ -1,9 +1,7 @@
 using Fentaza.Dreamscapes;
 using Fentaza.Dreamscapes.UI;
-using RedBlueGames.Tools.TextTyper;
 using Slate;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace GamePlayer
@@ -25,7 +23,8 @@ namespace GamePlayer
                 UIWindowBehaviour intro = UiPrefab.Window(splash.transform, "IntroCutscene", EnumWindowName.Splash_IntroCutscene);
                 var view = intro.gameObject.AddComponent<ViewIntroCutscene>();
                 view.cutscene = intro.gameObject.AddComponent<Cutscene>();
-                IntroDialogue(intro.transform);
+                SceneKit.Image(intro.transform, "Picture");
+                UiPrefab.Dialogue(intro.transform);
 
                 UIWindowBehaviour menu = UiPrefab.Window(splash.transform, "MainMenu", EnumWindowName.Splash_MainMenu);
                 Button play = SceneKit.Button(menu.transform, "Play", "Play");
@@ -49,24 +48,6 @@ namespace GamePlayer
                 UiPrefab.State(EnumState.Splash_MainMenu, EnumWindowBehavior.Replace, EnumWindowName.Splash_MainMenu),
                 UiPrefab.State(EnumState.Splash_Quit, EnumWindowBehavior.Replace, EnumWindowName.Splash_Quit),
                 UiPrefab.State(EnumState.Splash_IntroCutscene, EnumWindowBehavior.Replace, EnumWindowName.Splash_IntroCutscene));
-        }
-
-        /// <summary>
-        /// What the intro cutscene (Resources Cutscenes/IntroCutscene) changes: the picture, the speaker's portrait and name,
-        /// and the line typed by the TextDialogueAnimator (a character every 0.05 s) that a tap on TapArea completes or closes.
-        /// </summary>
-        static void IntroDialogue(Transform intro)
-        {
-            SceneKit.Image(intro, "Picture");
-            SceneKit.Image(intro, "Portrait");
-            SceneKit.Text(intro, "Name", "");
-            Text line = SceneKit.Text(intro, "Line", "");
-            line.gameObject.AddComponent<TextTyper>();
-            var dialogue = intro.gameObject.AddComponent<TextDialogueAnimator>();
-            JsonUtility.FromJsonOverwrite("{\"textDialogueDelay\": 0.05}", dialogue);
-            dialogue.textDialogue = new[] { line.gameObject.AddComponent<AnimatedText>() };
-            dialogue.buttonHitArea = SceneKit.Button(intro, "TapArea");
-            dialogue.eventOnFinishedDialogue = new UnityEvent();
         }
     }
 }

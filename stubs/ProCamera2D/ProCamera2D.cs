@@ -26,9 +26,13 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         }
     }
 
-    /// <summary>Touch pan and pinch zoom of the camera: no drag or pinch reaches it here.</summary>
+    /// <summary>Touch pan and pinch zoom of the camera: it makes its pan target (PC2DPanTarget); no drag or pinch reaches it here.</summary>
     public class ProCamera2DPanAndZoom : MonoBehaviour
     {
+        void Awake()
+        {
+            new GameObject("PC2DPanTarget");
+        }
     }
 
     /// <summary>Keeps the camera inside numeric bounds: the home camera only follows its targets here, so there is nothing to clamp.</summary>

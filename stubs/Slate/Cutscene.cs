@@ -13,9 +13,10 @@ namespace Slate
     /// {"length": seconds, "groups": [{"$type": group class, "actor": path, "tracks": [{"$type": track class, "clips":
     /// [{"$type": clip class, "startTime": seconds, and the clip's serialized fields}]}]}]}. A field holding a GameObject
     /// or a component is given as a path below the cutscene, else as a scene path; assets are resource paths.
-    /// Play initializes every track and clip, enters the tracks and raises OnCutsceneStarted; each frame the time moves on
-    /// and each clip is entered at its start, updated with its own time and exited at its end; at the length, or on
-    /// Stop, entered clips and the tracks exit and OnCutsceneStopped is raised. Play on a paused cutscene resumes it.
+    /// Play initializes every track and clip, enters the tracks and raises OnCutsceneStarted; each frame (in LateUpdate,
+    /// after the camera has followed its targets) the time moves on and each clip is entered at its start, updated with
+    /// its own time and exited at its end; at the length, or on Stop, entered clips and the tracks exit and
+    /// OnCutsceneStopped is raised. Play on a paused cutscene resumes it.
     /// </summary>
     public class Cutscene : MonoBehaviour
     {
@@ -90,7 +91,7 @@ namespace Slate
             callback?.Invoke();
         }
 
-        void Update()
+        void LateUpdate()
         {
             if (!isActive || isPaused) return;
             currentTime += Time.deltaTime;

@@ -9,13 +9,16 @@ namespace UnityEngine
     /// Base of the 2D colliders. Queries test a collider's world shape in the x/y plane (z is ignored): a box is
     /// its offset and size through the transform's position, rotation and scale (a rotated box is tested as the
     /// rectangle bounding its corners); a circle is its offset through the transform with radius times the
-    /// larger of |scale.x| and |scale.y|. Nothing moves and no contact messages are sent.
+    /// larger of |scale.x| and |scale.y|. Nothing moves; a trigger sends its contact messages (Physics2D.Step).
     /// </summary>
     public abstract class Collider2D : Behaviour
     {
         [SerializeField] private Vector2 m_Offset;
+        [SerializeField] private bool m_IsTrigger;
 
         public Vector2 offset { get => m_Offset; set => m_Offset = value; }
+
+        public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
 
         /// <summary>True when the world point is inside the collider.</summary>
         public abstract bool OverlapPoint(Vector2 point);
@@ -106,6 +109,8 @@ namespace UnityEngine
         public const int AllLayers = -1;
         public const int DefaultRaycastLayers = ~(1 << 2);
 
+        private static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+
         private static IEnumerable<Collider2D> Candidates(int layerMask) =>
             Object.FindObjectsOfType<Collider2D>()
                 .Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0)
@@ -162,6 +167,32 @@ namespace UnityEngine
                 }
             }
             return best;
+        }
+
+        /// <summary>
+        /// The frame's physics step (run by the engine after FixedUpdate): when a trigger and another collider start or
+        /// stop overlapping (their world bounding rectangles), OnTriggerEnter2D or OnTriggerExit2D goes to the behaviours
+        /// of both objects with the other collider; a collider disabled, deactivated or destroyed stops overlapping.
+        /// </summary>
+        internal static void Step()
+        {
+            var colliders = Candidates(AllLayers).ToArray();
+            var now = new HashSet<(Collider2D, Collider2D)>();
+            foreach (var trigger in colliders.Where(c => c.isTrigger))
+            {
+                trigger.WorldBounds(out var min, out var max);
+                foreach (var other in OverlapAreaAll(min, max, AllLayers).Where(c => c != trigger))
+                    now.Add(trigger.GetInstanceID() < other.GetInstanceID() ? (trigger, other) : (other, trigger));
+            }
+            foreach (var (a, b) in now.Except(touching)) Touch(a, b, "OnTriggerEnter2D");
+            foreach (var (a, b) in touching.Except(now)) Touch(a, b, "OnTriggerExit2D");
+            touching = now;
+        }
+
+        private static void Touch(Collider2D a, Collider2D b, string message)
+        {
+            if (a) a.SendMessage(message, b, SendMessageOptions.DontRequireReceiver);
+            if (b) b.SendMessage(message, a, SendMessageOptions.DontRequireReceiver);
         }
 
         /// <summary>Slab test: the entry distance of the ray into the box, if it enters it ahead of the origin.</summary>

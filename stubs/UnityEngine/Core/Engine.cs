@@ -159,6 +159,7 @@ namespace UnityEngine
             }
 
             Dispatch(order, "FixedUpdate");
+            Physics2D.Step();
             Dispatch(order, "Update");
             RunInvokes();
             RunCoroutines(endOfFrame: false);

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using UniRx;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.Serialization;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
 using Assets.UltimateIsometricToolkit.Scripts.Utils;
@@ -12,8 +13,11 @@ namespace Fentaza.Dreamscapes.Environment
     /// one.
     /// </summary>
     [RequireComponent(typeof(IsoTransform))]
-    public class WaypointAgent : MonoBehaviour
+    public class WaypointAgent : MonoBehaviour, ICharacterWalk
     {
+        public UnityEvent OnWalkBegin { get; } = new UnityEvent();
+
+        public UnityEvent OnWalkEnd { get; } = new UnityEvent();
 
         [SerializeField]
         private TapPlayerController tapPlayerController;
@@ -62,11 +66,13 @@ namespace Fentaza.Dreamscapes.Environment
             // Relies on Awake having filled tapPlayerController. Awake always runs before
             // OnEnable.
             tapPlayerController.OnIsoTransformClicked += OnTileClicked;
+            TeleportCutsceneEvent.OnTeleportPlayerCompleted += characterAnimator.SetAnimationDirection;
         }
 
         void OnDisable()
         {
             tapPlayerController.OnIsoTransformClicked -= OnTileClicked;
+            TeleportCutsceneEvent.OnTeleportPlayerCompleted -= characterAnimator.SetAnimationDirection;
         }
 
         void Update()
@@ -99,6 +105,7 @@ namespace Fentaza.Dreamscapes.Environment
             GetComponent<PathfindingAgent>().MoveTo(target.Position).Subscribe(tile =>
             {
                 var from = isoTransform.Position;
+                if (!characterAnimator.IsWalking) OnWalkBegin.Invoke();
                 characterAnimator.IsWalking = true;
                 characterAnimator.SetAnimationDirection(simpleAgentDirection.GetFourWayDirection(new Vector2(from.x, from.z), new Vector2(tile.x, tile.z)));
                 SetFairyPivot(Isometric.IsoToUnitySpace(tile));
@@ -112,6 +119,7 @@ namespace Fentaza.Dreamscapes.Environment
         {
             characterAnimator.IsWalking = false;
             characterAnimator.SetAnimationDirection(simpleAgentDirection.Direction);
+            OnWalkEnd.Invoke();
             Debug.Log("TARGET REACHED");
         }
     }
