@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using GamePlayer;
 using UnityEngine;
@@ -48,6 +49,10 @@ namespace Game.Tests
             // As in a new process, no scene load is under way (a test may end in the middle of one).
             SceneLoaderWrapper.isLoading = false;
             typeof(SceneLoaderWrapper).GetField("targetLoadingSceneName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "");
+            // Nor has a static event a handler (a test may end with a state waiting on one, as for the area restored window).
+            foreach (Type type in typeof(SceneLoaderWrapper).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+                foreach (EventInfo e in type.GetEvents(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    type.GetField(e.Name, BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             Engine.Output = Console.Out;
             Environment.SetEnvironmentVariable("LANG", previousLang);
             if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);

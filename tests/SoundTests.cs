@@ -80,7 +80,7 @@ namespace Game.Tests
                 game.Run("click " + Home + "/MainMenu/Quests", "frames 60", "click " + Home + "/Quests/Rows/A01-D01-03", "frames 150");
                 Assert.True(AudioController.IsPlaying("Ambient Day Completed"));
                 Assert.Equal(0f, AudioController.GetCategory("BGM").Volume, 3);
-                game.Run("click " + Home + "/DayComplete/Continue", "frames 60");
+                game.Run("click " + Home + "/DayComplete/TapToContinue", "frames 60");
                 Assert.True(AudioController.IsPlaying("Ambient New Day"));
                 game.Run("click " + Home + "/NewDay/Continue", "frames 200");
                 Assert.True(AudioController.IsPlaying("Music Decoration"));
