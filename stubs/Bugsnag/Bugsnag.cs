@@ -1,4 +1,4 @@
-// Stand-in for the Bugsnag crash reporter: the notifier component with its API key and notify level; nothing is sent.
+// Stand-in for the Bugsnag crash reporter: the notifier component and its notify level; nothing is sent.
 using UnityEngine;
 
 public class Bugsnag : MonoBehaviour
@@ -7,11 +7,9 @@ public class Bugsnag : MonoBehaviour
 
     public static LogSeverity NotifyLevel { get; set; } = LogSeverity.Exception;
 
-    public string BugsnagApiKey { get; private set; }
-
     /// <summary>Puts the notifier on the object.</summary>
     public static void createBugsnagInstance(GameObject go, string apiKey)
     {
-        go.AddComponent<Bugsnag>().BugsnagApiKey = apiKey;
+        go.AddComponent<Bugsnag>();
     }
 }

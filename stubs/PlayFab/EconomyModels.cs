@@ -65,7 +65,6 @@ namespace PlayFab.ClientModels
 
     public class ConsumeItemResult
     {
-        public string ItemInstanceId;
         public int RemainingUses;
     }
 
@@ -83,7 +82,6 @@ namespace PlayFab.ClientModels
 
     public class ModifyUserVirtualCurrencyResult
     {
-        public string VirtualCurrency;
         public int Balance;
     }
 

@@ -102,18 +102,18 @@ namespace PlayFab
                 if (request.ConsumeCount <= 0 || request.ConsumeCount > item.RemainingUses) throw new InvalidOperationException("Cannot consume " + request.ConsumeCount + " of " + item.RemainingUses + " uses");
                 item.RemainingUses -= request.ConsumeCount;
                 if (item.RemainingUses == 0) inventory.Remove(item);
-                return new ConsumeItemResult { ItemInstanceId = item.ItemInstanceId, RemainingUses = item.RemainingUses.Value };
+                return new ConsumeItemResult { RemainingUses = item.RemainingUses.Value };
             }, resultCallback, errorCallback);
         }
 
         public static void AddUserVirtualCurrency(AddUserVirtualCurrencyRequest request, Action<ModifyUserVirtualCurrencyResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            Answer(() => new ModifyUserVirtualCurrencyResult { VirtualCurrency = request.VirtualCurrency, Balance = Modify(request.VirtualCurrency, request.Amount) }, resultCallback, errorCallback);
+            Answer(() => new ModifyUserVirtualCurrencyResult { Balance = Modify(request.VirtualCurrency, request.Amount) }, resultCallback, errorCallback);
         }
 
         public static void SubtractUserVirtualCurrency(SubtractUserVirtualCurrencyRequest request, Action<ModifyUserVirtualCurrencyResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            Answer(() => new ModifyUserVirtualCurrencyResult { VirtualCurrency = request.VirtualCurrency, Balance = Modify(request.VirtualCurrency, -request.Amount) }, resultCallback, errorCallback);
+            Answer(() => new ModifyUserVirtualCurrencyResult { Balance = Modify(request.VirtualCurrency, -request.Amount) }, resultCallback, errorCallback);
         }
 
         public static void RedeemCoupon(RedeemCouponRequest request, Action<RedeemCouponResult> resultCallback, Action<PlayFabError> errorCallback)

@@ -40,26 +40,23 @@ namespace Com.LuisPedroFonseca.ProCamera2D
     {
     }
 
-    /// <summary>The screen transitions: entering or exiting takes its duration, then calls the matching ended action.</summary>
+    /// <summary>The screen transitions: entering or exiting takes half a second, then calls the matching ended action.</summary>
     public class ProCamera2DTransitionsFX : MonoBehaviour
     {
         static ProCamera2DTransitionsFX instance;
 
         public static ProCamera2DTransitionsFX Instance { get { return instance != null ? instance : (instance = FindObjectOfType<ProCamera2DTransitionsFX>()); } }
 
-        public float DurationEnter = 0.5f;
-        public float DurationExit = 0.5f;
-
         public Action OnTransitionEnterEnded;
         public Action OnTransitionExitEnded;
 
-        public void TransitionEnter() { StartCoroutine(Transition(DurationEnter, () => OnTransitionEnterEnded)); }
+        public void TransitionEnter() { StartCoroutine(Transition(() => OnTransitionEnterEnded)); }
 
-        public void TransitionExit() { StartCoroutine(Transition(DurationExit, () => OnTransitionExitEnded)); }
+        public void TransitionExit() { StartCoroutine(Transition(() => OnTransitionExitEnded)); }
 
-        IEnumerator Transition(float duration, Func<Action> ended)
+        IEnumerator Transition(Func<Action> ended)
         {
-            yield return new WaitForSeconds(duration);
+            yield return new WaitForSeconds(0.5f);
             ended()?.Invoke();
         }
     }

@@ -30,11 +30,9 @@ namespace Slash.Unity.DataBind.Core.Data
         public abstract IEnumerator GetEnumerator();
     }
 
-    public class Collection<T> : Collection, IEnumerable<T>
+    public class Collection<T> : Collection
     {
         readonly List<T> items = new List<T>();
-
-        public int Count { get { return items.Count; } }
 
         public void Add(T item)
         {
@@ -49,8 +47,6 @@ namespace Slash.Unity.DataBind.Core.Data
         }
 
         public override IEnumerator GetEnumerator() { return items.GetEnumerator(); }
-
-        IEnumerator<T> IEnumerable<T>.GetEnumerator() { return items.GetEnumerator(); }
     }
 }
 

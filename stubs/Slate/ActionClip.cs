@@ -17,7 +17,6 @@ namespace Slate
         public virtual float length { get { return 0f; } set { } }
         public float endTime { get { return startTime + length; } }
         public CutsceneTrack parent { get; internal set; }
-        public Cutscene root { get { return parent.root; } }
         public GameObject actor { get { return parent.actor; } }
         public virtual TransformSpace defaultTransformSpace { get { return TransformSpace.WorldSpace; } }
 

@@ -35,9 +35,9 @@ namespace Slate
         [NonSerialized] public List<CutsceneGroup> groups;
         public float length;
         public float currentTime { get; set; }
-        public bool isActive { get; private set; }
         public bool isPaused { get; private set; }
 
+        bool isActive;
         Action onStop;
         readonly HashSet<ActionClip> entered = new HashSet<ActionClip>();
         readonly HashSet<ActionClip> passed = new HashSet<ActionClip>();

@@ -25,8 +25,7 @@ namespace RedBlueGames.Tools.TextTyper
         int printed;
         float delay;
         float elapsed;
-
-        public bool IsTyping { get; private set; }
+        bool typing;
 
         Text Label { get { return GetComponent<Text>(); } }
 
@@ -36,33 +35,33 @@ namespace RedBlueGames.Tools.TextTyper
             printed = 0;
             delay = printDelay;
             elapsed = 0f;
-            IsTyping = true;
+            typing = true;
             Label.text = "";
         }
 
         public void Skip()
         {
-            if (!IsTyping) return;
+            if (!typing) return;
             printed = target.Length;
             Complete();
         }
 
         void Update()
         {
-            if (!IsTyping) return;
+            if (!typing) return;
             elapsed += Time.deltaTime;
-            while (IsTyping && printed < target.Length && (delay <= 0f || elapsed >= delay))
+            while (typing && printed < target.Length && (delay <= 0f || elapsed >= delay))
             {
                 elapsed -= Math.Max(delay, 0f);
                 Label.text = target.Substring(0, ++printed);
                 CharacterPrinted.Invoke(target[printed - 1].ToString());
             }
-            if (IsTyping && printed >= target.Length) Complete();
+            if (typing && printed >= target.Length) Complete();
         }
 
         void Complete()
         {
-            IsTyping = false;
+            typing = false;
             Label.text = target;
             PrintCompleted.Invoke();
         }

@@ -6,9 +6,7 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 
     public class Price

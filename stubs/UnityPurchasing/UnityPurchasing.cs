@@ -5,11 +5,11 @@ using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+    public enum PurchaseFailureReason { ProductUnavailable, UserCancelled }
 
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum InitializationFailureReason { NoProductsAvailable }
 
     public interface IStoreListener
     {
@@ -25,21 +25,17 @@ namespace UnityEngine.Purchasing
         void InitiatePurchase(string productId);
     }
 
-    public interface IStoreExtension { }
-
-    public interface IAppleExtensions : IStoreExtension
+    public interface IAppleExtensions
     {
         void RestoreTransactions(Action<bool> callback);
     }
 
     public interface IExtensionProvider
     {
-        T GetExtension<T>() where T : IStoreExtension;
+        T GetExtension<T>();
     }
 
-    public interface IPurchasingModule { }
-
-    public class StandardPurchasingModule : IPurchasingModule
+    public class StandardPurchasingModule
     {
         static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
 
@@ -50,21 +46,20 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<ProductDefinition> definitions = new List<ProductDefinition>();
 
-        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) { return new ConfigurationBuilder(); }
+        public static ConfigurationBuilder Instance(StandardPurchasingModule module) { return new ConfigurationBuilder(); }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            definitions.Add(new ProductDefinition(id, type));
+            definitions.Add(new ProductDefinition(id));
             return this;
         }
     }
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+        public ProductDefinition(string id) { this.id = id; }
 
         public string id { get; }
-        public ProductType type { get; }
     }
 
     public class ProductMetadata
@@ -78,9 +73,6 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition { get; internal set; }
         public ProductMetadata metadata { get; internal set; }
-        public string receipt { get; internal set; }
-        public string transactionID { get; internal set; }
-        public bool hasReceipt => receipt != null;
     }
 
     public class ProductCollection
@@ -88,8 +80,6 @@ namespace UnityEngine.Purchasing
         internal readonly List<Product> products = new List<Product>();
 
         public Product[] all => products.ToArray();
-
-        public Product WithID(string id) { return products.FirstOrDefault(p => p.definition.id == id); }
     }
 
     public class PurchaseEventArgs
@@ -109,7 +99,7 @@ namespace UnityEngine.Purchasing
 
     /// <summary>
     /// Initialize answers at once with the products the builder names, priced in US dollars from the catalog's Google Play
-    /// price. A purchase answers at once: unpaid, OnPurchaseFailed with UserCancelled; paid, ProcessPurchase with a receipt.
+    /// price. A purchase answers at once: unpaid, OnPurchaseFailed with UserCancelled; paid, ProcessPurchase.
     /// Restore finds nothing bought before and reports success.
     /// </summary>
     public static class UnityPurchasing
@@ -134,7 +124,6 @@ namespace UnityEngine.Purchasing
         class Store : IStoreController, IExtensionProvider, IAppleExtensions
         {
             readonly IStoreListener listener;
-            int transactions;
 
             public Store(IStoreListener listener) { this.listener = listener; }
 
@@ -142,18 +131,13 @@ namespace UnityEngine.Purchasing
 
             public void InitiatePurchase(string productId)
             {
-                Product product = products.WithID(productId);
-                if (product == null) listener.OnPurchaseFailed(new Product { definition = new ProductDefinition(productId, ProductType.Consumable), metadata = new ProductMetadata() }, PurchaseFailureReason.ProductUnavailable);
+                Product product = products.products.FirstOrDefault(p => p.definition.id == productId);
+                if (product == null) listener.OnPurchaseFailed(new Product { definition = new ProductDefinition(productId), metadata = new ProductMetadata() }, PurchaseFailureReason.ProductUnavailable);
                 else if (!StoreStandIn.Paid) listener.OnPurchaseFailed(product, PurchaseFailureReason.UserCancelled);
-                else
-                {
-                    product.transactionID = "stand-in-" + ++transactions;
-                    product.receipt = "{\"Store\":\"stand-in\",\"TransactionID\":\"" + product.transactionID + "\"}";
-                    listener.ProcessPurchase(new PurchaseEventArgs(product));
-                }
+                else listener.ProcessPurchase(new PurchaseEventArgs(product));
             }
 
-            public T GetExtension<T>() where T : IStoreExtension { return (T)(object)this; }
+            public T GetExtension<T>() { return (T)(object)this; }
 
             public void RestoreTransactions(Action<bool> callback) { callback(true); }
         }

@@ -20,8 +20,7 @@ namespace UnityEngine
     public static class Input
     {
         static readonly Queue<KeyCode> queuedKeys = new Queue<KeyCode>();
-        static readonly Queue<Vector2> queuedTaps = new Queue<Vector2>();
-        static readonly Queue<int> queuedHolds = new Queue<int>();
+        static readonly Queue<(Vector2, int)> queuedTaps = new Queue<(Vector2, int)>();
         static int holding;
         static KeyCode frameKey;
         static Vector2? releaseAt;
@@ -48,11 +47,7 @@ namespace UnityEngine
 
         internal static void QueueKey(KeyCode key) { queuedKeys.Enqueue(key); }
 
-        internal static void QueueTap(Vector2 point, int holdFrames)
-        {
-            queuedTaps.Enqueue(point);
-            queuedHolds.Enqueue(holdFrames);
-        }
+        internal static void QueueTap(Vector2 point, int holdFrames) { queuedTaps.Enqueue((point, holdFrames)); }
 
         internal static void BeginFrame()
         {
@@ -73,8 +68,8 @@ namespace UnityEngine
             }
             else if (queuedTaps.Count > 0)
             {
-                Vector2 point = queuedTaps.Dequeue();
-                holding = queuedHolds.Dequeue();
+                (Vector2 point, int hold) = queuedTaps.Dequeue();
+                holding = hold;
                 mouseDown = true;
                 mousePosition = point;
                 frameTouches = new[] { new Touch { position = point, phase = TouchPhase.Began, tapCount = 1 } };
@@ -86,7 +81,6 @@ namespace UnityEngine
         {
             queuedKeys.Clear();
             queuedTaps.Clear();
-            queuedHolds.Clear();
             holding = 0;
             releaseAt = null;
             frameKey = KeyCode.None;
