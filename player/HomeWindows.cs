@@ -42,7 +42,8 @@ namespace GamePlayer
             var picker = language.gameObject.AddComponent<ChangeLanguageView>();
             picker.layoutElementContainer = SceneKit.Child(language.transform, "Languages").transform;
             picker.toggleLanguageGroup = picker.layoutElementContainer.gameObject.AddComponent<ToggleGroup>();
-            picker.changeLanguageLayoutElementPrefab = LanguageRow();
+            picker.changeLanguageLayoutElementPrefab = DisclaimerScene.LanguageRow<ChangeLanguageLayoutElementView>();
+            picker.changeLanguageLayoutElementPrefab.AddComponent<ChangeLanguageLayoutElementViewController>();
             picker.buttonOK = LocalizedButton(language.transform, "OK", "UI-new/button/ok");
             picker.buttonClose = SceneKit.Button(language.transform, "Close", "X");
             language.gameObject.AddComponent<ChangeLanguageViewController>();
@@ -118,9 +119,7 @@ namespace GamePlayer
         /// <summary>A popup whose view the game doesn't hold: its title and a Close that pops its state; returns the state.</summary>
         static UIState Notice(Transform parent, EnumState state, EnumWindowName name, string term)
         {
-            UIWindowBehaviour notice = UiPrefab.Window(parent, name.ToString(), name);
-            Localized(SceneKit.Text(notice.transform, "Title", "").transform, term);
-            ServiceWindows.NavigationButton(notice.transform, "Close", EnumButtonBehavior.PopState, EnumState.None);
+            Localized(ServiceWindows.Notice(parent, name.ToString(), name, "").transform, term);
             return UiPrefab.State(state, EnumWindowBehavior.None, name);
         }
 
@@ -173,20 +172,6 @@ namespace GamePlayer
             SceneKit.Set(window, "closeButton", SceneKit.Button(canvas.transform, "Close", "X"));
             foreach (string label in labels) window.Labels.Add(label, SceneKit.Text(canvas.transform, label, ""));
             return window;
-        }
-
-        /// <summary>The prefab of one language row: a toggle with the language's flag and name, and its on and off panels.</summary>
-        static GameObject LanguageRow()
-        {
-            Toggle toggle = SceneKit.Toggle(null, "LanguageRow");
-            var row = toggle.gameObject.AddComponent<ChangeLanguageLayoutElementView>();
-            row.toggleLanguage = toggle;
-            row.imageLanguageIcon = SceneKit.Image(toggle.transform, "Flag");
-            row.textLanguageName = SceneKit.Text(toggle.transform, "Name", "");
-            row.activePanel = SceneKit.Child(toggle.transform, "Selected", false);
-            row.inactivePanel = SceneKit.Child(toggle.transform, "NotSelected");
-            toggle.gameObject.AddComponent<ChangeLanguageLayoutElementViewController>();
-            return toggle.gameObject;
         }
 
         /// <summary>The prefab of one credits row: its title and content.</summary>

@@ -58,6 +58,26 @@ namespace GamePlayer
             };
         }
 
+        /// <summary>The loadout window (Generic_Loadout) of a level: its title, Play and Close.</summary>
+        public static void Loadout(Transform parent)
+        {
+            UIWindowBehaviour loadout = UiPrefab.Window(parent, "Loadout", EnumWindowName.Generic_Loadout);
+            var window = loadout.gameObject.AddComponent<CanvasGUILoadoutBooster>();
+            window.textTitle = SceneKit.Text(loadout.transform, "Title", "");
+            window.buttonPlay = SceneKit.Button(loadout.transform, "Play", "Play");
+            window.buttonClose = SceneKit.Button(loadout.transform, "Close", "X");
+        }
+
+        /// <summary>A window with its title and a button that moves the UI (by default Close, which pops its state); returns the title.</summary>
+        internal static Text Notice(Transform parent, string objectName, EnumWindowName name, string title, string button = "Close",
+            EnumButtonBehavior behavior = EnumButtonBehavior.PopState, EnumState target = EnumState.None)
+        {
+            UIWindowBehaviour notice = UiPrefab.Window(parent, objectName, name);
+            Text text = SceneKit.Text(notice.transform, "Title", title);
+            NavigationButton(notice.transform, button, behavior, target);
+            return text;
+        }
+
         /// <summary>A button that moves the UI (UIButtonBehaviour) with the window's open or close sound.</summary>
         internal static Button NavigationButton(Transform parent, string name, EnumButtonBehavior behavior, EnumState target)
         {

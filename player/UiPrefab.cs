@@ -104,7 +104,7 @@ namespace GamePlayer
             Text line = SceneKit.Text(parent, "Line", "");
             line.gameObject.AddComponent<TextTyper>();
             var dialogue = parent.gameObject.AddComponent<TextDialogueAnimator>();
-            JsonUtility.FromJsonOverwrite("{\"textDialogueDelay\": 0.05}", dialogue);
+            SceneKit.Set(dialogue, "textDialogueDelay", 0.05f);
             dialogue.textDialogue = new[] { line.gameObject.AddComponent<AnimatedText>() };
             dialogue.buttonHitArea = SceneKit.Button(parent, "TapArea");
             dialogue.eventOnFinishedDialogue = new UnityEvent();

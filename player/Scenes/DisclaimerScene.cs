@@ -49,7 +49,7 @@ namespace GamePlayer
             window.layoutElementContainer = SceneKit.Child(picker.transform, "Languages").transform;
             window.buttonOK = SceneKit.Button(picker.transform, "OK", "OK");
             window.buttonClose = SceneKit.Button(picker.transform, "Close", "X");
-            window.changeLanguageLayoutElementPrefab = LanguageRow();
+            window.changeLanguageLayoutElementPrefab = LanguageRow<UIChangeLanguageLayoutElement>();
             controller.changeLanguageWindow = window;
 
             controller.widgetSpinner = SceneKit.Image(root, "Spinner", "UI/Spinner").gameObject;
@@ -58,18 +58,18 @@ namespace GamePlayer
             SceneKit.Context();
         }
 
-        /// <summary>The prefab of one language row: a toggle with the language's flag and name.</summary>
-        static GameObject LanguageRow()
+        /// <summary>The prefab of one language row (here and in the home's picker): a toggle with the language's flag and name, and its on and off panels, on the row view T.</summary>
+        internal static GameObject LanguageRow<T>() where T : Component
         {
             using (Engine.Prefabs())
             {
                 Toggle toggle = SceneKit.Toggle(null, "LanguageRow");
-                var row = toggle.gameObject.AddComponent<UIChangeLanguageLayoutElement>();
-                row.toggleLanguage = toggle;
-                row.imageLanguageIcon = SceneKit.Image(toggle.transform, "Flag");
-                row.textLanguageName = SceneKit.Text(toggle.transform, "Name", "");
-                row.activePanel = SceneKit.Child(toggle.transform, "Selected", false);
-                row.inactivePanel = SceneKit.Child(toggle.transform, "NotSelected");
+                var row = toggle.gameObject.AddComponent<T>();
+                SceneKit.Set(row, "toggleLanguage", toggle);
+                SceneKit.Set(row, "imageLanguageIcon", SceneKit.Image(toggle.transform, "Flag"));
+                SceneKit.Set(row, "textLanguageName", SceneKit.Text(toggle.transform, "Name", ""));
+                SceneKit.Set(row, "activePanel", SceneKit.Child(toggle.transform, "Selected", false));
+                SceneKit.Set(row, "inactivePanel", SceneKit.Child(toggle.transform, "NotSelected"));
                 return toggle.gameObject;
             }
         }

@@ -57,7 +57,7 @@ namespace GamePlayer
             var fairy = new GameObject("Fairy");
             fairy.AddComponent<FollowTarget2D>().RotateTowardsTarget = true;
             var fairyMovement = fairy.AddComponent<FairyMovement>();
-            Sprite(fairy.transform, "Characters/Fairy");
+            SceneKit.Sprite(fairy.transform, "Sprite", "Characters/Fairy");
 
             var cinematicTarget = new GameObject("Cinematic Target").transform;
             var cinematics = new GameObject("Cinematics").AddComponent<CinematicsController>();
@@ -90,11 +90,7 @@ namespace GamePlayer
                 ServiceWindows.NavigationButton(menu.transform, "Quests", EnumButtonBehavior.GoToState, EnumState.Encyclopedia_Quest);
                 ServiceWindows.NavigationButton(menu.transform, "Edit", EnumButtonBehavior.GoToState, EnumState.DecorateEdit);
 
-                UIWindowBehaviour loadout = UiPrefab.Window(home.transform, "Loadout", EnumWindowName.Generic_Loadout);
-                var window = loadout.gameObject.AddComponent<CanvasGUILoadoutBooster>();
-                window.textTitle = SceneKit.Text(loadout.transform, "Title", "");
-                window.buttonPlay = SceneKit.Button(loadout.transform, "Play", "Play");
-                window.buttonClose = SceneKit.Button(loadout.transform, "Close", "X");
+                ServiceWindows.Loadout(home.transform);
 
                 Prefabs();
                 services = ServiceWindows.Build(home.transform).Concat(ServiceWindows.LevelDownload(home.transform)).Concat(HomeWindows.Build(home.transform, menu.transform)).ToArray();
@@ -179,8 +175,8 @@ namespace GamePlayer
             edit.gameObject.AddComponent<EnvironmentEditModeWindowController>().backButton =
                 ServiceWindows.NavigationButton(edit.transform, "Back", EnumButtonBehavior.PopState, EnumState.None);
 
-            Notice(parent, "AreaRestored", EnumWindowName.MainMenu_AreaRestored, "Area restored!", "Close", EnumButtonBehavior.PopState, EnumState.None);
-            Notice(parent, "NewDay", EnumWindowName.MainMenu_NewDay, "A new day", "Continue", EnumButtonBehavior.GoToState, EnumState.MainMenu);
+            ServiceWindows.Notice(parent, "AreaRestored", EnumWindowName.MainMenu_AreaRestored, "Area restored!");
+            ServiceWindows.Notice(parent, "NewDay", EnumWindowName.MainMenu_NewDay, "A new day", "Continue", EnumButtonBehavior.GoToState, EnumState.MainMenu);
             return new[]
             {
                 UiPrefab.State(EnumState.Encyclopedia_Quest, EnumWindowBehavior.None, EnumWindowName.Encyclopedia_Quest),
@@ -200,13 +196,6 @@ namespace GamePlayer
             setter.Target = target;
         }
 
-        static void Notice(Transform parent, string objectName, EnumWindowName name, string title, string button, EnumButtonBehavior behavior, EnumState target)
-        {
-            UIWindowBehaviour notice = UiPrefab.Window(parent, objectName, name);
-            SceneKit.Text(notice.transform, "Title", title);
-            ServiceWindows.NavigationButton(notice.transform, button, behavior, target);
-        }
-
         /// <summary>
         /// Amelia, the player: her iso place, walking (PathfindingAgent, WaypointAgent), taps on the Ground layer
         /// (TapPlayerController), her four-way character, the fairy's pivot, which turns to the side she walks to, and her
@@ -219,19 +208,16 @@ namespace GamePlayer
             amelia.AddComponent<PathfindingAgent>();
             amelia.AddComponent<PlayerMovementController>();
             SceneKit.Set(amelia.AddComponent<TapPlayerController>(), "layerMask", (LayerMask)LayerMask.GetMask("Ground"));
-            var character = new GameObject("Character");
-            character.transform.SetParent(amelia.transform, false);
+            GameObject character = SceneKit.Child(amelia.transform, "Character");
             character.AddComponent<SkeletonAnimation>().AnimationName = "idle_front";
             character.AddComponent<CharacterAnimatorFourDirection>();
-            var pivot = new GameObject("FairyPivot");
-            pivot.transform.SetParent(amelia.transform, false);
+            GameObject pivot = SceneKit.Child(amelia.transform, "FairyPivot");
             fairyTarget = new GameObject("FairyTarget").transform;
             fairyTarget.SetParent(pivot.transform, false);
             fairyTarget.localPosition = new Vector3(0.8f, 1.2f, 0);
             SceneKit.Set(amelia.AddComponent<WaypointAgent>(), "fairyPivot", pivot.transform);
             Talker(amelia, "Amelia");
-            var steps = new GameObject("FootSteps");
-            steps.transform.SetParent(amelia.transform, false);
+            GameObject steps = SceneKit.Child(amelia.transform, "FootSteps");
             var trigger = steps.AddComponent<CircleCollider2D>();
             trigger.isTrigger = true;
             trigger.radius = 0.1f;
@@ -257,8 +243,7 @@ namespace GamePlayer
                 root.AddComponent<IsoTransform>();
                 root.AddComponent<IsometricCutsceneListener>();
                 Talker(root, npc);
-                var character = new GameObject("Character");
-                character.transform.SetParent(root.transform, false);
+                GameObject character = SceneKit.Child(root.transform, "Character");
                 character.AddComponent<SkeletonAnimation>();
                 character.AddComponent<CharacterAnimatorEightDirection>();
                 Engine.RegisterPrefab("Environment/Npcs/" + npc, root);
@@ -267,7 +252,7 @@ namespace GamePlayer
             {
                 string name = Path.GetFileNameWithoutExtension(file);
                 var art = new GameObject(name);
-                Sprite(art.transform, "Decorations/" + name);
+                SceneKit.Sprite(art.transform, "Sprite", "Decorations/" + name);
                 Engine.RegisterPrefab("Decorations/" + name, art);
             }
             foreach (string file in Directory.GetFiles(Path.Combine(Engine.ResourcesPath, "Cutscenes"), "A*.json"))
@@ -277,7 +262,7 @@ namespace GamePlayer
             }
             var sparkle = new GameObject("Sparkle");
             sparkle.AddComponent<ParticlesContainer>();
-            new GameObject("Particles").AddComponent<ParticleSystem>().transform.SetParent(sparkle.transform, false);
+            SceneKit.Child(sparkle.transform, "Particles").AddComponent<ParticleSystem>();
             Engine.RegisterPrefab("Environment/Particles/Sparkle", sparkle);
             var editMode = new GameObject("DecorateEditViewModel");
             editMode.AddComponent<Canvas>();
@@ -308,11 +293,9 @@ namespace GamePlayer
             Canvas dialogue = SceneKit.Canvas("Dialogue");
             dialogue.transform.SetParent(cutscene.transform, false);
             UiPrefab.Dialogue(dialogue.transform);
-            var balloon = new GameObject("Talkballoon");
-            balloon.transform.SetParent(cutscene.transform, false);
-            balloon.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Cinematics/Talkballoon");
-            balloon.GetComponent<SpriteRenderer>().enabled = false;
-            balloon.AddComponent<TalkballoonView>();
+            SpriteRenderer balloon = SceneKit.Sprite(cutscene.transform, "Talkballoon", "Cinematics/Talkballoon");
+            balloon.enabled = false;
+            balloon.gameObject.AddComponent<TalkballoonView>();
             return cutscene;
         }
 
@@ -327,8 +310,7 @@ namespace GamePlayer
         /// <summary>A ground zone of the footstep map: a box (world centre and size) whose footsteps are the sound item.</summary>
         static void Ground(Transform map, string sound, Vector2 center, Vector2 size)
         {
-            var ground = new GameObject(sound);
-            ground.transform.SetParent(map, false);
+            GameObject ground = SceneKit.Child(map, sound);
             ground.transform.position = center;
             ground.AddComponent<BoxCollider2D>().size = size;
             ground.AddComponent<GroundStepAudioPlayer>().groundStepSound = sound;
@@ -341,15 +323,14 @@ namespace GamePlayer
         static void Nodes(string area, int x0, params string[] rows)
         {
             var root = new GameObject(area + " Nodes");
-            var container = new GameObject("Nodes");
-            container.transform.SetParent(root.transform, false);
+            GameObject container = SceneKit.Child(root.transform, "Nodes");
             for (int r = 0; r < rows.Length; r++)
             {
                 for (int c = 0; c < rows[r].Length; c++)
                 {
                     if (rows[r][c] != '.') continue;
-                    var node = new GameObject("Node " + (x0 + r) + "," + c) { layer = LayerMask.NameToLayer("Ground") };
-                    node.transform.SetParent(container.transform, false);
+                    GameObject node = SceneKit.Child(container.transform, "Node " + (x0 + r) + "," + c);
+                    node.layer = LayerMask.NameToLayer("Ground");
                     var iso = node.AddComponent<IsoTransform>();
                     iso.Size = new Vector3(1, 0, 1);
                     iso.Position = new Vector3(x0 + r, 0, c);
@@ -357,13 +338,6 @@ namespace GamePlayer
                 }
             }
             Engine.RegisterPrefab("Environment/Nodes/" + area, root);
-        }
-
-        static void Sprite(Transform parent, string sprite)
-        {
-            var go = new GameObject("Sprite");
-            go.transform.SetParent(parent, false);
-            go.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(sprite);
         }
     }
 }

@@ -35,8 +35,8 @@ namespace GamePlayer
             var effects = new GameObject("Effects").AddComponent<DynamicPoolManager>();
             new GameObject("TileController").AddComponent<TileController>();
             var tracker = new GameObject("SolutionTracker").AddComponent<SolutionTracker>();
-            tracker.particleSuggester = Sprite(tracker.transform, "Hint", "Effects/Hint").gameObject;
-            tracker.additionalParticleSuggester = Sprite(tracker.transform, "Hint Pair", "Effects/Hint").gameObject;
+            tracker.particleSuggester = SceneKit.Sprite(tracker.transform, "Hint", "Effects/Hint").gameObject;
+            tracker.additionalParticleSuggester = SceneKit.Sprite(tracker.transform, "Hint Pair", "Effects/Hint").gameObject;
             var reshuffle = new GameObject("Reshuffle");
             reshuffle.AddComponent<Animator>();
             var canvasReshuffle = reshuffle.AddComponent<CanvasReshuffle>();
@@ -169,7 +169,7 @@ namespace GamePlayer
 
         static TileData Kind(string id) { return TileDataCenter.Instance.GetData<TileData>(id); }
 
-        static T Board<T>(string id) where T : AbstractAssetData { return TileDataCenter.Instance.GetData<T>(id); }
+        static AbstractAssetData Board(string id) { return TileDataCenter.Instance.GetData<AbstractAssetData>(id); }
 
         /// <summary>
         /// What stands for each kind of the board's data on it: the chocolate, the bombs with their blasts, the exit cell
@@ -181,8 +181,8 @@ namespace GamePlayer
             Kind("Chocolate").prefab = TilePrefab<ChocolateTile>("Chocolate", tileAnimator);
             GameObject stripe = Bomb<StripeExplosiveTile>("Stripe", Pooled<StripeBombController>("Stripe Blast"), assets, tileAnimator);
             var stripeTile = stripe.GetComponent<StripeExplosiveTile>();
-            stripeTile.hStaffSpriteRenderer = Sprite(stripe.transform, "Across", "Bombs/Stripe Across");
-            stripeTile.vStaffSpriteRenderer = Sprite(stripe.transform, "Down", "Bombs/Stripe Down");
+            stripeTile.hStaffSpriteRenderer = SceneKit.Sprite(stripe.transform, "Across", "Bombs/Stripe Across");
+            stripeTile.vStaffSpriteRenderer = SceneKit.Sprite(stripe.transform, "Down", "Bombs/Stripe Down");
             Bomb<ExplosiveTile>("Area", Pooled<AreaBombRadius>("Area Blast"), assets, tileAnimator);
             GameObject rainbowBlast = Pooled<RainbowRadius>("Rainbow Blast");
             var trail = new GameObject("Trail", typeof(TrailRenderer));
@@ -190,31 +190,31 @@ namespace GamePlayer
             rainbowBlast.GetComponent<RainbowRadius>().rainbowTrailEffectPrefab = trail;
             Bomb<ExplosiveTile>("Rainbow", rainbowBlast, assets, tileAnimator);
 
-            GameObject wayout = Board<AbstractAssetData>("Wayout").prefab = GridPrefab<WayoutGrid>("Wayout");
+            GameObject wayout = Board("Wayout").prefab = GridPrefab<WayoutGrid>("Wayout");
             wayout.GetComponent<WayoutGrid>().desiredTileData = Kind("Clover");
-            Sprite(wayout.transform, "Exit", "Board/Wayout");
+            SceneKit.Sprite(wayout.transform, "Exit", "Board/Wayout");
             var lotus = new GameObject("Lotus", typeof(SpriteRenderer)).AddComponent<Lotus>();
             lotus.lotusMoveEffect = SceneKit.Child(lotus.transform, "Move").AddComponent<ParticleSystem>();
             lotus.lotusMoveTransform = lotus.lotusMoveEffect.transform;
-            Board<AbstractAssetData>("Lotus").prefab = lotus.gameObject;
+            Board("Lotus").prefab = lotus.gameObject;
             var ice = new GameObject("Ice").AddComponent<TileDecoration>();
             SceneKit.Set(ice, "frontSpriteRenderer", SceneKit.Child(ice.transform, "Front").AddComponent<SpriteRenderer>());
             SceneKit.Set(ice, "backSpriteRenderer", SceneKit.Child(ice.transform, "Back").AddComponent<SpriteRenderer>());
-            Board<AbstractAssetData>("Ice").prefab = ice.gameObject;
-            Board<AbstractAssetData>("Gnome").prefab = new GameObject("Gnome", typeof(SpriteRenderer), typeof(Gnome));
+            Board("Ice").prefab = ice.gameObject;
+            Board("Gnome").prefab = new GameObject("Gnome", typeof(SpriteRenderer), typeof(Gnome));
             var teleporter = new GameObject("Teleporter").AddComponent<Teleporter>();
             teleporter.teleportReceiver = SceneKit.Child(teleporter.transform, "Teleport Receiver").AddComponent<TeleportReceiver>();
             teleporter.teleportSpawner = SceneKit.Child(teleporter.transform, "Teleport Spawner").AddComponent<TeleportSpawner>();
-            Board<AbstractAssetData>("Teleporter").prefab = teleporter.gameObject;
+            Board("Teleporter").prefab = teleporter.gameObject;
             var receiver = new GameObject("Clover Receiver").AddComponent<CloverReceiver>();
             receiver.receiverTransform = receiver.transform;
             receiver.spriteRenderer = receiver.gameObject.AddComponent<SpriteRenderer>();
             receiver.cloverTileData = Kind("Clover");
-            Board<AbstractAssetData>("Clover Receiver").prefab = receiver.gameObject;
+            Board("Clover Receiver").prefab = receiver.gameObject;
             var switcher = new GameObject("Color Switcher").AddComponent<ColorSwitcher>();
             switcher.spriteRenderer = switcher.gameObject.AddComponent<SpriteRenderer>();
             switcher.changeColorParticlePrefab = Effect("Color Change", 0.3f);
-            Board<AbstractAssetData>("Color Switcher").prefab = switcher.gameObject;
+            Board("Color Switcher").prefab = switcher.gameObject;
 
             assets.borderData = ScriptableObject.CreateInstance<BorderData>();
             foreach (FieldInfo piece in typeof(BorderData).GetFields())
@@ -233,16 +233,9 @@ namespace GamePlayer
             data.explosiveRadiusPrefab = blast;
             data.frameAnimator = tileAnimator;
             if (!(data.prefab.GetComponent<T>() is StripeExplosiveTile))
-                data.prefab.GetComponent<T>().idleEffect = Sprite(data.prefab.transform, id, "Bombs/" + id).gameObject;
+                data.prefab.GetComponent<T>().idleEffect = SceneKit.Sprite(data.prefab.transform, id, "Bombs/" + id).gameObject;
             assets.explosives.Add(data);
             return data.prefab;
-        }
-
-        static SpriteRenderer Sprite(Transform parent, string name, string sprite)
-        {
-            var renderer = SceneKit.Child(parent, name).AddComponent<SpriteRenderer>();
-            renderer.sprite = Resources.Load<Sprite>(sprite);
-            return renderer;
         }
 
         /// <summary>An object of the explosion pool with its component.</summary>
@@ -371,15 +364,8 @@ namespace GamePlayer
             advice.buttonClose = SceneKit.Button(adviceWindow.transform, "Close", "X");
             advice.eventOnClose = new UnityEngine.Events.UnityEvent();
 
-            UIWindowBehaviour loadout = UiPrefab.Window(root.transform, "Loadout", EnumWindowName.Generic_Loadout);
-            var retry = loadout.gameObject.AddComponent<CanvasGUILoadoutBooster>();
-            retry.textTitle = SceneKit.Text(loadout.transform, "Title", "");
-            retry.buttonPlay = SceneKit.Button(loadout.transform, "Play", "Play");
-            retry.buttonClose = SceneKit.Button(loadout.transform, "Close", "X");
-
-            UIWindowBehaviour reward = UiPrefab.Window(root.transform, "Reward", EnumWindowName.MainMenu_Reward);
-            SceneKit.Text(reward.transform, "Title", "Bought!");
-            ServiceWindows.NavigationButton(reward.transform, "Close", EnumButtonBehavior.PopState, EnumState.None);
+            ServiceWindows.Loadout(root.transform);
+            ServiceWindows.Notice(root.transform, "Reward", EnumWindowName.MainMenu_Reward, "Bought!");
             GameObject goal = SceneKit.Child(null, "Goal");
             hud.panelGoalPrefab = goal.AddComponent<GUIPanelGoal>();
             hud.panelGoalPrefab.imageGoal = SceneKit.Image(goal.transform, "Icon");
