@@ -221,7 +221,7 @@ namespace GamePlayer
             }
             var text = go.GetComponent<Text>();
             if (text != null && text.enabled) line += " \"" + text.text + "\"";
-            Sprite sprite = go.GetComponent<Image>()?.sprite ?? go.GetComponent<SpriteRenderer>()?.sprite;
+            Sprite sprite = go.GetComponent<Image>()?.sprite ?? drawn?.sprite;
             if (sprite != null) line += " [" + sprite.name + "]";
             var raw = go.GetComponent<RawImage>();
             if (raw != null && raw.enabled && raw.texture != null) line += " [" + raw.texture.name + "]";

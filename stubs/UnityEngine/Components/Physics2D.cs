@@ -176,9 +176,8 @@ namespace UnityEngine
         /// </summary>
         internal static void Step()
         {
-            var colliders = Candidates(AllLayers).ToArray();
             var now = new HashSet<(Collider2D, Collider2D)>();
-            foreach (var trigger in colliders.Where(c => c.isTrigger))
+            foreach (var trigger in Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && c.isTrigger))
             {
                 trigger.WorldBounds(out var min, out var max);
                 foreach (var other in OverlapAreaAll(min, max, AllLayers).Where(c => c != trigger))
