@@ -40,7 +40,7 @@ namespace Fentaza.Dreamscapes
 
             List<GenericReward> rewards = gameEconomyConfig.dailyRewards;
             GenericReward reward = rewards[playerStateData.dailyRewardClaimCount.Value % rewards.Count];
-            rewardClaimerSystem.ClaimRewardList(new List<GenericReward> { reward });
+            rewardClaimerSystem.ClaimRewardList(new[] { reward });
             playerStateData.dailyRewardLastClaimDay.Value = day;
             playerStateData.dailyRewardClaimCount.Value++;
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Zenject;
 
 namespace Fentaza.Dreamscapes
@@ -14,7 +13,7 @@ namespace Fentaza.Dreamscapes
 
         public void ClaimPrize(IAPPrizeData iapPrizeData)
         {
-            rewardClaimerSystem.ClaimRewardList(new List<GenericReward>(iapPrizeData.iapPrizes));
+            rewardClaimerSystem.ClaimRewardList(iapPrizeData.iapPrizes);
             playerAnalyticsData.iapCount.Value++;
         }
     }

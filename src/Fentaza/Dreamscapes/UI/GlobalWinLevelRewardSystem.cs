@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Zenject;
 
 namespace Fentaza.Dreamscapes.UI
@@ -57,7 +56,7 @@ namespace Fentaza.Dreamscapes.UI
             WinLevelRewardData tier = eventData.winCountRewardData.Find(t => t.winLevelCount == count);
             if (tier != null)
             {
-                rewardClaimerSystem.ClaimRewardList(new List<GenericReward>(tier.rewards));
+                rewardClaimerSystem.ClaimRewardList(tier.rewards);
             }
             if (IsWinLevelCountCompleted())
             {

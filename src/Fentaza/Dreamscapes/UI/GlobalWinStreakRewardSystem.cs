@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Zenject;
 
 namespace Fentaza.Dreamscapes.UI
@@ -73,7 +72,7 @@ namespace Fentaza.Dreamscapes.UI
             WinStreakRewardData tier = CurrentTier();
             if (tier != null && streak > playerStateData.playerWinStreakResetableCount.Value)
             {
-                rewardClaimerSystem.ClaimRewardList(new List<GenericReward>(tier.rewards));
+                rewardClaimerSystem.ClaimRewardList(tier.rewards);
                 playerStateDataMutator.SetWinStreakResetableCount(streak);
             }
         }
