@@ -6,6 +6,7 @@ using UnityEngine;
 using Xunit;
 using static Game.Tests.MatchThreeTests;
 using static Game.Tests.SpecialTests;
+using static Game.Tests.PlayerHarness;
 
 namespace Game.Tests
 {

@@ -7,6 +7,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Game.Tests.MatchThreeTests;
 using static Game.Tests.SpecialTests;
+using static Game.Tests.PlayerHarness;
 
 namespace Game.Tests
 {
@@ -14,8 +15,6 @@ namespace Game.Tests
     public class BoosterTests
     {
         const string Ui = "SceneContext/UI(Clone)/MatchThree(Clone)/";
-
-        static EnumState ActiveState { get { return UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name; } }
 
         static int Bombs()
         {
@@ -61,7 +60,7 @@ namespace Game.Tests
                 Assert.Contains("Cost \"900\"", advice);
                 Assert.Contains("Amount \"3\"", advice);
                 game.Run("click " + Ui + "Advice/Ok", "frames 60");
-                Assert.Equal(EnumState.IAP_Shop, ActiveState);
+                Assert.Equal(EnumState.IAP_Shop, UiState);
                 Assert.Equal(0, Project<PlayerBoosterDataMutator>().GetBoosterAmount(BoosterType.SHOVEL));
                 Assert.Empty(Engine.Errors);
             }
@@ -84,7 +83,7 @@ namespace Game.Tests
                     Assert.Equal(coins -= price, (int)Project<PlayerStateData>().coin.Value);
                     Assert.Equal(3, Project<PlayerBoosterDataMutator>().GetBoosterAmount(booster.boosterType));
                 }
-                Assert.Equal(EnumState.MainMenu_Reward, ActiveState);
+                Assert.Equal(EnumState.MainMenu_Reward, UiState);
 
                 var controller = Scene<InGameBoosterController>();
                 foreach (var (type, reach) in new[] { (BoosterType.SHOVEL_STRIPE, 6), (BoosterType.SHOVEL_AREA, 24) })
@@ -123,7 +122,7 @@ namespace Game.Tests
                 game.Run("frames 60", "key Escape", "click " + Ui + "Game/Settings/Quit", "frames 60");
                 Assert.Contains("Quit the level? It counts as lost.", game.Run("show " + Ui + "Quit"));
                 game.Run("key Escape", "frames 60");
-                Assert.Equal(EnumState.MatchThree_InGame, ActiveState);
+                Assert.Equal(EnumState.MatchThree_InGame, UiState);
                 game.Run("click " + Ui + "Game/Settings/Quit", "frames 60", "click " + Ui + "Quit/Quit", "frames 300");
                 Assert.Equal(4, Project<LifeSystem>().CurrentLife(LifeSystem.PlayerLifeId));
                 Assert.Empty(Engine.Errors);
@@ -153,7 +152,7 @@ namespace Game.Tests
                 RunOutOfMoves(game);
                 Assert.Contains("Cost \"1900\"", game.Run("show " + Ui + "OutOfMoves/PlayOn"));
                 game.Run("click " + Ui + "OutOfMoves/PlayOn", "frames 60");
-                Assert.Equal(EnumState.IAP_Shop, ActiveState);
+                Assert.Equal(EnumState.IAP_Shop, UiState);
                 Assert.Equal(0, GameRule.Instance.currentProgress);
             }
         }

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
 using Dreamscapes.Dialogue;
@@ -10,7 +9,7 @@ using Slate;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using Zenject;
+using static Game.Tests.PlayerHarness;
 
 namespace Game.Tests
 {
@@ -22,7 +21,6 @@ namespace Game.Tests
     {
         const string Intro = "SceneContext/UI(Clone)/Splash(Clone)/IntroCutscene";
         const string Tap = "click " + Intro + "/TapArea";
-        const string Home = "SceneContext/UI(Clone)/Home(Clone)";
         const string QuestCutscene = "A02-D02-02-1(Clone)";
         const string QuestTap = "click " + QuestCutscene + "/Dialogue/TapArea";
 
@@ -30,7 +28,7 @@ namespace Game.Tests
 
         static string Line { get { return Player.Find(Intro + "/Line").GetComponent<UnityEngine.UI.Text>().text; } }
 
-        static DialogueSystem Dialogues { get { return ProjectContext.Instance.Container.Resolve<DialogueSystem>(); } }
+        static DialogueSystem Dialogues { get { return Project<DialogueSystem>(); } }
 
         /// <summary>
         /// Boots on a save of the second day whose next quest is the dialogue quest A02-D02-02, opens the home (Amelia
@@ -38,15 +36,9 @@ namespace Game.Tests
         /// </summary>
         internal static PlayerHarness SecondDay()
         {
-            var game = new PlayerHarness();
-            Directory.CreateDirectory(game.DataDir);
-            File.WriteAllText(Path.Combine(game.DataDir, "PlayerData.json"), "{\"PlayerStateData\": {\"level\": 3, \"star\": 1, \"currentAreaProgress\": 1}, "
+            return new PlayerHarness().Saved("{\"PlayerStateData\": {\"level\": 3, \"star\": 1, \"currentAreaProgress\": 1}, "
                 + "\"PlayerQuestData\": {\"activeQuest\": [\"A02-D02-02\"], \"finishedQuest\": [\"A01-D01-01\", \"A01-D01-02\", \"A01-D01-03\", \"A02-D02-01\"]}, "
-                + "\"PlayerDecorationData\": {\"decorationIndex\": {\"A01-D01-01\": 1, \"A01-D01-02\": 0, \"A02-D02-01\": 0}}}");
-            game.Boot();
-            SceneManager.LoadScene("04-Environment");
-            game.Run("frames 150", "click " + Home + "/Announcement/Close", "frames 60");
-            return game;
+                + "\"PlayerDecorationData\": {\"decorationIndex\": {\"A01-D01-01\": 1, \"A01-D01-02\": 0, \"A02-D02-01\": 0}}}").BootHome();
         }
 
         /// <summary>Takes the dialogue quest from the quest list: the camera goes to the quest's point (1 s), then its cutscene plays.</summary>
@@ -114,7 +106,7 @@ namespace Game.Tests
                 game.Run("frames 300");
                 Assert.True(IntroCutscene.isPaused);
                 Assert.Equal(2.49f, IntroCutscene.currentTime, 3);
-                Assert.Equal(EnumState.Splash_IntroCutscene, Object.FindObjectOfType<UIModel>().activeState.Name);
+                Assert.Equal(EnumState.Splash_IntroCutscene, UiState);
 
                 game.Run(Tap, "frames 30");
                 Assert.False(IntroCutscene.isPaused);
@@ -150,7 +142,7 @@ namespace Game.Tests
             using (var game = new PlayerHarness().Boot())
             {
                 Dialogue first = Dialogues.GetDialogue("A01-D01-01-0");
-                ProjectContext.Instance.Container.Resolve<LocalizationSystem>().SetLanguage("es-ES");
+                Project<LocalizationSystem>().SetLanguage("es-ES");
                 Assert.Equal("¡Sí! Un sofá nuevo sería precioso.", first.GetDialogueItem()[1].localizedLine);
 
                 game.Boot();
@@ -184,8 +176,8 @@ namespace Game.Tests
                 Assert.Contains("Portrait [Portraits/Amelia]", shown);
                 Assert.Matches("Line \"C'[^\"]*\"\n", shown);
 
-                Assert.Equal(EnvironmentStates.Default, Object.FindObjectOfType<SceneContext>().Container.Resolve<EnvironmentStateHandler>().CurrentStateEnum);
-                var quests = ProjectContext.Instance.Container.Resolve<PlayerQuestData>();
+                Assert.Equal(EnvironmentStates.Default, Scene<EnvironmentStateHandler>().CurrentStateEnum);
+                var quests = Project<PlayerQuestData>();
                 Assert.Equal(new[] { "A02-D02-03" }, quests.activeQuest.Select(id => (string)id));
                 Assert.Contains("A02-D02-02", quests.finishedQuest.Select(id => (string)id));
                 Assert.Empty(Engine.Errors);

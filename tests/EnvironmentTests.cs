@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
 using Assets.UltimateIsometricToolkit.Scripts.Pathfinding;
@@ -12,26 +11,20 @@ using GamePlayer;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using Zenject;
+using static Game.Tests.PlayerHarness;
 
 namespace Game.Tests
 {
     /// <summary>The home: areas, decorations and characters from the data and the save, walking on taps.</summary>
     public class EnvironmentTests
     {
-        static T Scene<T>() { return Object.FindObjectOfType<SceneContext>().Container.Resolve<T>(); }
-
         /// <summary>Boots on a save holding the given sections, opens the home past the first level (so it stays home) and lets its camera hold pass.</summary>
         static PlayerHarness Home(string save = null)
         {
             var game = new PlayerHarness();
-            if (save != null)
-            {
-                Directory.CreateDirectory(game.DataDir);
-                File.WriteAllText(Path.Combine(game.DataDir, "PlayerData.json"), "{" + save + "}");
-            }
+            if (save != null) game.Saved("{" + save + "}");
             game.Boot();
-            ProjectContext.Instance.Container.Resolve<PlayerStateDataMutator>().SetLevel(2);
+            Project<PlayerStateDataMutator>().SetLevel(2);
             SceneManager.LoadScene("04-Environment");
             game.Run("frames 150");
             return game;
@@ -155,13 +148,13 @@ namespace Game.Tests
                 Assert.DoesNotContain("(tinted)", game.Run("show Area 2"));
                 Assert.Equal(1, locks.LastUnlockedAreaIndex);
                 Assert.Single(grid.FindPath(new Vector3(4, 0, 4), new Vector3(5, 0, 4)));
-                Assert.Equal(0, (int)ProjectContext.Instance.Container.Resolve<PlayerStateData>().currentAreaProgress.Value);
+                Assert.Equal(0, (int)Project<PlayerStateData>().currentAreaProgress.Value);
 
                 // An index past the last area is ignored; unlocking up to an index saves it as the progress.
                 locks.UnlockArea(2, false, true);
                 Assert.Equal(1, locks.LastUnlockedAreaIndex);
                 locks.UnlockAreas(1, true);
-                Assert.Equal(1, (int)ProjectContext.Instance.Container.Resolve<PlayerStateData>().currentAreaProgress.Value);
+                Assert.Equal(1, (int)Project<PlayerStateData>().currentAreaProgress.Value);
             }
         }
 

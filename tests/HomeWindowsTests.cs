@@ -5,19 +5,13 @@ using Fentaza.Dreamscapes;
 using Fentaza.Dreamscapes.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
-using Zenject;
+using static Game.Tests.PlayerHarness;
 
 namespace Game.Tests
 {
-    /// <summary>J32–J36: the home's popup queue, announcements, settings windows, day complete and notifications.</summary>
+    /// <summary>J32–J36: the home's popup queue, announcements, settings windows and notifications (the day complete window: QuestTests).</summary>
     public class HomeWindowsTests
     {
-        const string Home = "SceneContext/UI(Clone)/Home(Clone)";
-
-        static T Project<T>() { return ProjectContext.Instance.Container.Resolve<T>(); }
-
-        static EnumState State() { return UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name; }
-
         static PlayerStateDataMutator Player { get { return Project<PlayerStateDataMutator>(); } }
 
         /// <summary>Enters the home after a level ended so, then closes each popup the queue shows; returns their states.</summary>
@@ -27,10 +21,10 @@ namespace Game.Tests
             SceneManager.LoadScene("04-Environment");
             game.Run("frames 150");
             var shown = new List<EnumState>();
-            while (State() != EnumState.MainMenu && shown.Count < 12)
+            while (UiState != EnumState.MainMenu && shown.Count < 12)
             {
-                shown.Add(State());
-                string window = State() == EnumState.Encyclopedia_Quest ? "Quests" : State() == EnumState.MainMenu_Announcement ? "Announcement" : State().ToString();
+                shown.Add(UiState);
+                string window = UiState == EnumState.Encyclopedia_Quest ? "Quests" : UiState == EnumState.MainMenu_Announcement ? "Announcement" : UiState.ToString();
                 game.Run("click " + Home + "/" + window + "/Close", "frames 60");
             }
             return shown;
@@ -92,7 +86,7 @@ namespace Game.Tests
                 Assert.Contains("L'achat a échoué.", game.Run("show SceneContext/UI(Clone)/Modal(Clone)"));
                 Assert.Equal(50, (int)Project<PlayerStateData>().coin.Value);
                 game.Run("frames 200", "click " + Home + "/Announcement/Close", "frames 60");
-                Assert.Equal(EnumState.MainMenu, State());
+                Assert.Equal(EnumState.MainMenu, UiState);
             }
         }
 
@@ -106,7 +100,7 @@ namespace Game.Tests
                 ServicesTests.GoHome(game);
                 game.Run("click " + Home + "/Announcement/DontShow", "frames 60", "click " + Home + "/Announcement/DontShow", "frames 60",
                     "click " + Home + "/Announcement/Close", "frames 60");
-                Assert.Equal(EnumState.MainMenu, State());
+                Assert.Equal(EnumState.MainMenu, UiState);
 
                 game.Boot();
                 var load = Project<BookKeepingLoadData>();
@@ -121,28 +115,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnEndOfDayQuestShowsTheDaysRewardsAndATapContinues()
-        {
-            var game = new PlayerHarness();
-            Directory.CreateDirectory(game.DataDir);
-            File.WriteAllText(Path.Combine(game.DataDir, "PlayerData.json"), "{\"PlayerQuestData\": {\"activeQuest\": [\"A01-D01-03\"]}}");
-            using (game.Boot())
-            {
-                ServicesTests.GoHome(game);
-                game.Run("click " + Home + "/Announcement/Close", "frames 60", "click " + Home + "/MainMenu/Quests", "frames 60",
-                    "click " + Home + "/Quests/Rows/A01-D01-03", "frames 600");
-                Assert.Equal(EnumState.MainMenu_DayComplete, State());
-                string window = game.Run("show " + Home + "/DayComplete");
-                Assert.Contains("Title \"Day complete!\"", window);
-                Assert.Contains("Icon [Sprites/Coin]", window);
-                Assert.Contains("Amount \"200\"", window);
-                Assert.Contains("Amount \"1800\"", window);
-                game.Run("click " + Home + "/DayComplete/TapToContinue", "frames 60");
-                Assert.Equal(EnumState.MainMenu_NewDay, State());
-            }
-        }
-
-        [Fact]
         public void NotEnoughDustPlayGoesToTheLoadoutTheLivesOrComingSoonAsThePlayersDataSays()
         {
             using (var game = new PlayerHarness().Boot())
@@ -152,17 +124,17 @@ namespace Game.Tests
                 game.Run("click " + Home + "/Announcement/Close", "frames 60", "click " + Home + "/MainMenu/Quests", "frames 60");
                 Assert.Contains("Message \"Not enough dust! Play a level to earn more.\"", game.Run("show " + Home + "/Quests/NotEnoughDust"));
                 game.Run(play, "frames 60");
-                Assert.Equal(EnumState.Generic_Loadout, State());
+                Assert.Equal(EnumState.Generic_Loadout, UiState);
                 game.Run("click " + Home + "/Loadout/Close", "frames 60");
 
                 Project<LifeSystem>().DecreaseLife(LifeSystem.PlayerLifeId, 5, false);
                 game.Run(play, "frames 60");
-                Assert.Equal(EnumState.Lives, State());
+                Assert.Equal(EnumState.Lives, UiState);
                 game.Run("click " + Home + "/Lives/Close", "frames 60");
 
                 Player.SetLevel(51);
                 game.Run(play, "frames 60");
-                Assert.Equal(EnumState.MainMenu_ComingSoon, State());
+                Assert.Equal(EnumState.MainMenu_ComingSoon, UiState);
             }
         }
 
@@ -175,7 +147,7 @@ namespace Game.Tests
                 game.Run("click " + Home + "/Announcement/Close", "frames 60");
                 game.Run("click " + Home + "/MainMenu/Language", "frames 60", "click " + Home + "/ChangeLanguage/Languages/LanguageRow(Clone)[2]",
                     "click " + Home + "/ChangeLanguage/OK", "frames 60");
-                Assert.Equal(EnumState.MainMenu, State());
+                Assert.Equal(EnumState.MainMenu, UiState);
                 string menu = game.Run("show " + Home + "/MainMenu");
                 Assert.Contains("Text \"Jugar\"", menu);
                 Assert.Contains("Text \"Idioma\"", menu);
@@ -187,11 +159,11 @@ namespace Game.Tests
                 Assert.Contains("CreditRow(Clone)[3]", credits);
                 Assert.Contains("Content \"Tom Berg\"", credits);
                 game.Run("click " + Home + "/Credits/Close", "frames 60");
-                Assert.Equal(EnumState.MainMenu, State());
+                Assert.Equal(EnumState.MainMenu, UiState);
 
                 Project<PlayerStateData>().level.Value = 51;
                 game.Run("click " + Home + "/MainMenu/Play", "frames 60");
-                Assert.Equal(EnumState.MainMenu_ComingSoon, State());
+                Assert.Equal(EnumState.MainMenu_ComingSoon, UiState);
                 Assert.Contains("InfoLevel \"¡Pronto llegarán nuevos niveles!\"", game.Run("show " + Home + "/ComingSoon"));
                 Assert.Contains("[OpenURL]", game.Run("click " + Home + "/ComingSoon/Follow"));
             }

@@ -7,7 +7,7 @@ using Fentaza.Dreamscapes.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using Zenject;
+using static Game.Tests.PlayerHarness;
 
 namespace Game.Tests
 {
@@ -38,10 +38,6 @@ namespace Game.Tests
             return "{ " + limit + ", \"tiles\": [\"Red\", \"Green\", \"Blue\", \"Yellow\", \"Purple\", \"Orange\"], \"board\": [\""
                 + string.Join("\", \"", board ?? Board) + "\"], \"goals\": [" + goals + "] }";
         }
-
-        internal static T Project<T>() { return ProjectContext.Instance.Container.Resolve<T>(); }
-
-        internal static T Scene<T>() { return UnityEngine.Object.FindObjectOfType<SceneContext>().Container.Resolve<T>(); }
 
         internal static BookKeepingMatchThreeData Data { get { return Project<BookKeepingMatchThreeData>(); } }
 

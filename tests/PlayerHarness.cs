@@ -2,9 +2,12 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Fentaza.Dreamscapes.UI;
 using GamePlayer;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
+using Zenject;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -16,6 +19,14 @@ namespace Game.Tests
     /// </summary>
     public sealed class PlayerHarness : IDisposable
     {
+        internal const string Home = "SceneContext/UI(Clone)/Home(Clone)";
+
+        internal static T Project<T>() { return ProjectContext.Instance.Container.Resolve<T>(); }
+
+        internal static T Scene<T>() { return UnityEngine.Object.FindObjectOfType<SceneContext>().Container.Resolve<T>(); }
+
+        internal static EnumState UiState { get { return UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name; } }
+
         readonly StringWriter output = new StringWriter();
         readonly string previousLang = Environment.GetEnvironmentVariable("LANG");
 
@@ -32,6 +43,23 @@ namespace Game.Tests
         public PlayerHarness Boot()
         {
             Player.Boot(DataDir);
+            return this;
+        }
+
+        /// <summary>Writes the save (the player data file's text) that the next boot reads.</summary>
+        public PlayerHarness Saved(string playerData)
+        {
+            Directory.CreateDirectory(DataDir);
+            File.WriteAllText(Path.Combine(DataDir, "PlayerData.json"), playerData);
+            return this;
+        }
+
+        /// <summary>Boots, opens the home and closes the welcome announcement that the popup queue shows.</summary>
+        public PlayerHarness BootHome()
+        {
+            Boot();
+            SceneManager.LoadScene("04-Environment");
+            Run("frames 150", "click " + Home + "/Announcement/Close", "frames 60");
             return this;
         }
 

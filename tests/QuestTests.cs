@@ -9,23 +9,16 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using Zenject;
+using static Game.Tests.PlayerHarness;
 
 namespace Game.Tests
 {
-    /// <summary>J15–J18: the quest flow at home (first start, decorate, redecorate and edit mode, fix, end of day) and its rules.</summary>
+    /// <summary>J15–J18: the quest flow at home (first start, decorate, redecorate and edit mode, fix, end of day with its day complete window) and its rules.</summary>
     public class QuestTests
     {
-        const string Home = "SceneContext/UI(Clone)/Home(Clone)";
         const string Decorate = Home + "/Decorate";
 
-        static T Project<T>() { return ProjectContext.Instance.Container.Resolve<T>(); }
-
-        static T Scene<T>() { return Object.FindObjectOfType<SceneContext>().Container.Resolve<T>(); }
-
         static EnvironmentStates HomeState { get { return Scene<EnvironmentStateHandler>().CurrentStateEnum; } }
-
-        static EnumState UiState { get { return Object.FindObjectOfType<UIModel>().activeState.Name; } }
 
         static PlayerStateData Player { get { return Project<PlayerStateData>(); } }
 
@@ -36,14 +29,8 @@ namespace Game.Tests
         /// <summary>Boots on a save of the player's state and quests (and decorations), opens the home and closes the welcome announcement.</summary>
         static PlayerHarness AtHome(string state, string quests, string decorations = "\"A01-D01-01\": 1")
         {
-            var game = new PlayerHarness();
-            Directory.CreateDirectory(game.DataDir);
-            File.WriteAllText(Path.Combine(game.DataDir, "PlayerData.json"), "{\"PlayerStateData\": {" + state + "}, \"PlayerQuestData\": {" + quests
-                + "}, \"PlayerDecorationData\": {\"decorationIndex\": {" + decorations + "}, \"purchasedDecoration\": {\"A01-D01-01\": [1]}}}");
-            game.Boot();
-            SceneManager.LoadScene("04-Environment");
-            game.Run("frames 150", "click " + Home + "/Announcement/Close", "frames 60");
-            return game;
+            return new PlayerHarness().Saved("{\"PlayerStateData\": {" + state + "}, \"PlayerQuestData\": {" + quests
+                + "}, \"PlayerDecorationData\": {\"decorationIndex\": {" + decorations + "}, \"purchasedDecoration\": {\"A01-D01-01\": [1]}}}").BootHome();
         }
 
         /// <summary>Takes the quest from the quest list; returns what that printed.</summary>
@@ -177,7 +164,14 @@ namespace Game.Tests
                 game.Run("frames 150");
                 Assert.Equal(EnumState.MainMenu_DayComplete, UiState);
                 Assert.Equal(new[] { 200, 1800 }, Project<BookKeepingRewardData>().dayCompleteRewardViewData.Select(r => r.RewardAmount));
-                game.Run("click " + Home + "/DayComplete/TapToContinue", "frames 60", "click " + Home + "/NewDay/Continue", "frames 200");
+                string window = Show(game, Home + "/DayComplete");
+                Assert.Contains("Title \"Day complete!\"", window);
+                Assert.Contains("Icon [Sprites/Coin]", window);
+                Assert.Contains("Amount \"200\"", window);
+                Assert.Contains("Amount \"1800\"", window);
+                game.Run("click " + Home + "/DayComplete/TapToContinue", "frames 60");
+                Assert.Equal(EnumState.MainMenu_NewDay, UiState);
+                game.Run("click " + Home + "/NewDay/Continue", "frames 200");
                 Assert.Equal(EnvironmentStates.Default, HomeState);
                 Assert.Equal(EnumState.MainMenu, UiState);
                 Assert.Equal(230, (int)Player.coin.Value);

@@ -7,7 +7,7 @@ using GamePlayer;
 using UniRx;
 using UnityEngine;
 using Xunit;
-using Zenject;
+using static Game.Tests.PlayerHarness;
 
 namespace Game.Tests
 {
@@ -18,15 +18,13 @@ namespace Game.Tests
         const string Panel = "SRDebugger/Panel";
         const string AnnouncementHost = "assets.studio.example/game/production/announcements";
 
-        static T Resolve<T>() { return ProjectContext.Instance.Container.Resolve<T>(); }
+        static PlayerStateData Player() { return Project<PlayerStateData>(); }
 
-        static PlayerStateData Player() { return Resolve<PlayerStateData>(); }
-
-        static int Today() { return Resolve<BookKeepingAnalyticsData>().GetDayCount(DateTimeUtility.GetUtcNow()); }
+        static int Today() { return Project<BookKeepingAnalyticsData>().GetDayCount(DateTimeUtility.GetUtcNow()); }
 
         static void End(MatchThreeSignal.EndPlaySignal.EndPlaySource source, int times = 1)
         {
-            for (int i = 0; i < times; i++) Resolve<MatchThreeSignal.EndPlaySignal>().Fire(source);
+            for (int i = 0; i < times; i++) Project<MatchThreeSignal.EndPlaySignal>().Fire(source);
         }
 
         [Fact]
@@ -34,7 +32,7 @@ namespace Game.Tests
         {
             using (new PlayerHarness().Boot())
             {
-                var service = Resolve<DailyRewardService>();
+                var service = Project<DailyRewardService>();
                 var day = new DateTime(2030, 5, 1);
                 DailyRewardResultData result = null;
                 Exception error = null;
@@ -42,7 +40,7 @@ namespace Game.Tests
 
                 claim();
                 Assert.Equal(1, result.claimNumber);
-                Assert.Same(result, Resolve<BookKeepingDailyRewardData>().unseenDailyRewardResultData);
+                Assert.Same(result, Project<BookKeepingDailyRewardData>().unseenDailyRewardResultData);
                 Assert.Equal(50, (int)Player().coin.Value);
                 claim();
                 Assert.Null(result);
@@ -66,15 +64,15 @@ namespace Game.Tests
         {
             using (new PlayerHarness().Boot())
             {
-                var service = Resolve<DailyDealService>();
-                var deals = Resolve<BookKeepingDailyDealData>();
+                var service = Project<DailyDealService>();
+                var deals = Project<BookKeepingDailyDealData>();
                 Assert.False(deals.IsLevelValidForDailyDeal);
                 DailyDealData deal = null;
                 service.GetDailyDeal(d => deal = d, e => throw e);
                 Assert.Equal("com.studio.game.lives_pack", deal.item.IapID);
                 Assert.True(deals.IsDailyDealValid);
 
-                Resolve<GlobalSignal.PurchaseDailyDealSignal>().Fire(deal);
+                Project<GlobalSignal.PurchaseDailyDealSignal>().Fire(deal);
                 Assert.True(deals.IsAllDealPurchased);
                 Assert.False(deals.IsDailyDealValid);
                 service.GetDailyDeal(d => Assert.Same(deal, d), e => throw e);
@@ -90,8 +88,8 @@ namespace Game.Tests
         {
             using (new PlayerHarness().Boot())
             {
-                var streak = Resolve<GlobalWinStreakRewardSystem>();
-                var gown = Resolve<GlobalWinLevelRewardSystem>();
+                var streak = Project<GlobalWinStreakRewardSystem>();
+                var gown = Project<GlobalWinLevelRewardSystem>();
                 End(MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN, 2);
                 Assert.False(streak.IsWinStreakRewardForCurrentWinStreak());
                 End(MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN);
@@ -117,8 +115,8 @@ namespace Game.Tests
         {
             using (var game = new PlayerHarness().Boot())
             {
-                var challenges = Resolve<PeriodicChallengeSystem>();
-                var load = Resolve<BookKeepingLoadData>();
+                var challenges = Project<PeriodicChallengeSystem>();
+                var load = Project<BookKeepingLoadData>();
                 Assert.Single(challenges.periodicChallengeData);
                 Assert.Equal(2099, load.widgetPeriodicChallengeList.Single().endDate.Year);
 
@@ -136,7 +134,7 @@ namespace Game.Tests
             using (var game = new PlayerHarness().Boot())
             {
                 Assert.Contains("Announcement: spring-challenge loaded (100", game.Output);
-                var load = Resolve<BookKeepingLoadData>();
+                var load = Project<BookKeepingLoadData>();
                 Assert.Equal(new[] { "news", "coin-offer" }, load.announcements.Select(a => a.GetId()));
                 Assert.Equal("welcome", load.localAnnouncements.Single().GetId());
                 Assert.Equal(6, load.gownEventData.TopWinLevel);
@@ -149,10 +147,10 @@ namespace Game.Tests
                 load.ApplyAnnouncement();
                 Assert.Null(load.currentAnnouncement.Value);
 
-                Resolve<PlayerDataManager>().Announcement_SaveDontShowDay("news", Today());
-                Resolve<PlayerDataManager>().SaveLocalAnnouncementEncountered("welcome");
+                Project<PlayerDataManager>().Announcement_SaveDontShowDay("news", Today());
+                Project<PlayerDataManager>().SaveLocalAnnouncementEncountered("welcome");
                 game.Boot();
-                load = Resolve<BookKeepingLoadData>();
+                load = Project<BookKeepingLoadData>();
                 Assert.Equal("coin-offer", load.announcements.Single().GetId());
                 Assert.False(load.IsLocalAnnouncementDataExists);
             }
@@ -173,7 +171,7 @@ namespace Game.Tests
                 using (var game = new PlayerHarness().Boot())
                 {
                     Assert.Equal(new[] { "Announcement: gone: 404 Not Found", "Announcement: broken: Object reference not set to an instance of an object." }, Engine.Errors);
-                    Assert.Equal("news", Resolve<BookKeepingLoadData>().announcements.Single().GetId());
+                    Assert.Equal("news", Project<BookKeepingLoadData>().announcements.Single().GetId());
                     Assert.Contains("Announcement: done", game.Output);
                 }
             }
@@ -198,8 +196,8 @@ namespace Game.Tests
                 Assert.Equal(100000, (int)Player().coin.Value);
                 Assert.Equal(9, (int)Player().life.Value);
                 Assert.Equal(3, (int)Player().level.Value);
-                Assert.Equal(1, Resolve<PlayerBoosterDataMutator>().GetBoosterAmount(BoosterType.SHOVEL));
-                Assert.True(Resolve<PlayerBoosterDataMutator>().IsBoosterUnlock(BoosterType.SHOVEL));
+                Assert.Equal(1, Project<PlayerBoosterDataMutator>().GetBoosterAmount(BoosterType.SHOVEL));
+                Assert.True(Project<PlayerBoosterDataMutator>().IsBoosterUnlock(BoosterType.SHOVEL));
                 Assert.Contains("Ads Result FINISHED", game.Run("click " + Panel + "/Service/Show Forced Ads"));
 
                 game.Run("click " + Panel + "/Match 3/Reshuffle");
@@ -215,7 +213,7 @@ namespace Game.Tests
         {
             using (var game = new PlayerHarness().Boot())
             {
-                var downloader = Resolve<ImageDownloader>();
+                var downloader = Project<ImageDownloader>();
                 string source = Path.Combine(game.DataDir, "source.png");
                 File.Copy(Path.Combine(Engine.WebRoot, AnnouncementHost, "images", "news.png"), source);
                 string url = new Uri(source).AbsoluteUri;
@@ -239,18 +237,17 @@ namespace Game.Tests
         [Fact]
         public void NewLevelsDownloadShowingTheirProgressAndAFailedDownloadShowsTheFailedWindowWhoseOkGoesOn()
         {
-            const string Home = "SceneContext/UI(Clone)/Home(Clone)";
             using (var game = new PlayerHarness().Boot())
             {
-                Resolve<PlayerStateDataMutator>().SetLevel(4);
+                Project<PlayerStateDataMutator>().SetLevel(4);
                 ServicesTests.GoHome(game);
                 game.Run("click " + Home + "/Announcement/Close", "frames 60");
                 Assert.Contains("Info \"Level 4 (1/1)\"", game.Run("show " + Home + "/LevelDownloading"));
                 Assert.Equal(1f, GamePlayer.Player.Find(Home + "/LevelDownloading/ProgressBar").GetComponent<UnityEngine.UI.Slider>().value);
-                Assert.Equal(7, Resolve<BookKeepingLoadData>().levelDataManifestContainer.Count);
-                Assert.Equal(EnumState.MainMenu, UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name);
+                Assert.Equal(7, Project<BookKeepingLoadData>().levelDataManifestContainer.Count);
+                Assert.Equal(EnumState.MainMenu, UiState);
                 game.Boot();
-                Assert.Equal(15, Resolve<LevelGoalModelLoader>().GetLevelFromLevelNumber(4).levelContentData.moveLimit);
+                Assert.Equal(15, Project<LevelGoalModelLoader>().GetLevelFromLevelNumber(4).levelContentData.moveLimit);
             }
 
             string webRoot = Engine.WebRoot;
@@ -261,15 +258,15 @@ namespace Game.Tests
                 Engine.WebRoot = server;
                 using (var game = new PlayerHarness().Boot())
                 {
-                    Resolve<PlayerStateDataMutator>().SetLevel(4);
+                    Project<PlayerStateDataMutator>().SetLevel(4);
                     ServicesTests.GoHome(game);
                     game.Run("frames 60");
-                    Assert.Equal(EnumState.LevelDownloading_Failed, UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name);
+                    Assert.Equal(EnumState.LevelDownloading_Failed, UiState);
                     Assert.Contains("Level download failed: 404 Not Found", game.Output);
                     // OK goes back to the welcome announcement the popup queue showed below the failed window.
                     game.Run("click " + Home + "/LevelDownloadingFailed/OK", "frames 60", "click " + Home + "/Announcement/Close", "frames 60");
-                    Assert.Equal(EnumState.MainMenu, UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name);
-                    Assert.Equal(3, Resolve<BookKeepingLoadData>().levelDataManifestContainer.Count);
+                    Assert.Equal(EnumState.MainMenu, UiState);
+                    Assert.Equal(3, Project<BookKeepingLoadData>().levelDataManifestContainer.Count);
                 }
             }
             finally

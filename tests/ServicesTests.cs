@@ -11,32 +11,27 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using Xunit;
-using Zenject;
+using static Game.Tests.PlayerHarness;
 
 namespace Game.Tests
 {
     /// <summary>J23–J27: lives, ads, the shop and purchases, the server economy, saves; the rules under them.</summary>
     public class ServicesTests
     {
-        const string Home = "SceneContext/UI(Clone)/Home(Clone)";
         const string Modal = "SceneContext/UI(Clone)/Modal(Clone)";
         const int FramesPerMinute = 60 * 60;
 
-        static T Resolve<T>() { return ProjectContext.Instance.Container.Resolve<T>(); }
-
-        static EnumState State() { return UnityEngine.Object.FindObjectOfType<UIModel>().activeState.Name; }
-
-        static PlayerStateData Player() { return Resolve<PlayerStateData>(); }
+        static PlayerStateData Player() { return Project<PlayerStateData>(); }
 
         /// <summary>Splash Play, skip the intro, through the loading screen home (past the first level, so home stays).</summary>
         internal static void GoHome(PlayerHarness game)
         {
-            if ((int)Player().level.Value < 2) Resolve<PlayerStateDataMutator>().SetLevel(2);
+            if ((int)Player().level.Value < 2) Project<PlayerStateDataMutator>().SetLevel(2);
             game.Run("frames 5", "click SceneContext/UI(Clone)/Splash(Clone)/MainMenu/Play", "frames 30", "key Escape", "frames 150");
             Assert.Equal("04-Environment", SceneManager.GetActiveScene().name);
         }
 
-        static void SpendAllLives() { Resolve<LifeSystem>().DecreaseLife(LifeSystem.PlayerLifeId, 5, false); }
+        static void SpendAllLives() { Project<LifeSystem>().DecreaseLife(LifeSystem.PlayerLifeId, 5, false); }
 
         [Fact]
         public void WithNoLifeHomePlayOpensTheLivesWindowUntilALifeComesBack()
@@ -46,12 +41,12 @@ namespace Game.Tests
                 SpendAllLives();
                 GoHome(game);
                 game.Run("click " + Home + "/MainMenu/Play", "frames 60");
-                Assert.Equal(EnumState.Lives, State());
+                Assert.Equal(EnumState.Lives, UiState);
                 Assert.Contains("No lives left", game.Run("show " + Home + "/Lives"));
 
                 game.Run("click " + Home + "/Lives/Close", "frames 60", "frames " + 30 * FramesPerMinute);
                 game.Run("click " + Home + "/MainMenu/Play", "frames 60");
-                Assert.Equal(EnumState.Generic_Loadout, State());
+                Assert.Equal(EnumState.Generic_Loadout, UiState);
                 Assert.Equal(1, (int)Player().life.Value);
             }
         }
@@ -61,7 +56,7 @@ namespace Game.Tests
         {
             using (var game = new PlayerHarness().Boot())
             {
-                var lives = Resolve<LifeSystem>();
+                var lives = Project<LifeSystem>();
                 lives.DecreaseLife(LifeSystem.PlayerLifeId, 3, false);
                 game.Run("frames " + (30 * FramesPerMinute - 60));
                 Assert.Equal(2, lives.CurrentLife(LifeSystem.PlayerLifeId));
@@ -84,9 +79,9 @@ namespace Game.Tests
 
                 Assert.Equal(3, lives.CurrentLife("COINS"));
                 lives.DecreaseLife("COINS", 1, true);
-                Assert.Equal(2, Resolve<PlayerStateDataMutator>().GetWatchRewardAdsTryCount("COINS"));
+                Assert.Equal(2, Project<PlayerStateDataMutator>().GetWatchRewardAdsTryCount("COINS"));
                 game.Run("frames " + (15 * FramesPerMinute + 60));
-                Assert.Equal(3, Resolve<PlayerStateDataMutator>().GetWatchRewardAdsTryCount("COINS"));
+                Assert.Equal(3, Project<PlayerStateDataMutator>().GetWatchRewardAdsTryCount("COINS"));
             }
         }
 
@@ -96,15 +91,15 @@ namespace Game.Tests
             using (var game = new PlayerHarness().Boot())
             {
                 AdsResult rewarded = null;
-                Resolve<AdsService>().ShowRewardedAds().Subscribe(result => rewarded = result);
+                Project<AdsService>().ShowRewardedAds().Subscribe(result => rewarded = result);
                 Assert.Null(rewarded);
                 game.Run("frames 90");
                 Assert.Equal(AdsShowResult.FINISHED, rewarded.AdsShowResult);
 
-                var interstitials = Resolve<InterstitialAdsService>();
+                var interstitials = Project<InterstitialAdsService>();
                 var results = new List<AdsShowResult>();
                 interstitials.ShowInterstitialAds().Subscribe(result => results.Add(result.AdsShowResult));
-                Resolve<PlayerAnalyticsData>().iapCount.Value = 1;
+                Project<PlayerAnalyticsData>().iapCount.Value = 1;
                 interstitials.ShowInterstitialAds().Subscribe(result => results.Add(result.AdsShowResult));
                 interstitials.ShowInterstitialAds(true).Subscribe(result => results.Add(result.AdsShowResult));
                 Assert.Equal(new[] { AdsShowResult.FINISHED, AdsShowResult.NONE, AdsShowResult.FINISHED }, results);
@@ -119,7 +114,7 @@ namespace Game.Tests
                 SpendAllLives();
                 GoHome(game);
                 game.Run("click " + Home + "/MainMenu/Play", "frames 60", "click " + Home + "/Lives/Shop", "frames 60");
-                Assert.Equal(EnumState.IAP_Shop, State());
+                Assert.Equal(EnumState.IAP_Shop, UiState);
                 string items = game.Run("show " + Home + "/Shop/Items");
                 Assert.Contains("com.studio.game.coins_small\n    Name \"1000 coins\"\n    Price \"$1.99\"\n    Discount \"\"", items.Replace("\r", ""));
                 Assert.Contains("Name \"Starter bundle\"\n    Price \"$2.49\"\n    Discount \"-50%\"", items.Replace("\r", ""));
@@ -127,7 +122,7 @@ namespace Game.Tests
                 game.Run("click " + Home + "/Shop/Items/com.studio.game.starter_bundle", "frames 30");
                 Assert.Contains("The purchase failed.", game.Run("show " + Modal));
                 Assert.Equal(0, (int)Player().coin.Value);
-                Assert.Equal(0, (int)Resolve<PlayerAnalyticsData>().iapCount.Value);
+                Assert.Equal(0, (int)Project<PlayerAnalyticsData>().iapCount.Value);
 
                 Assert.Contains("IAP restore done", game.Run("frames 200", "click " + Home + "/Shop/Restore"));
             }
@@ -138,12 +133,12 @@ namespace Game.Tests
         {
             using (var game = new PlayerHarness().Boot())
             {
-                Resolve<BookKeepingMatchThreeLoadData>().currentLoadoutData = new LoadoutData(Resolve<LevelGoalModelLoader>().GetLevelFromLevelNumber(1));
+                Project<BookKeepingMatchThreeLoadData>().currentLoadoutData = new LoadoutData(Project<LevelGoalModelLoader>().GetLevelFromLevelNumber(1));
                 SceneManager.LoadScene("05-Match-Three");
                 game.Run("frames 120");
                 UnityEngine.Object.FindObjectOfType<UIEvent>().TriggerChangeActiveState(EnumButtonBehavior.GoToState, EnumState.IAP_Shop);
                 game.Run("frames 60");
-                Assert.Equal(EnumState.IAP_Shop, State());
+                Assert.Equal(EnumState.IAP_Shop, UiState);
                 const string Buy = "click SceneContext/UI(Clone)/MatchThree(Clone)/Shop/Items/com.studio.game.starter_bundle";
 
                 game.Run(Buy, "frames 300");
@@ -154,7 +149,7 @@ namespace Game.Tests
                 Assert.Contains("Thank you for your purchase!", game.Run("show " + Modal));
                 Assert.Equal(3000, (int)Player().coin.Value);
                 Assert.Equal(3600d, (double)Player().unlimitedLifeRemainingTime.Value, 0);
-                Assert.Equal(1, (int)Resolve<PlayerAnalyticsData>().iapCount.Value);
+                Assert.Equal(1, (int)Project<PlayerAnalyticsData>().iapCount.Value);
             }
         }
 
@@ -163,7 +158,7 @@ namespace Game.Tests
         {
             using (var game = new PlayerHarness().Boot())
             {
-                var economy = Resolve<PFEconomyService>();
+                var economy = Project<PFEconomyService>();
                 var answers = new List<string>();
                 Action<Exception> error = e => answers.Add("error: " + e.Message);
                 PlayFabAdminAPI.SetCatalogItems(new List<CatalogItem>
@@ -205,16 +200,16 @@ namespace Game.Tests
         {
             using (var game = new PlayerHarness().Boot())
             {
-                Resolve<PlayerStateDataMutator>().AddCoin(120);
-                Resolve<PlayerStateDataMutator>().SetLevel(4);
-                Resolve<DailyRewardService>().CustomClaimDailyReward(new DateTime(2030, 5, 1), result => { }, e => { });
-                Resolve<MatchThreeSignal.EndPlaySignal>().Fire(MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN);
+                Project<PlayerStateDataMutator>().AddCoin(120);
+                Project<PlayerStateDataMutator>().SetLevel(4);
+                Project<DailyRewardService>().CustomClaimDailyReward(new DateTime(2030, 5, 1), result => { }, e => { });
+                Project<MatchThreeSignal.EndPlaySignal>().Fire(MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN);
                 Assert.Contains("Save To Cloud Done\nSuccessfully saved player level to leaderboard", game.Output.Replace("\r", ""));
 
                 game.Boot();
                 Assert.Equal(170, (int)Player().coin.Value);
                 Assert.Equal(4, (int)Player().level.Value);
-                Assert.Equal(Resolve<BookKeepingAnalyticsData>().GetDayCount(new DateTime(2030, 5, 1)), (int)Player().dailyRewardLastClaimDay.Value);
+                Assert.Equal(Project<BookKeepingAnalyticsData>().GetDayCount(new DateTime(2030, 5, 1)), (int)Player().dailyRewardLastClaimDay.Value);
                 Assert.Equal(1, (int)Player().dailyRewardClaimCount.Value);
             }
         }

@@ -4,7 +4,7 @@ using Fentaza.Dreamscapes.Audio;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using Zenject;
+using static Game.Tests.PlayerHarness;
 
 namespace Game.Tests
 {
@@ -55,16 +55,11 @@ namespace Game.Tests
         [Fact]
         public void AreaRestoredDayCompleteAndNewDayPlayOverTheHomesMusicAndButtonsPlayTheirSounds()
         {
-            const string Home = "SceneContext/UI(Clone)/Home(Clone)";
-            var game = new PlayerHarness();
-            Directory.CreateDirectory(game.DataDir);
-            File.WriteAllText(Path.Combine(game.DataDir, PlayerDataManager.FileName), "{\"PlayerStateData\": {\"level\": 3, \"star\": 2}, "
+            using (var game = new PlayerHarness().Saved("{\"PlayerStateData\": {\"level\": 3, \"star\": 2}, "
                 + "\"PlayerQuestData\": {\"activeQuest\": [\"A01-D01-02\"], \"finishedQuest\": [\"A01-D01-01\"], \"previousQuestId\": \"A01-D01-01\"}, "
-                + "\"PlayerDecorationData\": {\"decorationIndex\": {\"A01-D01-01\": 1}}}");
-            using (game.Boot())
+                + "\"PlayerDecorationData\": {\"decorationIndex\": {\"A01-D01-01\": 1}}}").BootHome())
             {
-                SceneManager.LoadScene("04-Environment");
-                game.Run("frames 150", "click " + Home + "/Announcement/Close", "frames 60", "click " + Home + "/MainMenu/Quests");
+                game.Run("click " + Home + "/MainMenu/Quests");
                 Assert.True(AudioController.IsPlaying("UI Open Window"));
                 game.Run("frames 60", "click " + Home + "/Quests/Rows/A01-D01-02", "frames 120", "click " + Home + "/Decorate/Items/Item(Clone)[0]",
                     "click " + Home + "/Decorate/Confirm");
@@ -130,7 +125,7 @@ namespace Game.Tests
                 // The toggle shows on again, as the scene has it: a first click sets off again, the next turns music on.
                 game.Run("key Escape", "click " + Settings + "/Music", "click " + Settings + "/Music");
                 Assert.Equal(0f, MusicVolume);
-                Assert.True(ProjectContext.Instance.Container.Resolve<PlayerAudioSettingData>().isMusicOn.Value);
+                Assert.True(Project<PlayerAudioSettingData>().isMusicOn.Value);
             }
         }
     }

@@ -7,6 +7,7 @@ using Fentaza.Dreamscapes.Utility;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.MatchThreeTests;
+using static Game.Tests.PlayerHarness;
 
 namespace Game.Tests
 {
