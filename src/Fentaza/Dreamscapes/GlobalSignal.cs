@@ -198,11 +198,6 @@ namespace Fentaza.Dreamscapes
 		public class SaveLoadProgressSignal : Signal<SaveLoadProgressSignal, string, AnalyticsConst.SaveLoadType>
 		{
 		}
-		/// <summary>
-		/// Declared with SaveLoadProgressSignal as its own signal type. Zenject binds and
-		/// dispatches signals by that type argument, so firing or subscribing here goes through
-		/// SaveLoadProgressSignal's binding.
-		/// </summary>
 		public class SaveLoadFinishSignal : Signal<SaveLoadFinishSignal, string, AnalyticsConst.SaveLoadType>
 		{
 		}
