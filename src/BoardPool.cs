@@ -82,6 +82,13 @@ public class BoardPool
         return tiles;
     }
 
+    public ITileReceiver GetReceiverOnGrid(GridTile grid)
+    {
+        ITileReceiver receiver;
+        receivers.TryGetValue(grid, out receiver);
+        return receiver;
+    }
+
     public ITileSpawner GetSpawnerOnGrid(GridTile grid)
     {
         ITileSpawner spawner;

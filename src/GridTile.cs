@@ -6,7 +6,8 @@ using Fentaza.Dreamscapes;
 /// <summary>
 /// A cell of the board. A cell without gridData is a hole: it holds nothing and tiles fall past it.
 /// An empty cell pulls the tile of the nearest cell above it, or is dealt one by the spawner set on it
-/// (over the top cell of each column, or the far end of a teleporter).
+/// (over the top cell of each column, or the far end of a teleporter); one that nothing fills from above
+/// takes the tile of the cell to its upper left or upper right, unless its receiver refuses that.
 /// </summary>
 public class GridTile : MonoBehaviour
 {
@@ -163,12 +164,15 @@ public class GridTile : MonoBehaviour
             return !enablePull || tile.IsMoving;
         }
         GridTile top = GetTopGrid();
-        return gridInjectContainer._boardPool.GetSpawnerOnGrid(this) != null || (top != null && (IsValidToPull(top) || top.IsSettling()));
+        return gridInjectContainer._boardPool.GetSpawnerOnGrid(this) != null || (top != null && (IsValidToPull(top) || top.IsSettling())) || GetDiagonalGrid(true) != null;
     }
 
     protected virtual void CheckOtherGrid()
     {
-        CheckTopGrid();
+        if (!CheckTopGrid())
+        {
+            Pull(GetDiagonalGrid(false));
+        }
     }
 
     protected virtual bool IsValidToPull(GridTile other)
@@ -186,16 +190,47 @@ public class GridTile : MonoBehaviour
         {
             return spawner.RespawnTileForGrid(this);
         }
-        GridTile top = GetTopGrid();
-        if (!IsValidToPull(top))
+        return Pull(GetTopGrid());
+    }
+
+    /// <summary>
+    /// Takes the other cell's tile if it may be pulled; the tile moves in from where it is.
+    /// </summary>
+    private bool Pull(GridTile other)
+    {
+        if (!IsValidToPull(other))
         {
             return false;
         }
-        Tile pulled = top.tile;
-        top.SetTile(null);
+        Tile pulled = other.tile;
+        other.SetTile(null);
         pulled.SetCoordinate(column, row, false, false);
         SetTile(pulled);
         return true;
+    }
+
+    /// <summary>
+    /// For a cell that nothing fills from above and whose receiver allows a diagonal pull: the cell to
+    /// its upper left or upper right whose tile may slide in, or with settling one that is still
+    /// settling (the cell waits for it); else null.
+    /// </summary>
+    private GridTile GetDiagonalGrid(bool settling)
+    {
+        GridTile top = GetTopGrid();
+        ITileReceiver receiver = gridInjectContainer._boardPool.GetReceiverOnGrid(this);
+        if (gridInjectContainer._boardPool.GetSpawnerOnGrid(this) != null || (top != null && (IsValidToPull(top) || top.IsSettling())) || (receiver != null && !receiver.ValidPullDiaognal))
+        {
+            return null;
+        }
+        for (int c = column - 1; c <= column + 1 && row > 0; c += 2)
+        {
+            GridTile side = c >= 0 && c < gridInjectContainer.grids.Count ? gridInjectContainer.grids[c][row - 1] : null;
+            if (side != null && (settling ? side.IsSettling() : IsValidToPull(side)))
+            {
+                return side;
+            }
+        }
+        return null;
     }
 
     /// <summary>

@@ -133,6 +133,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CellsBelowAnIcedTileAreFilledByTilesSlidingInDiagonally()
+        {
+            using (var game = PlayBoard(new Dictionary<(int, int), char>(), "{ \"data\": \"TileDecorationEntityData\", \"kind\": \"Ice\", \"col\": 2, \"row\": 1 }", "{ \"tile\": \"Red\", \"count\": 50 }"))
+            {
+                Tile iced = At(2, 1);
+                Match(game, (2, 2), (2, 3), (2, 4));
+                Assert.Same(iced, At(2, 1));
+                Assert.All(Scene<MatchThreeBoard>().SelectMany(column => column), grid => Assert.True(grid.HasTile() && !grid.tile.IsMoving));
+                Assert.Equal(GameState.ON_PLAYER_CHOOSE, GameController.Instance.currentGameState);
+            }
+        }
+
+        [Fact]
         public void ATeleporterRefillsItsFarCellWithTheTileOnItsNearCell()
         {
             using (var game = PlayBoard(new Dictionary<(int, int), char>(), "{ \"data\": \"TeleporterData\", \"kind\": \"Teleporter\", \"col\": 0, \"row\": 4, \"spawnerColumn\": 4, \"spawnerRow\": 0 }", "{ \"tile\": \"Red\", \"count\": 50 }"))
