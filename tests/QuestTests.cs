@@ -71,7 +71,9 @@ namespace Game.Tests
                 Assert.Equal("04-Environment", SceneManager.GetActiveScene().name);
                 Assert.Equal(EnvironmentStates.Default, HomeState);
                 Assert.Equal(EnumState.Encyclopedia_Quest, UiState);
-                Assert.Contains("A01-D01-01\n      Cost \"1\"", Show(game, Home + "/Quests").Replace("\r", ""));
+                string list = Show(game, Home + "/Quests").Replace("\r", "");
+                Assert.Contains("A01-D01-01\n      Cost \"1\"", list);
+                Assert.DoesNotContain("NotEnoughDust", list);
                 Assert.Equal(new[] { "A01-D01-01" }, Ids(Project<PlayerQuestData>().activeQuest));
                 Assert.Empty(Engine.Errors);
             }

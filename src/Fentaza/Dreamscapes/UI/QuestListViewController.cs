@@ -7,7 +7,8 @@ namespace Fentaza.Dreamscapes.UI
 {
     /// <summary>
     /// The quest list window (state Encyclopedia_Quest): each time it opens, a row per active quest, made from the row
-    /// template, with the dust the quest costs; a row can be taken only while the player's dust pays for it. Taking a
+    /// template, with the dust the quest costs; a row can be taken only while the player's dust pays for it, and the
+    /// not-enough-dust panel shows only while it pays for none. Taking a
     /// quest closes the window and starts it: it becomes the book-keeping's finished quest, and
     /// QuestFinishedPendingSignal lets the home play what its goal asks for.
     /// </summary>
@@ -47,6 +48,7 @@ namespace Fentaza.Dreamscapes.UI
             {
                 AddRow(quest);
             }
+            GetComponentInChildren<NotEnoughDustViewController>(true).gameObject.SetActive(!questSystem.IsDustEnough());
         }
 
         private void AddRow(Quest quest)
