@@ -192,6 +192,8 @@ namespace Game.Tests
                 Assert.Equal(EnvironmentStates.Default, HomeState);
                 Assert.Equal(0, (int)Save(game)["PlayerDecorationData"]["decorationIndex"]["A02-D02-01"]);
                 Assert.Equal(new[] { "A02-D02-02" }, Ids(Project<PlayerQuestData>().activeQuest));
+                game.Run("click " + Home + "/MainMenu/Quests", "frames 60");
+                Assert.Equal(EnumState.Encyclopedia_Quest, UiState);
                 Assert.Empty(Engine.Errors);
             }
         }

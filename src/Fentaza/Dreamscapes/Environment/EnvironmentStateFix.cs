@@ -203,6 +203,7 @@ namespace Fentaza.Dreamscapes.Environment
             }
             else
             {
+                uiEvent.TriggerSetMainCanvasVsibility(true);
                 DecorateCinematicManager.CallPostCutscene(questId);
                 ShowCurrentQuestDialogue();
             }
