@@ -181,6 +181,7 @@ namespace Game.Tests
                 Assert.Equal(1, Scene<AreaLockController>().LastUnlockedAreaIndex);
                 Assert.DoesNotContain("(tinted)", Show(game, "Area 2/Fountain"));
                 Assert.Equal(new[] { "A02-D02-01" }, Ids(Project<PlayerQuestData>().activeQuest));
+                Assert.Contains("Baker(Clone) iso (6, 0, 1)", Show(game, "Baker(Clone)"));
 
                 Project<PlayerStateDataMutator>().AddStar(1);
                 TakeQuest(game, "A02-D02-01");

@@ -168,12 +168,12 @@ namespace Fentaza.Dreamscapes.Environment
 
         void OnQuestAdded(string questId, Quest quest)
         {
-
+            ScanActiveQuests();
         }
 
         void OnQuestRemoved(string questId)
         {
-
+            ScanActiveQuests();
         }
 
         IEnumerator CoInitialize()
