@@ -325,7 +325,7 @@ namespace GamePlayer
             hud.panelSettings = SceneKit.Child(game.transform, "Settings", false);
             ServiceWindows.NavigationButton(hud.panelSettings.transform, "Quit", EnumButtonBehavior.GoToState, EnumState.MatchThree_Quit);
             Toggle music = SceneKit.Toggle(hud.panelSettings.transform, "Music");
-            music.isOn = true;
+            music.isOn = Fentaza.Dreamscapes.Audio.AudioControlManager.Instance.bgmManager.IsMusicOn;
             music.onValueChanged.AddPersistentListener(Fentaza.Dreamscapes.Audio.AudioControlManager.Instance.bgmManager.SetMusic);
             // The shovels lie along the bottom of the screen, under the board.
             GameObject shovels = SceneKit.Child(game.transform, "Boosters");
