@@ -122,8 +122,7 @@ namespace Game.Tests
                 MatchThreeTests.Play(level, game.Boot());
                 Assert.False(Music.IsMusicOn);
                 Assert.Equal(-80f, MusicVolume);
-                // The toggle shows on again, as the scene has it: a first click sets off again, the next turns music on.
-                game.Run("key Escape", "click " + Settings + "/Music", "click " + Settings + "/Music");
+                game.Run("key Escape", "click " + Settings + "/Music");
                 Assert.Equal(0f, MusicVolume);
                 Assert.True(Project<PlayerAudioSettingData>().isMusicOn.Value);
             }
