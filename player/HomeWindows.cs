@@ -22,6 +22,8 @@ namespace GamePlayer
         public static UIState[] Build(Transform parent, Transform menu)
         {
             Localized(menu.Find("Play/Text"), "UI-new/home/play");
+            Localized(menu.Find("Quests/Text"), "UI-new/home/quests");
+            Localized(menu.Find("Edit/Text"), "UI-new/home/edit");
             ServiceWindows.NavigationButton(menu, "Language", EnumButtonBehavior.GoToState, EnumState.MainMenu_ChangeLanguage);
             Localized(menu.Find("Language/Text"), "UI-new/home/language");
             ServiceWindows.NavigationButton(menu, "Credits", EnumButtonBehavior.GoToState, EnumState.MainMenu_Credits);
