@@ -15,7 +15,7 @@ namespace Game.Tests
         static PlayerStateDataMutator Player { get { return Project<PlayerStateDataMutator>(); } }
 
         /// <summary>Enters the home after a level ended so, then closes each popup the queue shows; returns their states.</summary>
-        static List<EnumState> Queue(PlayerHarness game, GameState lastGame)
+        internal static List<EnumState> Queue(PlayerHarness game, GameState lastGame)
         {
             Project<BookKeepingLoadData>().lastGameState = lastGame;
             SceneManager.LoadScene("04-Environment");

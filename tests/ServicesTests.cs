@@ -52,6 +52,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AfterALossTheLivesWindowShowsOnceTheUnlimitedTimeHasRunOut()
+        {
+            using (var game = new PlayerHarness().Saved("{\"PlayerStateData\": {\"level\": 2, \"unlimitedLifeRemainingTime\": 60}}").Boot())
+            {
+                SpendAllLives();
+                Assert.Contains(EnumState.Lives, HomeWindowsTests.Queue(game, GameState.ON_LOSE));
+            }
+        }
+
+        [Fact]
         public void LivesComeBackOneACooldownUpToTheMaximumUnlimitedTimeRunsOutAndAdsRefillTheSameWay()
         {
             using (var game = new PlayerHarness().Boot())

@@ -35,11 +35,11 @@ namespace Fentaza.Dreamscapes
         }
 
         /// <summary>
-        /// No life left and no unlimited-life time running.
+        /// No life left and no unlimited-life time running (counted down from its last update, as LifeSystem does).
         /// </summary>
         public bool IsPlayerLifeEmpty
         {
-            get { return playerStateData.life.Value <= 0 && playerStateData.unlimitedLifeRemainingTime.Value <= 0; }
+            get { return playerStateData.life.Value <= 0 && playerStateData.unlimitedLifeRemainingTime.Value - (DateTimeUtility.GetUnixTimestampNow() - playerStateData.unlimitedLifeLastUpdate.Value) <= 0; }
         }
     }
 }
