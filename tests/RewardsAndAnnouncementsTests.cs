@@ -103,10 +103,22 @@ namespace Game.Tests
                 Assert.Equal(300, (int)Player().coin.Value);
                 Assert.True(gown.IsWinLevelCountCompleted());
                 Assert.Equal(3600d, (double)Player().unlimitedLifeRemainingTime.Value, 0);
-                Assert.Equal("gown-event", (string)Player().playerGownWinLevelLastClearedEventId.Value);
+                Assert.Equal("", (string)Player().playerGownWinLevelLastClearedEventId.Value);
 
                 End(MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN);
                 Assert.Equal(6, (int)Player().playerGownWinLevelCount.Value);
+            }
+        }
+
+        [Fact]
+        public void TheGownEventsEndWindowShowsOnceAtHomeAfterItsLastTierIsWon()
+        {
+            using (var game = new PlayerHarness().Saved("{\"PlayerStateData\": {\"level\": 32, \"playerGownWinLevelLastEventId\": \"gown-event\", \"playerGownWinLevelCount\": 5}}").Boot())
+            {
+                End(MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN);
+                Assert.Contains(EnumState.WinLevel_Info, HomeWindowsTests.Queue(game, GameState.ON_WIN));
+                Assert.Equal(EnumGownResult.END, Project<BookKeepingUIWinLevelData>().currentGownResult.Value);
+                Assert.DoesNotContain(EnumState.WinLevel_Info, HomeWindowsTests.Queue(game, GameState.ON_WIN));
             }
         }
 

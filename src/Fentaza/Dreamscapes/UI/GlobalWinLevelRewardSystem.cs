@@ -58,10 +58,6 @@ namespace Fentaza.Dreamscapes.UI
             {
                 rewardClaimerSystem.ClaimRewardList(tier.rewards);
             }
-            if (IsWinLevelCountCompleted())
-            {
-                playerStateDataMutator.SetPlayerGownWinLevelLastClearedEventId(playerStateData.playerGownWinLevelLastEventId.Value);
-            }
         }
     }
 }
