@@ -91,6 +91,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDailyRewardWindowShowsOnceAClaim()
+        {
+            using (var game = new PlayerHarness().Boot())
+            {
+                Player.SetLevel(10);
+                Project<DailyRewardService>().ClaimDailyReward(r => { }, e => throw e);
+                Assert.Contains(EnumState.DailyReward, Queue(game, GameState.ON_START));
+                Assert.DoesNotContain(EnumState.DailyReward, Queue(game, GameState.ON_START));
+            }
+        }
+
+        [Fact]
         public void DontShowHidesALocalAnnouncementForGoodAndARemoteOneForTheDay()
         {
             var game = new PlayerHarness();

@@ -532,6 +532,7 @@ namespace Fentaza.Dreamscapes
                         if (bookKeepingDailyRewardData.unseenDailyRewardResultData != null)
                         {
                             uiAction.TriggerChangeActiveState(Fentaza.Dreamscapes.UI.EnumButtonBehavior.GoToState, Fentaza.Dreamscapes.UI.EnumState.DailyReward, default);
+                            bookKeepingDailyRewardData.unseenDailyRewardResultData = null;
                         }
                     },
                     (err) =>
@@ -564,6 +565,7 @@ namespace Fentaza.Dreamscapes
                            if (bookKeepingDailyRewardData.unseenDailyRewardResultData != null)
                            {
                                uiAction.TriggerChangeActiveState(Fentaza.Dreamscapes.UI.EnumButtonBehavior.GoToState, Fentaza.Dreamscapes.UI.EnumState.DailyReward, default);
+                               bookKeepingDailyRewardData.unseenDailyRewardResultData = null;
                            }
                        },
                        (err) =>

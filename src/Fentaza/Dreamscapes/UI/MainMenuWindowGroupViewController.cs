@@ -720,6 +720,8 @@ namespace Fentaza.Dreamscapes.UI
 
 				if (condPopState && condPopNow)
 				{
+					// The window has been shown: the result is seen and is not queued again.
+					bookKeepingDailyRewardData.unseenDailyRewardResultData = null;
 					DequeueUIData();
 				}
 			}
