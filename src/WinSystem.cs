@@ -7,7 +7,8 @@ using Fentaza.Dreamscapes;
 using Fentaza.Dreamscapes.UI;
 
 /// <summary>
-/// The goals are met: the level's coins and stars are added and the player moves on to the next level.
+/// The goals are met (or the win state is set before they are, as the cheat panel's Win Match does): the level's
+/// coins and stars are added and the player moves on to the next level.
 /// Then the moves left fly onto the board as bonus bombs (BonusBombSpawner, one every spawnBonusExplosionDelay
 /// seconds, an area bomb at bonusExplosionLevelTwoPercentage, else a stripe), and once they have landed the
 /// bombs on the board go off one after another, each paying bonus coins; when none is left the bonus coins are
@@ -42,6 +43,7 @@ public class WinSystem : IInitializable
         _gameStateSignal.Listen(state =>
         {
             if (state == GameState.ON_FINISHING) SetOffNextBonusBomb();
+            else if (state == GameState.ON_WIN && !_bookKeepingMatchThreeData.Win) OnSuccess();
         });
         _tileDespawnedSignal.Listen(PayBonusCoin);
     }

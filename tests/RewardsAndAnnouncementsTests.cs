@@ -6,6 +6,7 @@ using Fentaza.Dreamscapes.UI;
 using GamePlayer;
 using UniRx;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 using static Game.Tests.PlayerHarness;
 
@@ -217,6 +218,19 @@ namespace Game.Tests
 
                 Assert.NotNull(GamePlayer.Player.Find("ProjectContext/Bugsnag GO").GetComponent<Bugsnag>());
                 Assert.Equal(Bugsnag.LogSeverity.Error, Bugsnag.NotifyLevel);
+            }
+        }
+
+        [Fact]
+        public void CheatWinMatchWinsTheLevelAsItsGoalsWould()
+        {
+            using (var game = new PlayerHarness().Boot())
+            {
+                Project<BookKeepingMatchThreeLoadData>().currentLoadoutData = new LoadoutData(Project<LevelGoalModelLoader>().GetLevelFromLevelNumber(1));
+                SceneManager.LoadScene("05-Match-Three");
+                game.Run("frames 120", "click SRDebugger/Trigger", "click " + Panel + "/Match 3/Win Match", "frames 600");
+                Assert.Equal(EnumState.MatchThree_Result, UiState);
+                Assert.Equal(2, (int)Player().level.Value);
             }
         }
 
