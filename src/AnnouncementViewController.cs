@@ -234,6 +234,6 @@ public class AnnouncementViewController : MonoBehaviour {
     private void GetRewardAction() {
         rewardClaimer.ClaimRewardList(((GetRewardActionData) announcementViewModelData.actionData).rewards);
         SetAnnouncementBannerAction(null);
-        CloseWindow();
+        AnnouncementView_OnCloseButtonClicked();
     }
 }

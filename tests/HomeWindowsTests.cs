@@ -103,6 +103,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheWelcomeAnnouncementsRewardIsTakenOnceAndItShowsNoMore()
+        {
+            var game = new PlayerHarness();
+            using (game.Boot())
+            {
+                ServicesTests.GoHome(game);
+                game.Run("click " + Home + "/Announcement/Banner", "frames 60");
+                game.Boot();
+                Assert.False(Project<BookKeepingLoadData>().IsLocalAnnouncementDataExists);
+                Assert.Equal(50, (int)Project<PlayerStateData>().coin.Value);
+            }
+        }
+
+        [Fact]
         public void DontShowHidesALocalAnnouncementForGoodAndARemoteOneForTheDay()
         {
             var game = new PlayerHarness();
