@@ -15,8 +15,7 @@ using static InitialLoadSignal.PatchSystemSignal;
 /// Gets new levels when the home opens with the player past the last level held: the level server's manifest (its
 /// address in Resources "Data/Level Patch"), then each level it lists that is not held, one a frame, into the
 /// persistent data folder, with the download window showing the progress. Then the server's manifest is kept, and the
-/// new levels are played from the next time the home opens; a manifest or level that can't be had shows the failed
-/// window instead.
+/// home's Play opens the player's level now held; a manifest or level that can't be had shows the failed window instead.
 /// </summary>
 public class LevelPatchDownloader : IInitializable
 {
@@ -28,6 +27,8 @@ public class LevelPatchDownloader : IInitializable
     [Inject] private PlayerStateData playerStateData;
     [Inject] private BookKeepingLoadData bookKeepingLoadData;
     [Inject] private LevelConfigManager levelConfigManager;
+    [Inject] private LevelGoalModelLoader levelGoalModelLoader;
+    [Inject] private DiContainer container;
     [Inject] private UIEvent uiEvent;
     [Inject] private ConfigStream_Start_Signal startSignal;
     [Inject] private ConfigStream_Progress_Signal progressSignal;
@@ -72,6 +73,8 @@ public class LevelPatchDownloader : IInitializable
         }
         File.WriteAllText(Path.Combine(LevelFolder, "manifest.json"), manifest.text);
         bookKeepingLoadData.levelDataManifestContainer = levels;
+        container.Rebind<LevelGoalModel>().FromInstance(levelGoalModelLoader.GetLevelFromLevelNumber(playerStateData.level.Value));
+        foreach (UIOpenLoadout play in Object.FindObjectsOfType<UIOpenLoadout>()) container.Inject(play);
         successSignal.Fire();
         endSignal.Fire();
         uiEvent.TriggerChangeActiveState(EnumButtonBehavior.PopState, EnumState.None);

@@ -31,6 +31,9 @@ namespace Zenject
 
         public ConcreteIdBinder Bind(params Type[] contractTypes) { return new ConcreteIdBinder(AddBinding(contractTypes, null)); }
 
+        /// <summary>Drops this container's bindings of TContract, then binds it anew.</summary>
+        public ConcreteIdBinder Rebind<TContract>() { bindings.RemoveAll(b => b.Contracts.Contains(typeof(TContract))); return Bind<TContract>(); }
+
         /// <summary>Binds T and every interface it implements to one binding (so AsSingle shares one instance).</summary>
         public ConcreteIdBinder BindInterfacesAndSelfTo<T>()
         {
