@@ -15,7 +15,7 @@ namespace Game.Tests
         static PlayerStateDataMutator Player { get { return Project<PlayerStateDataMutator>(); } }
 
         /// <summary>Enters the home after a level ended so, then closes each popup the queue shows; returns their states.</summary>
-        static List<EnumState> Queue(PlayerHarness game, GameState lastGame)
+        internal static List<EnumState> Queue(PlayerHarness game, GameState lastGame)
         {
             Project<BookKeepingLoadData>().lastGameState = lastGame;
             SceneManager.LoadScene("04-Environment");
@@ -87,6 +87,32 @@ namespace Game.Tests
                 Assert.Equal(50, (int)Project<PlayerStateData>().coin.Value);
                 game.Run("frames 200", "click " + Home + "/Announcement/Close", "frames 60");
                 Assert.Equal(EnumState.MainMenu, UiState);
+            }
+        }
+
+        [Fact]
+        public void TheDailyRewardWindowShowsOnceAClaim()
+        {
+            using (var game = new PlayerHarness().Boot())
+            {
+                Player.SetLevel(10);
+                Project<DailyRewardService>().ClaimDailyReward(r => { }, e => throw e);
+                Assert.Contains(EnumState.DailyReward, Queue(game, GameState.ON_START));
+                Assert.DoesNotContain(EnumState.DailyReward, Queue(game, GameState.ON_START));
+            }
+        }
+
+        [Fact]
+        public void TheWelcomeAnnouncementsRewardIsTakenOnceAndItShowsNoMore()
+        {
+            var game = new PlayerHarness();
+            using (game.Boot())
+            {
+                ServicesTests.GoHome(game);
+                game.Run("click " + Home + "/Announcement/Banner", "frames 60");
+                game.Boot();
+                Assert.False(Project<BookKeepingLoadData>().IsLocalAnnouncementDataExists);
+                Assert.Equal(50, (int)Project<PlayerStateData>().coin.Value);
             }
         }
 

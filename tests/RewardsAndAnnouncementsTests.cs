@@ -6,6 +6,7 @@ using Fentaza.Dreamscapes.UI;
 using GamePlayer;
 using UniRx;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 using static Game.Tests.PlayerHarness;
 
@@ -103,10 +104,22 @@ namespace Game.Tests
                 Assert.Equal(300, (int)Player().coin.Value);
                 Assert.True(gown.IsWinLevelCountCompleted());
                 Assert.Equal(3600d, (double)Player().unlimitedLifeRemainingTime.Value, 0);
-                Assert.Equal("gown-event", (string)Player().playerGownWinLevelLastClearedEventId.Value);
+                Assert.Equal("", (string)Player().playerGownWinLevelLastClearedEventId.Value);
 
                 End(MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN);
                 Assert.Equal(6, (int)Player().playerGownWinLevelCount.Value);
+            }
+        }
+
+        [Fact]
+        public void TheGownEventsEndWindowShowsOnceAtHomeAfterItsLastTierIsWon()
+        {
+            using (var game = new PlayerHarness().Saved("{\"PlayerStateData\": {\"level\": 32, \"playerGownWinLevelLastEventId\": \"gown-event\", \"playerGownWinLevelCount\": 5}}").Boot())
+            {
+                End(MatchThreeSignal.EndPlaySignal.EndPlaySource.WIN);
+                Assert.Contains(EnumState.WinLevel_Info, HomeWindowsTests.Queue(game, GameState.ON_WIN));
+                Assert.Equal(EnumGownResult.END, Project<BookKeepingUIWinLevelData>().currentGownResult.Value);
+                Assert.DoesNotContain(EnumState.WinLevel_Info, HomeWindowsTests.Queue(game, GameState.ON_WIN));
             }
         }
 
@@ -205,6 +218,19 @@ namespace Game.Tests
 
                 Assert.NotNull(GamePlayer.Player.Find("ProjectContext/Bugsnag GO").GetComponent<Bugsnag>());
                 Assert.Equal(Bugsnag.LogSeverity.Error, Bugsnag.NotifyLevel);
+            }
+        }
+
+        [Fact]
+        public void CheatWinMatchWinsTheLevelAsItsGoalsWould()
+        {
+            using (var game = new PlayerHarness().Boot())
+            {
+                Project<BookKeepingMatchThreeLoadData>().currentLoadoutData = new LoadoutData(Project<LevelGoalModelLoader>().GetLevelFromLevelNumber(1));
+                SceneManager.LoadScene("05-Match-Three");
+                game.Run("frames 120", "click SRDebugger/Trigger", "click " + Panel + "/Match 3/Win Match", "frames 600");
+                Assert.Equal(EnumState.MatchThree_Result, UiState);
+                Assert.Equal(2, (int)Player().level.Value);
             }
         }
 
