@@ -1,7 +1,9 @@
 using Fentaza.Dreamscapes;
 using Fentaza.Dreamscapes.UI;
 using I2.Loc;
+using RedBlueGames.Tools.TextTyper;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace GamePlayer
@@ -11,7 +13,8 @@ namespace GamePlayer
     /// loading images, Don't show, Close), the language picker (MainMenu_ChangeLanguage: a row per language, OK, Close),
     /// the credits (MainMenu_Credits: a row per credit, two closes) and coming soon (MainMenu_ComingSoon: the level or
     /// quest notice and banner, Follow, Close); the home menu's Language and Credits buttons open the two settings windows.
-    /// Day complete (MainMenu_DayComplete) lists the day's rewards. The other popups the home queue and the services open
+    /// Day complete (MainMenu_DayComplete) lists the day's rewards; the dialogue window (MainMenu_Dialog) types the lines
+    /// of a conversation. The other popups the home queue and the services open
     /// (daily reward and deal, reward, win streak, win level, rate us, special offer, periodic challenge) show a title and
     /// Close; the blocker state has no window.
     /// Fixed texts show localization terms in the current language (I2's Localize).
@@ -76,6 +79,7 @@ namespace GamePlayer
                 UiPrefab.State(EnumState.MainMenu_ComingSoon, EnumWindowBehavior.None, EnumWindowName.MainMenu_ComingSoon),
                 UiPrefab.State(EnumState.Transition_BlockerModal, EnumWindowBehavior.None),
                 DayComplete(parent),
+                Dialog(parent),
                 Notice(parent, EnumState.DailyReward, EnumWindowName.DailyReward, "UI-new/daily-reward/title"),
                 Notice(parent, EnumState.DailyDeal, EnumWindowName.DailyDeal, "UI-new/daily-deal/title"),
                 Notice(parent, EnumState.MainMenu_Reward, EnumWindowName.MainMenu_Reward, "UI-new/reward/title"),
@@ -106,6 +110,22 @@ namespace GamePlayer
             view.buttonTapToContinue = LocalizedButton(window.transform, "TapToContinue", "UI-new/day-complete/tap");
             window.gameObject.AddComponent<DayCompleteViewController>();
             return UiPrefab.State(EnumState.MainMenu_DayComplete, EnumWindowBehavior.Replace, EnumWindowName.MainMenu_DayComplete);
+        }
+
+        /// <summary>
+        /// The dialogue window (MainMenu_Dialog, over the home alone): the Line that its TextDialogueAnimatorIntro types
+        /// (with the TextTyper on the same object) and the TapArea that completes the line or goes on; returns its state.
+        /// </summary>
+        static UIState Dialog(Transform parent)
+        {
+            UIWindowBehaviour window = UiPrefab.Window(parent, "Dialog", EnumWindowName.MainMenu_Dialog);
+            Text line = SceneKit.Text(window.transform, "Line", "");
+            line.gameObject.AddComponent<TextTyper>();
+            var view = line.gameObject.AddComponent<TextDialogueAnimatorIntro>();
+            view.textDialogue = line;
+            view.buttonHitArea = SceneKit.Button(window.transform, "TapArea");
+            view.eventOnFinishedDialogue = new UnityEvent();
+            return UiPrefab.State(EnumState.MainMenu_Dialog, EnumWindowBehavior.Replace, EnumWindowName.MainMenu_Dialog);
         }
 
         /// <summary>The not-enough-dust panel of a window: its message and Play.</summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
 using Dreamscapes.Dialogue;
@@ -116,6 +117,32 @@ namespace Game.Tests
                 game.Run("frames 200");
                 Assert.True(IntroCutscene.isPaused);
                 Assert.Equal(4.49f, IntroCutscene.currentTime, 3);
+            }
+        }
+
+        [Fact]
+        public void AFirstStartShowsTheInitialConversationATapAtATimeUntilBackSkipsItThenLevelOneWithTheFirstQuestOnce()
+        {
+            using (var game = StartIntro("fr_FR.UTF-8"))
+            {
+                const string Dialog = Home + "/Dialog", TapDialog = "click " + Dialog + "/TapArea";
+                Func<string> line = () => Player.Find(Dialog + "/Line").GetComponent<UnityEngine.UI.Text>().text;
+                game.Run("frames 30", "key Escape", "frames 160");
+                Assert.Equal(EnumState.MainMenu_Dialog, UiState);
+                Assert.StartsWith("Lily: Nous", line());
+                Assert.NotEqual("Lily: Nous y voilà, Amelia. La maison a connu des jours meilleurs.", line());
+
+                game.Run(TapDialog);
+                Assert.Equal("Lily: Nous y voilà, Amelia. La maison a connu des jours meilleurs.", line());
+                game.Run(TapDialog, "frames 60");
+                Assert.StartsWith("Amelia: Al", line());
+                game.Run("frames 300");
+                Assert.Equal("04-Environment", SceneManager.GetActiveScene().name);
+
+                game.Run("key Escape", "frames 400");
+                Assert.Equal("05-Match-Three", SceneManager.GetActiveScene().name);
+                Assert.Equal(new[] { "A01-D01-01" }, Project<PlayerQuestData>().activeQuest.Select(id => (string)id));
+                Assert.Empty(Engine.Errors);
             }
         }
 

@@ -97,7 +97,7 @@ namespace Game.Tests
             using (var game = new PlayerHarness().Boot())
             {
                 SceneManager.LoadScene("04-Environment");
-                game.Run("frames 400");
+                game.Run("frames 60", "key Escape", "frames 340");
                 Assert.Equal("05-Match-Three", SceneManager.GetActiveScene().name);
                 Settle(game);
                 Assert.Equal(GameState.ON_PLAYER_CHOOSE, GameController.Instance.currentGameState);

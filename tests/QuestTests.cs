@@ -61,7 +61,7 @@ namespace Game.Tests
                 Assert.NotNull(GameObject.Find("A00-D00-00-0(Clone)"));
                 game.Run("frames 60");
                 Assert.NotNull(GameObject.Find("A01-D01-01-0(Clone)"));
-                game.Run("frames 340");
+                game.Run("key Escape", "frames 340");
                 Assert.Equal("05-Match-Three", SceneManager.GetActiveScene().name);
                 Assert.Equal(new[] { "A01-D01-01" }, Ids(Project<PlayerQuestData>().activeQuest));
 

@@ -49,6 +49,12 @@ namespace Dreamscapes.UI
 
 		[Inject]
 		BookKeepingQuestData bookKeepingQuestData;
+
+		[Inject]
+		GlobalSignal.FirstDialogueStartSignal firstDialogueStartSignal;
+
+		[Inject]
+		ChangeDialogueTextSignal changeDialogueTextSignal;
 		
 		int dialogueChunkIdx;
 		int dialogueLineIdx;
@@ -69,12 +75,12 @@ namespace Dreamscapes.UI
 		{
 			IsDialogueOpen = false;
 			currentDialogue = new List<CurrentDialogueStruct> ();
-
-
+			firstDialogueStartSignal.Listen (ShowInitialDialogue);
 		}
 
-		void Ondestroy()
+		void OnDestroy()
 		{
+			firstDialogueStartSignal.Unlisten (ShowInitialDialogue);
 		}
 		#endregion
 
@@ -102,6 +108,7 @@ namespace Dreamscapes.UI
 					Debug.Log ("Change Dialogue Chunk");
 					Debug.LogWarning ("dialogueChunkIdx : " + dialogueChunkIdx + " dialogueLineIdx : " + dialogueLineIdx);
 					Debug.LogWarning ("Send new dialogue Text " + currentDialogue [dialogueChunkIdx].dialogueItemList [dialogueLineIdx].localizedLine);
+					changeDialogueTextSignal.Fire (currentDialogue [dialogueChunkIdx].dialogueItemList [dialogueLineIdx].actorId + ": " + currentDialogue [dialogueChunkIdx].dialogueItemList [dialogueLineIdx].localizedLine);
 				}
 
 			} else {
@@ -110,6 +117,7 @@ namespace Dreamscapes.UI
 				Debug.Log ("Change Dialogue ID");
 				Debug.LogWarning ("dialogueChunkIdx : " + dialogueChunkIdx + " dialogueLineIdx : " + dialogueLineIdx);
 				Debug.LogWarning ("Send new dialogue Text " + currentDialogue [dialogueChunkIdx].dialogueItemList [dialogueLineIdx].localizedLine);
+				changeDialogueTextSignal.Fire (currentDialogue [dialogueChunkIdx].dialogueItemList [dialogueLineIdx].actorId + ": " + currentDialogue [dialogueChunkIdx].dialogueItemList [dialogueLineIdx].localizedLine);
 			}
 
 		}
@@ -142,6 +150,12 @@ namespace Dreamscapes.UI
 			string id = string.Format ("{0}-{1}", prefixId, sectionId.ToString ());
 			InternalShowDialogue (id);
 			ShowDialogueUI ();
+		}
+
+		// The home's first start (GlobalSignal.FirstDialogueStartSignal) shows the initial conversation.
+		void ShowInitialDialogue()
+		{
+			ShowDialogue (DialogueSystem.ID_INITIAL, 0);
 		}
 
 		public void ShowDialogue(string dialogueId)

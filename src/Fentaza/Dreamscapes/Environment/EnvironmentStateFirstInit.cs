@@ -1,3 +1,4 @@
+using System.Collections;
 using Slate;
 using Fentaza.Dreamscapes.Cinematics.Manager;
 using Zenject;
@@ -33,6 +34,9 @@ namespace Fentaza.Dreamscapes.Environment
         [Inject]
         private QuestSystem questSystem;
 
+        [Inject]
+        private global::Dreamscapes.UI.DialogueUIController dialogueController;
+
         private string ID_INITIAL_QUEST = "A00-D00-00";
         private string ID_FIRST_PRECUTSCENE = "A01-D01-01";
 
@@ -67,19 +71,27 @@ namespace Fentaza.Dreamscapes.Environment
             {
                 // Unsubscribes first so a later stop does not run this again.
                 Deactivate();
-                
-                bookKeepingMatchThreeLoadData.currentLoadoutData = new LoadoutData(_levelGoalModel, false);
-                playerPlayMatchThreeSignal.Fire(_levelGoalModel.levelContentData, null, string.Empty);
-
-                // The first quest is added only when no quest has been finished yet.
-                if (questSystem.GetFinishedQuestIds().Count == 0)
-                {
-                    questSystem.AddQuest(ID_FIRST_PRECUTSCENE);
-                }
-                
-                // The scene load comes last, after the loadout, the signal and the quest are set.
-                CallMatchThree();
+                asyncProcessor.StartCoroutine(PlayFirstLevel());
             }
+        }
+
+        private IEnumerator PlayFirstLevel()
+        {
+            // The first start's conversation (FirstDialogueStartSignal) is closed before the first level opens.
+            while (dialogueController.IsDialogueOpen)
+                yield return null;
+
+            bookKeepingMatchThreeLoadData.currentLoadoutData = new LoadoutData(_levelGoalModel, false);
+            playerPlayMatchThreeSignal.Fire(_levelGoalModel.levelContentData, null, string.Empty);
+
+            // The first quest is added only when no quest has been finished yet.
+            if (questSystem.GetFinishedQuestIds().Count == 0)
+            {
+                questSystem.AddQuest(ID_FIRST_PRECUTSCENE);
+            }
+            
+            // The scene load comes last, after the loadout, the signal and the quest are set.
+            CallMatchThree();
         }
 
         private void CallMatchThree()
