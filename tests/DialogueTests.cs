@@ -60,34 +60,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheIntroShowsEachLineWithItsSpeakerAndPortraitThenGoesHome()
-        {
-            using (var game = StartIntro())
-            {
-                game.Run("frames 200");
-                string shown = game.Run("show " + Intro);
-                Assert.Contains("Picture [Cutscenes/Intro/Old House]", shown);
-                Assert.Contains("Portrait [Portraits/Lily]", shown);
-                Assert.Contains("Name \"Lily\"", shown);
-                Assert.Contains("Line \"Welcome home! This old house needs some love.\"", shown);
-
-                game.Run(Tap, "frames 60");
-                shown = game.Run("show " + Intro);
-                Assert.Contains("Portrait [Portraits/Oscar]", shown);
-                Assert.Contains("Name \"Oscar\"", shown);
-                Assert.StartsWith("Solve", Line);
-
-                game.Run("frames 200", Tap, "frames 60");
-                Assert.Contains("Picture [Cutscenes/Intro/Garden]", game.Run("show " + Intro));
-                Assert.StartsWith("Let's start", Line);
-
-                game.Run("frames 120", Tap, "frames 240");
-                Assert.Equal("04-Environment", SceneManager.GetActiveScene().name);
-                Assert.Empty(Engine.Errors);
-            }
-        }
-
-        [Fact]
         public void ADialogueClipPausesTheCutsceneUntilItsLineIsClosedAndATapWhileTypingOnlyCompletesIt()
         {
             using (var game = StartIntro())

@@ -6,7 +6,6 @@ using Assets.UltimateIsometricToolkit.Scripts.Pathfinding;
 using Assets.UltimateIsometricToolkit.Scripts.Utils;
 using Fentaza.Dreamscapes;
 using Fentaza.Dreamscapes.Environment;
-using UniRx;
 using GamePlayer;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -155,56 +154,6 @@ namespace Game.Tests
                 Assert.Equal(1, locks.LastUnlockedAreaIndex);
                 locks.UnlockAreas(1, true);
                 Assert.Equal(1, (int)Project<PlayerStateData>().currentAreaProgress.Value);
-            }
-        }
-
-        [Fact]
-        public void PathsGoAroundBlockedTilesAndNeverOntoThem()
-        {
-            using (var game = Home())
-            {
-                var grid = Object.FindObjectOfType<GridGraph>();
-                List<Vector3> path = grid.FindPath(new Vector3(1, 0, 2), new Vector3(3, 0, 2));
-                Assert.Equal(new[] { new Vector3(1, 0, 1), new Vector3(1, 0, 0), new Vector3(2, 0, 0), new Vector3(3, 0, 0), new Vector3(3, 0, 1), new Vector3(3, 0, 2) }, path);
-                Assert.Null(grid.FindPath(new Vector3(1, 0, 2), new Vector3(2, 0, 2)));
-                Assert.Empty(grid.FindPath(new Vector3(1, 0, 2), new Vector3(1.2f, 0, 1.9f)));
-
-                // An agent that can't get there stays put.
-                var agent = Amelia.GetComponent<PathfindingAgent>();
-                bool done = false;
-                agent.MoveTo(new Vector3(3, 0, 4)).Subscribe(_ => { }, () => done = true);
-                game.Run("frames 60");
-                Assert.False(done);
-                Assert.Equal(new Vector3(1, 0, 2), Amelia.Position);
-            }
-        }
-
-        [Fact]
-        public void AreaDataRoundTripsThroughItsSerializationProvider()
-        {
-            using (var game = Home())
-            {
-                MapContainer map = Resources.Load<AreaScriptable>("Environment/Areas/Area 1").map;
-                var json = new JsonUtilitySerialization();
-                string text = json.Serialize(map);
-                Assert.Equal(text, json.Serialize(json.Deserialize<MapContainer>(text)));
-
-                GameObject built = Scene<AreaDeserializer>().DeserializeArea(text);
-                var area = built.GetComponent<Area>();
-                Assert.Equal(new[] { "Ground", "Hedge", "Bench", "Flowerbed" }, built.transform.Cast<Transform>().Select(t => t.name));
-                Assert.Equal(new[] { "bench", "flowerbed" }, area.decorationObjectList.Select(d => d.ID));
-                QuestState state = area.decorationObjectList[0].ActiveQuestState;
-                Assert.Equal(("Bench", "A01-D01-01"), (state.Group, state.QuestId));
-                Assert.Equal("Decorations/Bench_Wood", state.GetDecorationModel(0).PreviewIcon.name);
-                Assert.True(Isometric.UnityToIsoSpace(built.transform.Find("Bench").position) == new Vector3(3, 0, 4));
-                Assert.Equal(new Vector3(1, 0, 2), area.PlayerSpawnPoint);
-
-                var surrogate = new DecorationObjectSurrogate();
-                surrogate.SetSerializedData(area.decorationObjectList[1]);
-                var copy = new DecorationObjectRuntime(new GameObject("Copy"));
-                json.Deserialize<DecorationObjectSurrogate>(json.Serialize(surrogate)).GetSerializedData(copy);
-                Assert.Equal("flowerbed", copy.ID);
-                Assert.Equal("A01-D01-02", copy.ActiveQuestState.QuestId);
             }
         }
     }

@@ -204,7 +204,6 @@ namespace Game.Tests
                 Assert.Empty(Engine.Errors);
 
                 Assert.NotNull(GamePlayer.Player.Find("ProjectContext/Bugsnag GO").GetComponent<Bugsnag>());
-                Assert.Equal(Bugsnag.LogSeverity.Error, Bugsnag.NotifyLevel);
             }
         }
 

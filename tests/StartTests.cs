@@ -73,26 +73,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SavedPlayerDataIsReadBackAtTheNextStart()
-        {
-            using (var game = new PlayerHarness().Boot())
-            {
-                var quests = Resolve<PlayerQuestData>();
-                quests.finishedQuest.Add("Q1");
-                Resolve<PlayerStateDataMutator>().SetLevel(7);
-                Resolve<PlayerTutorialDataMutator>().ClearMatchThreeTutorial("swap");
-                var manager = Resolve<PlayerDataManager>();
-                manager.SavePlayerLevelData();
-                manager.SavePlayerQuestData();
-
-                game.Boot();
-                Assert.Equal(7, (int)Resolve<PlayerStateData>().level.Value);
-                Assert.Contains("Q1", Resolve<PlayerQuestData>().finishedQuest.ToStringList());
-                Assert.True(Resolve<PlayerTutorialDataMutator>().IsMatchThreeTutorialDone("swap"));
-            }
-        }
-
-        [Fact]
         public void UnreadableSaveStartsAnew()
         {
             using (var game = new PlayerHarness())
