@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, Transform parent, bool worldSpace)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             if (original is ScriptableObject so)
@@ -39,8 +39,6 @@ namespace UnityEngine
                     t.rotation = source.transform.rotation;
                 }
             }
-            if (position.HasValue) t.position = position.Value;
-            if (rotation.HasValue) t.rotation = rotation.Value;
             foreach (var pair in mapping.ToArray())
                 if (pair.Key is Component c) CopyFields(c, pair.Value, mapping);
             foreach (GameObject g in clone.SelfAndDescendants(true)) g.constructing = false;

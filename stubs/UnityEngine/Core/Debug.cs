@@ -14,10 +14,8 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write("", message); }
-        public static void Log(object message, Object context) { Write("", message); }
         public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
         public static void LogWarning(object message) { Write("[Warning] ", message); }
-        public static void LogWarning(object message, Object context) { Write("[Warning] ", message); }
         public static void LogWarningFormat(string format, params object[] args) { Write("[Warning] ", string.Format(format, args)); }
 
         public static void LogError(object message)
@@ -26,7 +24,6 @@ namespace UnityEngine
             Write("[Error] ", message);
         }
 
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 
         public static void LogException(Exception exception)
@@ -34,10 +31,5 @@ namespace UnityEngine
             Engine.Errors.Add(exception.GetType().Name + ": " + exception.Message);
             Write("[Exception] ", exception.ToString());
         }
-
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
-
-        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) LogError("Assertion failed: " + message); }
     }
 }

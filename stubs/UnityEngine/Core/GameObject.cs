@@ -115,11 +115,6 @@ namespace UnityEngine
             return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         }
 
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
@@ -174,8 +169,6 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)

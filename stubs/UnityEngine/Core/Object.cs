@@ -41,16 +41,12 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
         // ---- Instantiate ----
-        public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, null, false, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Instantiate(original, parent, false, position, rotation); }
+        public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false); }
+        public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent, false); }
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Instantiate(original, parent, instantiateInWorldSpace); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         // ---- Destroy ----
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
