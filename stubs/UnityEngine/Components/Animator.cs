@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Animator and AnimatorStateInfo: plays the states of a RuntimeAnimatorController for their clips' lengths.
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -17,10 +16,6 @@ namespace UnityEngine
 
         /// <summary>The clip's length in seconds (0 without a clip).</summary>
         public float length { get; internal set; }
-
-        public int shortNameHash => m_Name == null ? 0 : Animator.StringToHash(m_Name);
-
-        public int fullPathHash => m_Name == null ? 0 : Animator.StringToHash("Base Layer." + m_Name);
     }
 
     /// <summary>
@@ -63,18 +58,6 @@ namespace UnityEngine
                 m_Controller = value;
                 ResetToDefault();
             }
-        }
-
-        /// <summary>Unity's name hash of a state or parameter name (FNV-1a here; stable within and across runs).</summary>
-        public static int StringToHash(string name)
-        {
-            uint hash = 2166136261u;
-            foreach (byte b in Encoding.UTF8.GetBytes(name ?? ""))
-            {
-                hash ^= b;
-                hash *= 16777619u;
-            }
-            return (int)hash;
         }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)

@@ -7,7 +7,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public abstract class PropertyAttribute : Attribute
     {
-        public int order { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]

@@ -9,12 +9,6 @@ namespace UnityEngine
     {
         public Vector3 position;
         public float radius;
-
-        public BoundingSphere(Vector3 pos, float rad)
-        {
-            position = pos;
-            radius = rad;
-        }
     }
 
     /// <summary>A change of one sphere's visibility.</summary>
@@ -25,10 +19,7 @@ namespace UnityEngine
         internal bool m_WasVisible;
 
         public int index => m_Index;
-        public bool isVisible => m_IsVisible;
-        public bool wasVisible => m_WasVisible;
         public bool hasBecomeVisible => m_IsVisible && !m_WasVisible;
-        public bool hasBecomeInvisible => !m_IsVisible && m_WasVisible;
     }
 
     /// <summary>

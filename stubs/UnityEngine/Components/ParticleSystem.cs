@@ -1,51 +1,19 @@
-// Stand-in for UnityEngine.ParticleSystem (with its main module and MinMaxCurve): play state and settings, no particles.
-using System.Collections.Generic;
-
+// Stand-in for UnityEngine.ParticleSystem (with its main module and MinMaxCurve): settings, no particles.
 namespace UnityEngine
 {
-    /// <summary>
-    /// A particle effect without particles. Play starts it (with the particle systems below it, as Unity does by
-    /// default), Stop ends it. It is playing while its object is active and, unless main.loop is set,
-    /// until main.duration seconds of game time have passed since Play.
-    /// </summary>
+    /// <summary>A particle effect without particles: Play and Stop do nothing here.</summary>
     public class ParticleSystem : Component
     {
-        [SerializeField] private float m_Duration = 5f;
-        [SerializeField] private bool m_Loop = true;
         [SerializeField] private MinMaxCurve m_StartRotation;
-
-        private bool playRequested;
-        private float startTime;
 
         /// <summary>The main settings; a view onto this system (setting through it changes the system), as in Unity.</summary>
         public MainModule main => new MainModule(this);
 
-        public bool isPlaying =>
-            playRequested && gameObject != null && gameObject.activeInHierarchy && (m_Loop || Time.time - startTime < m_Duration);
+        public void Play() { }
 
-        public void Play() => Play(true);
+        public void Stop() { }
 
-        public void Play(bool withChildren)
-        {
-            foreach (var system in Targets(withChildren))
-            {
-                system.playRequested = true;
-                system.startTime = Time.time;
-            }
-        }
-
-        public void Stop() => Stop(true);
-
-        public void Stop(bool withChildren)
-        {
-            foreach (var system in Targets(withChildren))
-                system.playRequested = false;
-        }
-
-        private IEnumerable<ParticleSystem> Targets(bool withChildren) =>
-            withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
-
-        /// <summary>The main module: duration, loop and start rotation (radians).</summary>
+        /// <summary>The main module: start rotation (radians).</summary>
         public struct MainModule
         {
             private readonly ParticleSystem system;
@@ -54,10 +22,6 @@ namespace UnityEngine
             {
                 this.system = system;
             }
-
-            public float duration { get => system.m_Duration; set => system.m_Duration = value; }
-
-            public bool loop { get => system.m_Loop; set => system.m_Loop = value; }
 
             public MinMaxCurve startRotation { get => system.m_StartRotation; set => system.m_StartRotation = value; }
         }

@@ -85,7 +85,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>What a 2D raycast hit; converts to false when nothing was hit.</summary>
+    /// <summary>What a 2D raycast hit.</summary>
     public struct RaycastHit2D
     {
         internal Collider2D m_Collider;
@@ -95,8 +95,6 @@ namespace UnityEngine
         public Vector2 point { get; internal set; }
 
         public float distance { get; internal set; }
-
-        public static implicit operator bool(RaycastHit2D hit) => hit.m_Collider != null;
     }
 
     /// <summary>

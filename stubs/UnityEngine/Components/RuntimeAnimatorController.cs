@@ -10,12 +10,11 @@ namespace UnityEngine
     /// builds with the stand-in methods below (Unity builds it in the editor):
     /// - AddState(name[, clip]) adds a state; the first one added is the default state. A state plays for its
     ///   clip's length; a state without a clip gets the controller's clip of the same name, if any (else length 0).
-    /// - state.AddTransition(destination, conditions...) leaves the state when all conditions hold: "P" holds when
-    ///   trigger P is set or bool P is true, "!P" when bool P is false. Triggers used by the transition are consumed.
-    /// - state.AddExitTransition(destination[, exitTime]) leaves it once its normalized time reaches exitTime (1 =
-    ///   the clip's end), with optional conditions too.
+    /// - state.AddExitTransition(destination[, exitTime]) leaves the state once its normalized time reaches exitTime
+    ///   (1 = the clip's end) and all its optional conditions hold: "P" holds when trigger P is set or bool P is true,
+    ///   "!P" when bool P is false. Triggers used by the transition are consumed.
     /// - AddAnyStateTransition(destination, conditions...) may be taken from any state (checked first).
-    /// - state.AddStateMachineBehaviour(behaviour) gets OnStateEnter/OnStateExit calls for the state.
+    /// - state.AddStateMachineBehaviour<T>() gets OnStateEnter/OnStateExit calls for the state.
     /// A name Play asks for that has no state gets one made on the fly (clip by name, no transitions).
     /// Transitions take no time (IsInTransition is always false).
     /// </summary>
@@ -101,24 +100,11 @@ namespace UnityEngine
         /// <summary>The clip given to AddState, else the controller's clip of the same name (may be null).</summary>
         public AnimationClip motion => clip ?? controller.ClipNamed(name);
 
-        public AnimatorControllerTransition AddTransition(string destination, params string[] conditions)
-        {
-            var transition = new AnimatorControllerTransition(destination, false, 1f, conditions);
-            transitions.Add(transition);
-            return transition;
-        }
-
         public AnimatorControllerTransition AddExitTransition(string destination, float exitTime = 1f, params string[] conditions)
         {
             var transition = new AnimatorControllerTransition(destination, true, exitTime, conditions);
             transitions.Add(transition);
             return transition;
-        }
-
-        public void AddStateMachineBehaviour(StateMachineBehaviour behaviour)
-        {
-            if (behaviour != null)
-                behaviours.Add(behaviour);
         }
 
         public T AddStateMachineBehaviour<T>() where T : StateMachineBehaviour

@@ -4,10 +4,7 @@ namespace UnityEngine.Rendering
     /// <summary>Sorts the renderers below it as one; it holds the values only.</summary>
     public class SortingGroup : Behaviour
     {
-        [SerializeField] private string m_SortingLayerName = "Default";
         [SerializeField] private int m_SortingOrder;
-
-        public string sortingLayerName { get => m_SortingLayerName; set => m_SortingLayerName = value ?? "Default"; }
 
         public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
     }

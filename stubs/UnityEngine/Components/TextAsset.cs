@@ -1,6 +1,4 @@
-// Stand-in for UnityEngine.TextAsset: text (and its UTF-8 bytes) loaded as an asset.
-using System.Text;
-
+// Stand-in for UnityEngine.TextAsset: text loaded as an asset.
 namespace UnityEngine
 {
     /// <summary>A text asset; Resources makes one per text file.</summary>
@@ -18,8 +16,6 @@ namespace UnityEngine
         }
 
         public string text => m_Text;
-
-        public byte[] bytes => Encoding.UTF8.GetBytes(m_Text);
 
         public override string ToString() => m_Text;
     }

@@ -45,9 +45,6 @@ namespace UnityEngine
             }
         }
 
-        public WWW(string url, byte[] postData) : this(url)
-        {
-        }
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url)
         {
@@ -64,8 +61,6 @@ namespace UnityEngine
         public string text => Encoding.UTF8.GetString(bytes);
 
         public byte[] bytes { get; } = Array.Empty<byte>();
-
-        public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
         public Texture2D texture
         {
