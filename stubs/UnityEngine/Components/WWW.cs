@@ -45,7 +45,6 @@ namespace UnityEngine
             }
         }
 
-
         public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url)
         {
         }

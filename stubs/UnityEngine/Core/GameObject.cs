@@ -115,7 +115,6 @@ namespace UnityEngine
             return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         }
 
-
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }

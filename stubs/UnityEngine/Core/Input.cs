@@ -10,9 +10,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
         public int tapCount { get; set; }
     }
@@ -36,12 +34,9 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return frameTouches[index]; }
 
         public static bool GetKeyUp(KeyCode key) { return key != KeyCode.None && frameKey == key; }
-        public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && frameKey == key; }
-        public static bool GetKey(KeyCode key) { return key != KeyCode.None && frameKey == key; }
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-        public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
 
         public static float GetAxisRaw(string axisName) { return 0f; }
 

@@ -29,12 +29,9 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && (v is long || v is int) ? System.Convert.ToInt32(v) : defaultValue; }
 
-        public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out object v) && (v is double || v is float) ? System.Convert.ToSingle(v) : defaultValue; }
-
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, (double)value); }
         public static void SetString(string key, string value) { Set(key, value); }
 
         static void Set(string key, object value)

@@ -25,7 +25,6 @@ namespace UnityEngine.SceneManagement
         public string name { get { return data?.name; } }
         public int handle { get { return data?.handle ?? 0; } }
         public bool isLoaded { get { return data != null && data.isLoaded; } }
-        public bool IsValid() { return data != null; }
 
         public GameObject[] GetRootGameObjects()
         {
@@ -33,8 +32,6 @@ namespace UnityEngine.SceneManagement
             return Engine.LiveGameObjects().Where(g => g.transform.parent == null && g.rootScene == self).ToArray();
         }
 
-        public static bool operator ==(Scene a, Scene b) { return a.data == b.data; }
-        public static bool operator !=(Scene a, Scene b) { return a.data != b.data; }
         public override bool Equals(object other) { return other is Scene s && s.data == data; }
         public override int GetHashCode() { return handle; }
     }

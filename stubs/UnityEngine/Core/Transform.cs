@@ -29,12 +29,8 @@ namespace UnityEngine
             set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
         public Vector3 lossyScale { get { return parentTransform == null ? scale_ : Vector3.Scale(parentTransform.lossyScale, scale_); } }
 
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 point)
@@ -54,13 +50,7 @@ namespace UnityEngine
 
         static float Divide(float a, float b) { return b == 0f ? 0f : a / b; }
 
-        public void Translate(Vector3 translation) { position += rotation * translation; }
-
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-
         public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
 
         public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
         {
