@@ -15,9 +15,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator ObscuredDouble(double value) { return new ObscuredDouble(value); }
         public static implicit operator double(ObscuredDouble value) { return value.value; }
 
-        public static ObscuredDouble operator ++(ObscuredDouble input) { return new ObscuredDouble(input.value + 1d); }
-        public static ObscuredDouble operator --(ObscuredDouble input) { return new ObscuredDouble(input.value - 1d); }
-
         public bool Equals(ObscuredDouble other) { return value.Equals(other.value); }
         public override bool Equals(object obj) { return obj is ObscuredDouble other && Equals(other); }
         public override int GetHashCode() { return value.GetHashCode(); }

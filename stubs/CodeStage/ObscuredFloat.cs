@@ -15,9 +15,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator ObscuredFloat(float value) { return new ObscuredFloat(value); }
         public static implicit operator float(ObscuredFloat value) { return value.value; }
 
-        public static ObscuredFloat operator ++(ObscuredFloat input) { return new ObscuredFloat(input.value + 1f); }
-        public static ObscuredFloat operator --(ObscuredFloat input) { return new ObscuredFloat(input.value - 1f); }
-
         public bool Equals(ObscuredFloat other) { return value.Equals(other.value); }
         public override bool Equals(object obj) { return obj is ObscuredFloat other && Equals(other); }
         public override int GetHashCode() { return value.GetHashCode(); }

@@ -40,8 +40,6 @@ namespace Spine.Unity
 
         readonly AnimationState state = new AnimationState();
 
-        public AnimationState AnimationState { get { return state; } }
-
         /// <summary>The animation on track 0; setting another name plays it there (with loop).</summary>
         public string AnimationName
         {

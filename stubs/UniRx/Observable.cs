@@ -149,11 +149,6 @@ namespace UniRx
             return RxObservable.SelectMany(source, other);
         }
 
-        public static IObservable<TResult> SelectMany<T, TResult>(this IObservable<T> source, Func<T, IObservable<TResult>> selector)
-        {
-            return RxObservable.SelectMany(source, selector);
-        }
-
         public static IObservable<TResult> SelectMany<T, TCollection, TResult>(this IObservable<T> source,
             Func<T, IObservable<TCollection>> collectionSelector, Func<T, TCollection, TResult> resultSelector)
         {

@@ -57,10 +57,6 @@ namespace Zenject
 
     public abstract class Signal<TDerived, TParam1, TParam2, TParam3> : SignalBase
     {
-        public void Listen(Action<TParam1, TParam2, TParam3> listener) { AddListener(listener); }
-
-        public void Unlisten(Action<TParam1, TParam2, TParam3> listener) { RemoveListener(listener); }
-
         public void Fire(TParam1 p1, TParam2 p2, TParam3 p3)
         {
             foreach (Delegate d in Listeners()) ((Action<TParam1, TParam2, TParam3>)d)(p1, p2, p3);

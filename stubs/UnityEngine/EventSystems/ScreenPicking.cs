@@ -1,4 +1,4 @@
-// Stand-in helper (not Unity API) for the player and the EventSystem: what UI element or 2D collider is under a screen point.
+// Stand-in helper (not Unity API) for the EventSystem: what UI element is under a screen point.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -9,7 +9,6 @@ namespace UnityEngine.EventSystems
     /// rectangle contains the point (see GraphicRaycaster and Canvas for the coordinates); the results are
     /// ordered topmost first: higher canvas sorting order, then the newer root canvas, then later in the
     /// hierarchy (children over parents, later siblings over earlier ones).
-    /// World: the point goes through Camera.main.ScreenToWorldPoint to Physics2D.OverlapPoint.
     /// </summary>
     public static class ScreenPicking
     {
@@ -36,14 +35,5 @@ namespace UnityEngine.EventSystems
 
         /// <summary>The topmost UI object at the point, or null.</summary>
         public static GameObject TopUIAt(Vector2 screenPoint) => TopResultAt(screenPoint).gameObject;
-
-        /// <summary>The 2D collider under the point as seen by Camera.main (null without a main camera).</summary>
-        public static Collider2D ColliderAt(Vector2 screenPoint, int layerMask = Physics2D.AllLayers)
-        {
-            var camera = Camera.main;
-            if (camera == null)
-                return null;
-            return Physics2D.OverlapPoint(camera.ScreenToWorldPoint(screenPoint), layerMask);
-        }
     }
 }

@@ -42,12 +42,6 @@ namespace UnityEngine.Events
             listeners?.Clear();
         }
 
-        public int GetPersistentEventCount() => m_PersistentCalls?.Count ?? 0;
-
-        public Object GetPersistentTarget(int index) => m_PersistentCalls[index].target;
-
-        public string GetPersistentMethodName(int index) => m_PersistentCalls[index].methodName;
-
         /// <summary>
         /// Stand-in for the editor's wiring of a persistent call (what the inspector stores): the delegate's target
         /// must be a UnityEngine.Object and its method takes no argument or the event's argument.
@@ -149,9 +143,6 @@ namespace UnityEngine.Events
 
         /// <summary>Stand-in wiring of an inspector call (see UnityEventBase.AddPersistentDelegate).</summary>
         public void AddPersistentListener(UnityAction<T0> call) => AddPersistentDelegate(call);
-
-        /// <summary>Stand-in wiring of an inspector call to a method without arguments.</summary>
-        public void AddPersistentListener(UnityAction call) => AddPersistentDelegate(call);
 
         public void Invoke(T0 arg0) => InvokeAll(new object[] { arg0 }, d => ((UnityAction<T0>)d)(arg0));
     }

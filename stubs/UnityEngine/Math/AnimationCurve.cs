@@ -31,7 +31,7 @@ namespace UnityEngine
     /// A curve of keys sorted by time. Evaluate clamps outside the keys (first/last value), and between two keys
     /// uses cubic Hermite interpolation with the left key's outTangent and the right key's inTangent.
     /// An empty curve evaluates to 0. Serialized (JSON) as {"keys":[{time,value,inTangent,outTangent}...]}, keys in
-    /// time order. Linear and EaseInOut are how scene setups build curves (the inspector does it in Unity).
+    /// time order. Scene setups build curves from keys (the inspector does it in Unity).
     /// </summary>
     [Serializable]
     [JsonObject(MemberSerialization.OptIn)]
@@ -57,17 +57,6 @@ namespace UnityEngine
                 Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
             }
         }
-
-        /// <summary>A straight line from (timeStart, valueStart) to (timeEnd, valueEnd).</summary>
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float slope = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
-        }
-
-        /// <summary>An S-shaped ease from (timeStart, valueStart) to (timeEnd, valueEnd) (flat tangents).</summary>
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
-            new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
 
         public float Evaluate(float time)
         {

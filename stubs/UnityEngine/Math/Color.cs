@@ -23,10 +23,6 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public Color(float r, float g, float b) : this(r, g, b, 1f)
-        {
-        }
-
         public static Color white => new Color(1f, 1f, 1f, 1f);
         public static Color green => new Color(0f, 1f, 0f, 1f);
 
@@ -50,7 +46,7 @@ namespace UnityEngine
             string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
     }
 
-    /// <summary>An RGBA colour with byte channels; converts to and from Color (byte / 255).</summary>
+    /// <summary>An RGBA colour with byte channels; converts to Color (byte / 255).</summary>
     [Serializable]
     [JsonObject(MemberSerialization.Fields)]
     public struct Color32
@@ -69,11 +65,6 @@ namespace UnityEngine
         }
 
         public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-
-        public static implicit operator Color32(Color c) =>
-            new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-
-        private static byte ToByte(float f) => (byte)MathF.Round(Mathf.Clamp01(f) * 255f);
 
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a);
     }

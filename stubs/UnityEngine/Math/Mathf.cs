@@ -24,7 +24,6 @@ namespace UnityEngine
         public static int Max(int a, int b) => a > b ? a : b;
 
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => value < 0f ? 0f : value > 1f ? 1f : value;
 
         /// <summary>Linear interpolation with t clamped to [0, 1].</summary>

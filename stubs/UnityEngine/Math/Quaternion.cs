@@ -53,8 +53,6 @@ namespace UnityEngine
             return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
         }
 
-        public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-
         /// <summary>The rotation's Euler angles in degrees, each in [0, 360) (see the type's summary).</summary>
         public Vector3 eulerAngles
         {
@@ -111,10 +109,6 @@ namespace UnityEngine
             var t = 2f * Vector3.Cross(u, v);
             return v + q.w * t + Vector3.Cross(u, t);
         }
-
-        /// <summary>Equal when the rotations are (nearly) the same, as in Unity.</summary>
-        public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 
         public bool Equals(Quaternion other) =>
             x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);

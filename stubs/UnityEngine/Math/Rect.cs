@@ -11,7 +11,7 @@ namespace UnityEngine
     /// </summary>
     [Serializable]
     [JsonObject(MemberSerialization.OptIn)]
-    public struct Rect : IEquatable<Rect>
+    public struct Rect
     {
         [SerializeField, JsonProperty("x")] private float m_X;
         [SerializeField, JsonProperty("y")] private float m_Y;
@@ -26,12 +26,6 @@ namespace UnityEngine
             m_Height = height;
         }
 
-        public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y)
-        {
-        }
-
-        public float x { get => m_X; set => m_X = value; }
-        public float y { get => m_Y; set => m_Y = value; }
         public float width { get => m_Width; set => m_Width = value; }
         public float height { get => m_Height; set => m_Height = value; }
 
@@ -45,14 +39,6 @@ namespace UnityEngine
         public float xMax => Math.Max(m_X, m_X + m_Width);
         public float yMin => Math.Min(m_Y, m_Y + m_Height);
         public float yMax => Math.Max(m_Y, m_Y + m_Height);
-
-        public static bool operator ==(Rect a, Rect b) =>
-            a.m_X == b.m_X && a.m_Y == b.m_Y && a.m_Width == b.m_Width && a.m_Height == b.m_Height;
-        public static bool operator !=(Rect a, Rect b) => !(a == b);
-
-        public bool Equals(Rect other) => this == other;
-        public override bool Equals(object obj) => obj is Rect r && this == r;
-        public override int GetHashCode() => HashCode.Combine(m_X, m_Y, m_Width, m_Height);
 
         public override string ToString() =>
             string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})",

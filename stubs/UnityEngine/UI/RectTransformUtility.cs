@@ -13,9 +13,6 @@ namespace UnityEngine
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) =>
             cam == null ? new Vector2(worldPoint.x, worldPoint.y) : (Vector2)cam.WorldToScreenPoint(worldPoint);
 
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) =>
-            RectangleContainsScreenPoint(rect, screenPoint, null);
-
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
         {
             if (rect == null)

@@ -17,13 +17,7 @@ namespace UnityEngine.UI
         [SerializeField] private float m_Value;
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, true); } }
-
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
-
         public virtual float value { get => m_Value; set => Set(value, true); }
-
-        public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
 
         private void Set(float input, bool sendCallback)
         {
