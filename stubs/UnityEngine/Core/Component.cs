@@ -60,7 +60,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            return Engine.StartCoroutine(this, routine, null);
+            return Engine.StartCoroutine(this, routine);
         }
 
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }

@@ -155,7 +155,7 @@ namespace UnityEngine
                 if (start == null) continue;
                 object result = Invoke(b, start, null);
                 if (result is IEnumerator routine && b is MonoBehaviour mb && mb.gameObject.activeInHierarchy)
-                    StartCoroutine(mb, routine, "Start");
+                    StartCoroutine(mb, routine);
             }
 
             Dispatch(order, "FixedUpdate");
@@ -379,9 +379,9 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- coroutines
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine(owner, routine, methodName);
+            var co = new Coroutine(owner, routine);
             coroutines.Add(co);
             Step(co);
             return co;

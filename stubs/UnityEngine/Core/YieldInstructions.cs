@@ -16,16 +16,14 @@ namespace UnityEngine
         internal int yieldFrame;
         internal bool done, yieldedAtEnd;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
             Root = routine;
-            MethodName = methodName;
             stack.Push(routine);
         }
 
         internal IEnumerator Root { get; }
-        internal string MethodName { get; }
     }
 
     public sealed class WaitForSeconds : YieldInstruction
