@@ -16,7 +16,7 @@ namespace UniRx
         /// </summary>
         public static IObservable<WWW> GetWWW(string url, Dictionary<string, string> headers = null, IProgress<float> progress = null)
         {
-            return Observable.FromCoroutine<WWW>(observer => Fetch(headers == null ? new WWW(url) : new WWW(url, null, headers), observer, progress));
+            return Observable.FromCoroutine<WWW>(observer => Fetch(new WWW(url), observer, progress));
         }
 
         static IEnumerator Fetch(WWW www, IObserver<WWW> observer, IProgress<float> progress)

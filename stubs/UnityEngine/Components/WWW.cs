@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.WWW (the old web request): file:// addresses are read from disk, http(s) ones from Engine.WebRoot or fetched, at once.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -43,10 +42,6 @@ namespace UnityEngine
             {
                 error = "Cannot resolve destination host";
             }
-        }
-
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url)
-        {
         }
 
         public string url { get; }
