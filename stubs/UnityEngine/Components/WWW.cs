@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.WWW (the old web request): file:// addresses are read from disk, http(s) ones from Engine.WebRoot or fetched, at once.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -45,14 +44,6 @@ namespace UnityEngine
             }
         }
 
-        public WWW(string url, byte[] postData) : this(url)
-        {
-        }
-
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url)
-        {
-        }
-
         public string url { get; }
 
         public bool isDone => true;
@@ -64,8 +55,6 @@ namespace UnityEngine
         public string text => Encoding.UTF8.GetString(bytes);
 
         public byte[] bytes { get; } = Array.Empty<byte>();
-
-        public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
         public Texture2D texture
         {
