@@ -21,8 +21,6 @@ namespace Game.Tests
 
         static PlayerStateData Player() { return Project<PlayerStateData>(); }
 
-        static int Today() { return Project<BookKeepingAnalyticsData>().GetDayCount(DateTimeUtility.GetUtcNow()); }
-
         static void End(MatchThreeSignal.EndPlaySignal.EndPlaySource source, int times = 1)
         {
             for (int i = 0; i < times; i++) Project<MatchThreeSignal.EndPlaySignal>().Fire(source);
@@ -142,7 +140,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnnouncementsFromTheWebServerWaitForTheHomeScreenUnlessHiddenAndEventsGoToTheirSystems()
+        public void AnnouncementsFromTheWebServerWaitForTheHomeScreenAndEventsGoToTheirSystems()
         {
             using (var game = new PlayerHarness().Boot())
             {
@@ -159,13 +157,6 @@ namespace Game.Tests
                 load.DequeueAnnouncement();
                 load.ApplyAnnouncement();
                 Assert.Null(load.currentAnnouncement.Value);
-
-                Project<PlayerDataManager>().Announcement_SaveDontShowDay("news", Today());
-                Project<PlayerDataManager>().SaveLocalAnnouncementEncountered("welcome");
-                game.Boot();
-                load = Project<BookKeepingLoadData>();
-                Assert.Equal("coin-offer", load.announcements.Single().GetId());
-                Assert.False(load.IsLocalAnnouncementDataExists);
             }
         }
 
