@@ -163,13 +163,21 @@ public class GridTile : MonoBehaviour
         {
             return !enablePull || tile.IsMoving;
         }
+        return IsFilledFromAbove() || GetDiagonalGrid(true) != null;
+    }
+
+    /// <summary>
+    /// True when the cell's spawner, or the cell above it, gives or will give it a tile.
+    /// </summary>
+    private bool IsFilledFromAbove()
+    {
         GridTile top = GetTopGrid();
-        return gridInjectContainer._boardPool.GetSpawnerOnGrid(this) != null || (top != null && (IsValidToPull(top) || top.IsSettling())) || GetDiagonalGrid(true) != null;
+        return gridInjectContainer._boardPool.GetSpawnerOnGrid(this) != null || (top != null && (IsValidToPull(top) || top.IsSettling()));
     }
 
     protected virtual void CheckOtherGrid()
     {
-        if (!CheckTopGrid())
+        if (!CheckTopGrid() && !IsFilledFromAbove())
         {
             Pull(GetDiagonalGrid(false));
         }
@@ -210,15 +218,14 @@ public class GridTile : MonoBehaviour
     }
 
     /// <summary>
-    /// For a cell that nothing fills from above and whose receiver allows a diagonal pull: the cell to
+    /// For a cell whose receiver allows a diagonal pull: the cell to
     /// its upper left or upper right whose tile may slide in, or with settling one that is still
     /// settling (the cell waits for it); else null.
     /// </summary>
     private GridTile GetDiagonalGrid(bool settling)
     {
-        GridTile top = GetTopGrid();
         ITileReceiver receiver = gridInjectContainer._boardPool.GetReceiverOnGrid(this);
-        if (gridInjectContainer._boardPool.GetSpawnerOnGrid(this) != null || (top != null && (IsValidToPull(top) || top.IsSettling())) || (receiver != null && !receiver.ValidPullDiaognal))
+        if (receiver != null && !receiver.ValidPullDiaognal)
         {
             return null;
         }
