@@ -27,7 +27,7 @@ namespace GamePlayer
 
         /// <summary>
         /// A window (call inside Engine.Prefabs()): a canvas with a raycaster, its UIWindowBehaviour, and an Animator whose
-        /// Enter and Exit states play the window's own clips for 0.25 s.
+        /// Enter and Exit states play the window clips (Window@Enter, Window@Exit) for 0.25 s.
         /// </summary>
         public static UIWindowBehaviour Window(Transform parent, string objectName, EnumWindowName name)
         {
@@ -36,8 +36,8 @@ namespace GamePlayer
             go.AddComponent<GraphicRaycaster>();
             var controller = new RuntimeAnimatorController(objectName);
             controller.AddState("Default");
-            controller.AddState("Enter", new AnimationClip(objectName + "@Enter", 0.25f));
-            controller.AddState("Exit", new AnimationClip(objectName + "@Exit", 0.25f));
+            controller.AddState("Enter", new AnimationClip("Window@Enter", 0.25f));
+            controller.AddState("Exit", new AnimationClip("Window@Exit", 0.25f));
             var animator = go.AddComponent<Animator>();
             animator.runtimeAnimatorController = controller;
             var window = go.AddComponent<UIWindowBehaviour>();

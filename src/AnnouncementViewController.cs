@@ -64,6 +64,12 @@ public class AnnouncementViewController : MonoBehaviour {
         announcementView.OnDontShowButtonClicked -= AnnouncementView_OnDontShowButtonClicked;
 
         disposables.Clear();
+        // A banner still downloading is dropped; the next enable replays the announcement and
+        // loads it again.
+        if (disposableLoadImage != null) {
+            disposableLoadImage.Dispose();
+            disposableLoadImage = null;
+        }
     }
 
     /// <summary>

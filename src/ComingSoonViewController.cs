@@ -34,9 +34,8 @@ public class ComingSoonViewController : MonoBehaviour
 
     private void OnDisable()
     {
-        // Dispose ends the subscription, but a disposed CompositeDisposable also disposes anything
-        // added later, so a later enable's subscription is disposed straight away.
-        disposables.Dispose();
+        // Clear, not Dispose, so the container takes the next enable's subscription.
+        disposables.Clear();
         _comingSoonView.OnCloseButtonClicked -= ComingSoonView_OnCloseButtonClicked;
         _comingSoonView.OnCheckFacebookButtonClicked -= ComingSoonView_OnCheckFacebookButtonClicked;
     }

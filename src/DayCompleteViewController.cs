@@ -32,9 +32,8 @@ public class DayCompleteViewController : MonoBehaviour
     private void OnDisable()
     {
         _dayCompleteView.OnButtonTapToContinueClicked -= DayCompleteView_OnButtonTapToContinueClicked;
-        // After Dispose, subscriptions added to this CompositeDisposable on a later enable are
-        // disposed straight away.
-        disposables.Dispose();
+        // Clear, not Dispose, so the container takes the next enable's subscription.
+        disposables.Clear();
     }
     void DayCompleteView_OnButtonTapToContinueClicked()
     {

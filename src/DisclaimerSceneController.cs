@@ -106,9 +106,8 @@ public class DisclaimerSceneController : MonoBehaviour
 
     void OnApplicationPause(bool isPause)
     {
-        // Runs on resume as well, which starts another splash load even if one is already in
-        // progress.
-        if (isPause) return;
+        // A resume leaves the language picker and a splash load already under way as they are.
+        if (isPause || state == State.CHANGE_LANGUAGE || state == State.GOTO_TARGET_SCENE) return;
         // go to next scene ?
         state = State.GOTO_TARGET_SCENE;
     }

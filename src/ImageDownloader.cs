@@ -109,14 +109,14 @@ public class ImageDownloader
         if(onProgress != null)
         {
             dispose = scheduleNotifier.Subscribe(onProgress);
-            scheduleNotifier.Subscribe(onProgress);
         }
 
         return Observable.Create<Texture2D>(
                         (obs) =>
                         {
                             Debug.Log("Downloading Texture");
-                            ObservableWWW.GetWWW(url, null, scheduleNotifier)
+                            // Disposing the texture stream disposes the request with it.
+                            return ObservableWWW.GetWWW(url, null, scheduleNotifier)
                                 .Subscribe(
                                     res => {
                                         Debug.Log("Download Completed");
@@ -135,7 +135,6 @@ public class ImageDownloader
                                         obs.OnError (ex);
                                     }
                                  );
-                            return Disposable.Empty;
                         }
                     );
     }

@@ -17,10 +17,14 @@ public class LocalAnnouncement : Announcement
         this.imageLocalPath = jsonObject["imageLocalPath"];
     }
 
+    /// <summary>
+    /// Null when the announcement has no local image paths or none for the language.
+    /// </summary>
     public string GetLocalizedImageLocalPath(string activeLanguageCode = "")
     {
         string languageToUse = String.IsNullOrEmpty(activeLanguageCode) ? DEFAULT_LANGUAGE_CODE : activeLanguageCode;
-        return imageLocalPath[languageToUse].ToObject<string>();
+        JToken path = imageLocalPath != null ? imageLocalPath[languageToUse] : null;
+        return path != null ? path.ToObject<string>() : null;
     }
 
     public override string ToString()

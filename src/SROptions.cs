@@ -579,9 +579,6 @@ public class SROptions
     [Sort(3)]
     public void AddGoalMethod()
     {
-        // Unlike most buttons this one does not check the mediator for null, so it throws
-        // NullReferenceException when no instance exists; the same holds for Set Goal, Reshuffle,
-        // the streak setters, the Segmented Offer buttons and the Social buttons.
         SRDebuggerCheatMediator.Instance.AddGoalMethod(AddGoal);
     }
 

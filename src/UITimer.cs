@@ -37,7 +37,9 @@ public class UITimer : MonoBehaviour
     {
         if (coroutineTimer != null)
         {
-            StopCoroutine(coroutineTimer);
+            // The routine runs on MainThreadDispatcher, where this component cannot stop it; a
+            // disposed routine ends at its next step.
+            ((IDisposable)coroutineTimer).Dispose();
             coroutineTimer = null;
         }
     }

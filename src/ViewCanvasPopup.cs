@@ -31,6 +31,7 @@ public class ViewCanvasPopup
 
     private PopupType type;
     private ButtonDelegate[] buttonHandler;
+    private CompositeDisposable buttonSubscriptions = new CompositeDisposable();
 
     public void UpdatePopupData(PopupData data)
     {
@@ -71,17 +72,19 @@ public class ViewCanvasPopup
 
     private void AssignButtonHandler(PopupType type)
     {
+        // TakeUntilDisable ends each subscription when its button is disabled; while the buttons
+        // stay enabled, the last update's subscriptions are ended here, so a click runs its
+        // handler once.
+        buttonSubscriptions.Clear();
         switch (type)
         {
             case PopupType.POPUP_CHOICE:
-                // TakeUntilDisable ends each subscription when its button is disabled; while the
-                // buttons stay enabled, each update adds another subscription.
-                buttonChoiceLeft.OnClickAsObservable().TakeUntilDisable(buttonChoiceLeft).Subscribe(_ => buttonHandler[0]());
-                buttonChoiceRight.OnClickAsObservable().TakeUntilDisable(buttonChoiceRight).Subscribe(_ => buttonHandler[1]());
+                buttonChoiceLeft.OnClickAsObservable().TakeUntilDisable(buttonChoiceLeft).Subscribe(_ => buttonHandler[0]()).AddTo(buttonSubscriptions);
+                buttonChoiceRight.OnClickAsObservable().TakeUntilDisable(buttonChoiceRight).Subscribe(_ => buttonHandler[1]()).AddTo(buttonSubscriptions);
                 break;
 
             case PopupType.POPUP_NOTIFICATION:
-                buttonNotification.OnClickAsObservable().TakeUntilDisable(buttonNotification).Subscribe(_ => buttonHandler[0]());
+                buttonNotification.OnClickAsObservable().TakeUntilDisable(buttonNotification).Subscribe(_ => buttonHandler[0]()).AddTo(buttonSubscriptions);
                 break;
 
             default:

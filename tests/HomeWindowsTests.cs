@@ -49,7 +49,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WhatIsNotDueIsSkippedAndADealOrAnAnnouncementShowsOncePerRun()
+        public void WhatIsNotDueIsSkippedAndADealAnOfferOrAnAnnouncementShowsOncePerRun()
         {
             using (var game = new PlayerHarness().Boot())
             {
@@ -58,9 +58,12 @@ namespace Game.Tests
                 Player.SetWinStreakCount(3);
                 Project<LifeSystem>().DecreaseLife(LifeSystem.PlayerLifeId, 5, false);
                 Project<DailyDealService>().GetDailyDeal(d => { }, e => throw e);
+                SRDebuggerCheatMediator.Instance.CreateDummyOnlineOfferBundle();
                 var announcement = EnumState.MainMenu_Announcement;
-                Assert.Equal(new[] { announcement, announcement, announcement, EnumState.Lives, EnumState.DailyDeal }, Queue(game, GameState.ON_LOSE));
-                Assert.Equal(new[] { EnumState.Lives }, Queue(game, GameState.ON_LOSE));
+                Assert.Equal(new[] { announcement, announcement, announcement, EnumState.IAP_SpecialOffer, EnumState.Lives, EnumState.DailyDeal },
+                    Queue(game, GameState.ON_LOSE));
+                Project<DailyRewardService>().ClaimDailyReward(r => { }, e => throw e);
+                Assert.Equal(new[] { EnumState.DailyReward, EnumState.Lives }, Queue(game, GameState.ON_LOSE));
                 Assert.Empty(Queue(game, GameState.ON_START));
             }
         }
@@ -99,6 +102,10 @@ namespace Game.Tests
                 Project<DailyRewardService>().ClaimDailyReward(r => { }, e => throw e);
                 Assert.Contains(EnumState.DailyReward, Queue(game, GameState.ON_START));
                 Assert.DoesNotContain(EnumState.DailyReward, Queue(game, GameState.ON_START));
+
+                // The cheat's claim on a date that does not parse claims nothing and leaves the home usable.
+                game.Run("click SRDebugger/Trigger", "click SRDebugger/Panel/Daily Reward/Custom Claim Daily Reward", "frames 60");
+                Assert.Equal(EnumState.MainMenu, UiState);
             }
         }
 

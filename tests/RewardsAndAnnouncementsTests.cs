@@ -208,6 +208,11 @@ namespace Game.Tests
                 Assert.Empty(Engine.Errors);
 
                 Assert.NotNull(GamePlayer.Player.Find("ProjectContext/Bugsnag GO").GetComponent<Bugsnag>());
+                // Set up in an ordinary scene, the tracking outlasts the loads that follow.
+                new GameObject("Tracking").AddComponent<Fentaza.BugTracking.TTBugTracking>();
+                SceneManager.LoadScene("02-Splash");
+                game.Run("frames 5");
+                Assert.NotNull(GameObject.Find("Tracking/Bugsnag GO"));
             }
         }
 

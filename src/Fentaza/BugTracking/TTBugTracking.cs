@@ -13,7 +13,7 @@ namespace Fentaza.BugTracking
                 Debug.Log("TTBugTracking: Instantiating bug tracking");
             }
             GameObject bugsnagGameObject = new GameObject("Bugsnag GO");
-            DontDestroyOnLoad(bugsnagGameObject);
+            DontDestroyOnLoad(gameObject);
             bugsnagGameObject.transform.SetParent(transform);
             Bugsnag.createBugsnagInstance(bugsnagGameObject, apiKey);
             Bugsnag.NotifyLevel = Bugsnag.LogSeverity.Error;

@@ -132,6 +132,8 @@ namespace Fentaza.Dreamscapes
             }).Timeout(TimeSpan.FromSeconds((int)gameConfigGetter.GameConfig_Misc_GetTimeOutOperationDuration().Value))
             .Finally(() =>
             {
+                // A timeout ends the stream with no close callback, so the ad no longer counts as playing.
+                IsAdsPlaying = false;
                 onRewardedVideoClosed = null;
                 onRewardedVideoFailed = null;
                 onRewardedVideoOpened = null;

@@ -24,11 +24,10 @@ namespace Fentaza.Dreamscapes {
         public List<IAPShopItemViewModel> IapShopItemViewModels {
             get {
                 // With no catalog this returns a new empty list each time and caches nothing. The
-                // filtered lists below keep the first result they get, even if it was empty.
+                // filtered lists below build again while they are empty.
                 if (Singleton<TTIAP>.Instance.Catalog == null) {
 
-                    _iapShopItemViewModels = new List<IAPShopItemViewModel>();
-                    return _iapShopItemViewModels;
+                    return new List<IAPShopItemViewModel>();
 
                 } else {
                     if (_iapShopItemViewModels == null) {
@@ -43,7 +42,7 @@ namespace Fentaza.Dreamscapes {
 
         public List<IAPShopItemViewModel> StandardIapViewModels {
             get {
-                if (_standardIapViewModels == null) {
+                if (_standardIapViewModels == null || _standardIapViewModels.Count == 0) {
                     _standardIapViewModels = IapShopItemViewModels.FindAll(item => item.Type.Equals(IAPPrizeDataType.STANDARD));
                 }
 
@@ -55,7 +54,7 @@ namespace Fentaza.Dreamscapes {
 
         public List<IAPShopItemViewModel> BundleIapViewModels {
             get {
-                if (_bundleIapViewModels == null) {
+                if (_bundleIapViewModels == null || _bundleIapViewModels.Count == 0) {
                     _bundleIapViewModels = IapShopItemViewModels.FindAll(item => item.Type.Equals(IAPPrizeDataType.BUNDLE));
                 }
 
@@ -67,7 +66,7 @@ namespace Fentaza.Dreamscapes {
 
         public List<IAPShopItemViewModel> VipIapViewModels {
             get {
-                if (_vipIapViewModels == null) {
+                if (_vipIapViewModels == null || _vipIapViewModels.Count == 0) {
                     _vipIapViewModels = IapShopItemViewModels.FindAll(item => item.Type.Equals(IAPPrizeDataType.VIP));
                 }
 
@@ -79,7 +78,7 @@ namespace Fentaza.Dreamscapes {
 
         public List<IAPShopItemViewModel> PackIapViewModels {
             get {
-                if (_packIapViewModels == null) {
+                if (_packIapViewModels == null || _packIapViewModels.Count == 0) {
                     _packIapViewModels = IapShopItemViewModels.FindAll(item => item.Type.Equals(IAPPrizeDataType.PACK));
                 }
 
@@ -155,9 +154,9 @@ namespace Fentaza.Dreamscapes {
             Exception error = null;
             var cancelled = false;
 
-            // Unlike IapShopItemViewModels, this does not check for a null catalog.
+            // With no catalog yet every ID counts as unknown.
             var catalog = Singleton<TTIAP>.Instance.Catalog;
-            var specifiedIap = catalog
+            var specifiedIap = catalog == null ? null : catalog
                 .Where(item => item.ItemId == itemId)
                 .FirstOrDefault();
 

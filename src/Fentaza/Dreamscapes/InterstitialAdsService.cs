@@ -25,7 +25,8 @@ namespace Fentaza.Dreamscapes
         {
             if (ShouldShowInterstitial || forceShow)
             {
-                forceAdsShowSignal.Fire();
+                if (forceAdsShowSignal != null)
+                    forceAdsShowSignal.Fire();
                 return adsService.ShowInterstitialAds();
             }
             else

@@ -20,11 +20,11 @@ namespace Fentaza.Dreamscapes
         }
 
         /// <summary>
-        /// Level count equals the number of reward entries.
+        /// Level count equals the number of reward entries; none when deserialization set the list to null.
         /// </summary>
         public int MaxLevel
         {
-            get { return levelRewardData.Count; }
+            get { return levelRewardData != null ? levelRewardData.Count : 0; }
         }
 
         /// <summary>

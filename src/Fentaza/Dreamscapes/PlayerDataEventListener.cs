@@ -90,49 +90,49 @@ namespace Fentaza.Dreamscapes
             encounterIAPSignal.Listen(SaveToCloud);
             incentAdsShowSignal.Listen(HandleOnIncentAdsFinished);
 
+            // Created before every subscription below, which each go into it with AddTo, so that
+            // Dispose ends them all.
+            disposables = new CompositeDisposable();
+
             // ObserveEveryValueChanged polls the value every frame and is not gated by isInited,
             // so a cloud upload also follows the first value it sees. A coin change therefore
             // causes both this upload and the local coin save further down.
             playerStateData.coin.ObserveEveryValueChanged(arg1 => arg1.Value).Subscribe(x =>
             {
                 SaveToCloud();
-            });
+            }).AddTo(disposables);
 
             playerBoosterData.shovel.ObserveEveryValueChanged(x => x.Value).Subscribe(x =>
             {
                 SaveToCloud();
-            });
+            }).AddTo(disposables);
 
             playerBoosterData.shovelStripe.ObserveEveryValueChanged(x => x.Value).Subscribe(x =>
             {
                 SaveToCloud();
-            });
+            }).AddTo(disposables);
 
             playerBoosterData.shovelArea.ObserveEveryValueChanged(x => x.Value).Subscribe(x =>
             {
                 SaveToCloud();
-            });
+            }).AddTo(disposables);
 
             playerBoosterData.boosterStripeArea.ObserveEveryValueChanged(x => x.Value).Subscribe(x =>
             {
                 SaveToCloud();
-            });
+            }).AddTo(disposables);
 
             playerBoosterData.boosterRainbow.ObserveEveryValueChanged(x => x.Value).Subscribe(x =>
             {
                 SaveToCloud();
-            });
+            }).AddTo(disposables);
 
             playerBoosterData.boosterDoubleFlying.ObserveEveryValueChanged(x => x.Value).Subscribe(x =>
             {
                 SaveToCloud();
-            });
+            }).AddTo(disposables);
 
             endMatchThreeSignal.Listen(HandleEndMatchThree);
-
-            // Created before the Init* methods below, which call AddTo on it; reordering these
-            // lines would pass a null container to AddTo.
-            disposables = new CompositeDisposable();
 
             InitPlayerStateDataEvent();
             InitPlayerBoosterDataEvent();

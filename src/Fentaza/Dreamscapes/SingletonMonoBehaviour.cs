@@ -553,8 +553,8 @@ namespace Fentaza.Dreamscapes
 
                 DateTime resultDateTime = DateTime.Now;
 
-                // If the date string fails to parse, nothing is claimed. The blocker modal pushed
-                // above is then never popped.
+                // If the date string fails to parse, nothing is claimed and the blocker modal pushed
+                // above is popped.
                 if (DateTime.TryParse(claimDateStr, out resultDateTime))
                 {
                     dailyRewardService.CustomClaimDailyReward(resultDateTime,
@@ -573,6 +573,10 @@ namespace Fentaza.Dreamscapes
                            uiAction.TriggerChangeActiveState(Fentaza.Dreamscapes.UI.EnumButtonBehavior.PopState, Fentaza.Dreamscapes.UI.EnumState.None, default);
                            uiAction.TriggerChangeActiveState(Fentaza.Dreamscapes.UI.EnumButtonBehavior.GoToState, Fentaza.Dreamscapes.UI.EnumState.Modal, new Fentaza.Dreamscapes.UI.ModalStruct("notif-no-connection", null, null, null));
                        });
+                }
+                else
+                {
+                    uiAction.TriggerChangeActiveState(Fentaza.Dreamscapes.UI.EnumButtonBehavior.PopState, Fentaza.Dreamscapes.UI.EnumState.None, default);
                 }
             }
         }

@@ -492,9 +492,6 @@ namespace Fentaza.Dreamscapes.UI
 				activeOffer.ID == segmentedOfferStore.shownOfferBundleInThisSession.ID)
 			{
 				bookKeepingLoadData.AddIapOfferWidget(activeOffer);
-				// During Init this call runs before InitQueue and shows the first queued entry
-				// early.
-				DequeueUIData();
 				return;
 			}
 			
@@ -526,11 +523,11 @@ namespace Fentaza.Dreamscapes.UI
 
                 if (condGoToState && condToNow)
                 {
-                    // Reads the active offer again at view time; this assumes it is still
-                    // non-null.
+                    // Reads the active offer again at view time; one that ended since it was
+                    // queued leaves the offer the window shows.
                     var shownOffer = segmentedOfferSystem.GetActiveOffer();
 
-					string shownOfferId = shownOffer.ID;
+					string shownOfferId = shownOffer != null ? shownOffer.ID : bookKeepingLoadData.currentIAPOffer.Value.ID;
 
                     iapOfferSignal.Fire(new IAPOfferData(AnalyticsConst.IAPOfferType.OFFER_VIEW,
                         shownOfferId, bookKeepingLoadData.currentIAPOffer.Value.ID));

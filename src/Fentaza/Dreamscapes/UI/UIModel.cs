@@ -452,9 +452,9 @@ namespace Fentaza.Dreamscapes.UI
 
         public void ClearModal()
         {
-            // Replaces the pending modal-remove list instead of adding to it, so anything queued
-            // there earlier is dropped.
-            animateModalRemoveTarget = modalStack.Take (modalStack.Count).ToList ();
+            // Adds to the pending modal-remove list, so anything queued there earlier is still
+            // animated out.
+            animateModalRemoveTarget.AddRange (modalStack.Except (animateModalRemoveTarget).ToList ());
             modalStack.Clear ();
         }
 

@@ -63,7 +63,7 @@ namespace Fentaza.Dreamscapes.UI
                 this.canvas = this.gameObject.GetComponentInChildren<Canvas>();
                 if (this.canvas == null)
                 {
-                    this.gameObject.AddComponent<Canvas>();
+                    this.canvas = this.gameObject.AddComponent<Canvas>();
                 }
             }
         }
@@ -141,8 +141,8 @@ namespace Fentaza.Dreamscapes.UI
         }
         
         /// <summary>
-        /// Returns true when no clip carries the key, which makes CanPlayAnimation false whenever
-        /// the clip does exist; an unmatched state name leaves the key empty.
+        /// True when a clip of the animator carries the state's key; an unmatched state name leaves
+        /// the key empty.
         /// </summary>
         private bool HasCustomAnimationClip(string stateName)
         {
@@ -168,7 +168,7 @@ namespace Fentaza.Dreamscapes.UI
                 return false;
             }
             
-            return !animationClips.Any(clip => clip.name == clipKey);
+            return animationClips.Any(clip => clip.name == clipKey);
         }
 
         /// <summary>
