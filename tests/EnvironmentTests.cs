@@ -149,10 +149,21 @@ namespace Game.Tests
                 Assert.Single(grid.FindPath(new Vector3(4, 0, 4), new Vector3(5, 0, 4)));
                 Assert.Equal(0, (int)Project<PlayerStateData>().currentAreaProgress.Value);
 
-                // An index past the last area is ignored; unlocking up to an index saves it as the progress.
+                // An index past the last area is ignored; unlocking up to an index, or one area, with save saves it as the progress.
                 locks.UnlockArea(2, false, true);
                 Assert.Equal(1, locks.LastUnlockedAreaIndex);
                 locks.UnlockAreas(1, true);
+                Assert.Equal(1, (int)Project<PlayerStateData>().currentAreaProgress.Value);
+                locks.UnlockArea(0, true, false);
+                Assert.Equal(0, (int)Project<PlayerStateData>().currentAreaProgress.Value);
+
+                // So does the area lock manager's.
+                var manager = new GameObject("Area Lock Manager").AddComponent<AreaLockManager>();
+                Transform map = SceneKit.Child(new GameObject("Map").transform, "NodesContainer").transform.parent;
+                SceneKit.Set(manager, "playerStateDataMutator", Project<PlayerStateDataMutator>());
+                SceneKit.Set(manager, "mapSources", new List<Transform> { map, map });
+                SceneKit.Set(manager, "nodesContainerTarget", new GameObject("Nodes").transform);
+                manager.UnlockArea(1, true, false, false);
                 Assert.Equal(1, (int)Project<PlayerStateData>().currentAreaProgress.Value);
             }
         }

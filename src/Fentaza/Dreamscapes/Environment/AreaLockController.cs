@@ -89,6 +89,11 @@ namespace Fentaza.Dreamscapes.Environment
             LastUnlockedAreaIndex = index;
             // Rescans tiles on every unlock, so UnlockAreas triggers one scan per unlocked area.
             _pathScan.ScanTiles();
+
+            if (save)
+            {
+                playerStateDataMutator.SetAreaProgress(index);
+            }
         }
     }
 }

@@ -74,6 +74,11 @@ namespace Fentaza.Dreamscapes.Environment
 			{
 				_pathScanner.ScanTiles();
 			}
+
+			if (save)
+			{
+				playerStateDataMutator.SetAreaProgress(index);
+			}
 		}
 
 		private void RevealArea(int index) { RevealArea(mapSources[index]); }
