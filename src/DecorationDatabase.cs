@@ -82,8 +82,7 @@ public class DecorationDatabase : ScriptableObject, IDecorationGateway
     }
 
     /// <summary>
-    /// Only reads entries that are already cached. Nothing in this class fills the dictionary, so
-    /// results are null unless it is filled elsewhere.
+    /// Reads the cached entry, or finds the model by FileName among DecorationModels and caches it.
     /// </summary>
     public DecorationModel GetDecorationByFileName(string fileName)
     {
@@ -96,7 +95,7 @@ public class DecorationDatabase : ScriptableObject, IDecorationGateway
         // throws.
         DecorationModel result = decorationDictionary[fileName] as DecorationModel;
 
-        if (result == null && result != null)
+        if (result == null && (result = DecorationModels.Find(model => model.FileName == fileName)) != null)
         {
             decorationDictionary.Add(fileName, result);
         }

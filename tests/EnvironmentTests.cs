@@ -130,6 +130,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DecorationModelsAreFoundByFileNameAndALoadWithoutItsBundleAnswersNull()
+        {
+            using (var game = new PlayerHarness().Boot())
+            {
+                var database = ScriptableObject.CreateInstance<DecorationDatabase>();
+                database.ResourceFolder = new AssetPathHolder { FolderName = "AssetBundles/decorationdata" };
+                Assert.Equal("Bench_Stone", database.GetDecorationByFileName("Bench_Stone").FileName);
+
+                // With no bundle the requests end with null, and a later one loads the model.
+                game.Run("frames 5");
+                var gateway = new GameObject("Gateway").AddComponent<DecorationGateway>();
+                var models = new List<DecorationModel>();
+                string resources = Engine.ResourcesPath;
+                Engine.ResourcesPath = game.DataDir;
+                gateway.GetDecorationByFileNameAsync("Bench_Stone", models.Add);
+                gateway.GetDecorationByFileNameAsync("Bench_Stone", models.Add);
+                Engine.ResourcesPath = resources;
+                game.Run("frames 3");
+                gateway.GetDecorationByFileNameAsync("Bench_Stone", models.Add);
+                game.Run("frames 3");
+                Assert.Equal(new[] { null, null, "Bench_Stone" }, models.Select(model => model?.FileName));
+            }
+        }
+
+        [Fact]
         public void UnlockingAnAreaRevealsItAndMakesItsTilesWalkable()
         {
             using (var game = Home())

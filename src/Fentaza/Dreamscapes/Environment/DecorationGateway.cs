@@ -56,8 +56,8 @@ namespace Fentaza.Dreamscapes.Environment
                     ModelRequesterDictionary.Add(fileName, initialCallbackList);
 
                     bool isLoaded = false;
-                    // Completion is signalled by the flag; if the bundle request is null the
-                    // callback never fires and this loop never ends.
+                    // Completion is signalled by the flag, with a null model when the bundle
+                    // request is null.
                     StartCoroutine(LoadAssetFromBundleAsync(fileName, (obj) => { model = obj; isLoaded = true; }));
                     while (!isLoaded) { yield return null; }
 
@@ -97,9 +97,12 @@ namespace Fentaza.Dreamscapes.Environment
         IEnumerator LoadAssetFromBundleAsync(string assetName, Action<DecorationModel> onComplete)
         {
             AssetBundleLoadAssetOperation request = AssetBundleManager.LoadAssetAsync("decorationdata", assetName, typeof(DecorationModel));
-            // A null request ends the coroutine without calling onComplete.
+            // A null request ends the coroutine with a null model.
             if (request == null)
+            {
+                onComplete?.Invoke(null);
                 yield break;
+            }
 
             yield return StartCoroutine(request);
 
