@@ -69,6 +69,10 @@ namespace Game.Tests
                 Assert.Contains("<idle_diagonal_front>", game.Run("show Gardener(Clone)"));
                 Assert.Contains("<idle_side>", game.Run("show Baker(Clone)"));
                 Assert.Equal(new Vector3(1, 0, 2), Amelia.Position);
+                // A follower on default settings follows too, and one whose target id matches nothing stays.
+                var follower = new GameObject("Follower").AddComponent<FollowTarget2D>();
+                follower.Target = GameObject.Find("FairyTarget").transform;
+                new GameObject("Label").AddComponent<FollowTransform>();
 
                 // The hedge has no tile to walk on, and the locked area's tiles lead nowhere yet.
                 Assert.DoesNotContain("Amelia", Tap(game, 2, 2));
@@ -92,6 +96,7 @@ namespace Game.Tests
                 Assert.StartsWith("Amelia iso (3, 0, 2) at 540,960", game.Run("show Amelia"));
                 Vector3 fairy = GameObject.Find("Fairy").transform.position, target = GameObject.Find("FairyTarget").transform.position;
                 Assert.True(Vector2.Distance(fairy, target) < 0.1f);
+                Assert.True(Vector2.Distance(follower.transform.position, target) < 0.1f);
                 Assert.Empty(Engine.Errors);
             }
         }

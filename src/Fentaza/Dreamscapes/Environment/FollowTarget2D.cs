@@ -27,9 +27,9 @@ namespace Fentaza.Dreamscapes.Environment
             // Calculate the position we want to be at
             Vector3 pos = Target.TransformPoint(0, Height, -Distance);
 
-            // Moves only when RotateTowardsTarget is on and RotateOnly is off. With Speed 5 at 60
-            // fps, each frame closes about 8% of the remaining gap.
-            if (RotateTowardsTarget && !RotateOnly)
+            // Moves unless RotateOnly is on with RotateTowardsTarget. With Speed 5 at 60 fps, each
+            // frame closes about 8% of the remaining gap.
+            if (!RotateTowardsTarget || !RotateOnly)
                 transform.position = Vector3.Lerp(transform.position, pos, Time.deltaTime * Speed);
         }
 

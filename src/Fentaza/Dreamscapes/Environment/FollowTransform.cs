@@ -35,6 +35,12 @@ namespace Fentaza.Dreamscapes.Environment
 
         private void LateUpdate()
         {
+            // Stays where it is while no target is found or after it is destroyed.
+            if (Target == null)
+            {
+                return;
+            }
+
             // LateUpdate runs after the target's own updates for this frame. The offset shifts
             // only x and y.
             transform.position = Target.position + new Vector3(offset.x, offset.y);
