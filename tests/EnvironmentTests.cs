@@ -56,6 +56,13 @@ namespace Game.Tests
                 Assert.StartsWith("Amelia iso (6, 0, 2) at 540,960", game.Run("show Amelia"));
                 Assert.StartsWith("Baker(Clone) iso (6, 0, 1)", game.Run("show Baker(Clone)"));
                 Assert.Null(GameObject.Find("Gardener(Clone)"));
+
+                // A decoration set without view whose model has no prefab keeps its view when it comes into sight.
+                DecorationObjectRuntime bench = Scene<AreasManager>().Areas[0].decorationObjectList.Find(d => d.gameObject.name == "Bench");
+                bench.ActiveQuestState.GetDecorationModel(bench.SelectedIndex).DecorationObject = null;
+                bench.IsSpriteInitialized = false;
+                bench.OnVisibleByCamera();
+                Assert.Contains("SpriteContainer [Decorations/Bench_Stone]", game.Run("show Area 1/Bench"));
                 Assert.Empty(Engine.Errors);
             }
         }

@@ -233,12 +233,15 @@ namespace Fentaza.Dreamscapes.Environment
         public void OnVisibleByCamera()
         {
             // Builds the view once, on first visibility, to defer sprite setup for decorations off
-            // screen.
+            // screen; a model without a decoration object leaves the view as it is.
             if(!IsSpriteInitialized)
             {
                 Model = ActiveQuestState.GetDecorationModel(selectedIndex);
-                UpdateView();
-                UpdateParticles();
+                if (Model.DecorationObject != null)
+                {
+                    UpdateView();
+                    UpdateParticles();
+                }
 
                 IsSpriteInitialized = true;
             }
