@@ -289,8 +289,11 @@ namespace Fentaza.Dreamscapes.Environment
 
             var targetColor = new Color32(190, 190, 190, 255);
 
-            // The tween from an earlier call is not killed here, so a second call while on leaves
-            // two tweens running.
+            // The tween from an earlier call is killed first, so a second call while on leaves one
+            // tween running.
+            if (colorTween != null)
+                colorTween.Kill();
+
             colorTween = SpriteRenderer.DOColor(targetColor, 0.65f)
                              .SetLoops(-1, LoopType.Yoyo)
                              .SetEase(Ease.Linear);
