@@ -47,7 +47,7 @@ namespace Fentaza.Dreamscapes.Environment.Cinematic
                     sprite = new GameObject("SpriteContainer").transform;
                     sprite.SetParent(parent);
                     sprite.gameObject.AddComponent<SpriteRenderer>();
-                    sprite.position = Vector3.zero;
+                    sprite.localPosition = Vector3.zero;
                 }
                 // The sprite's local offset is saved before reparenting and restored after,
                 // keeping it in the same place under the pivot.
