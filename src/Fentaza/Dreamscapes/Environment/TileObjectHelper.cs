@@ -65,8 +65,9 @@ namespace Fentaza.Dreamscapes.Environment
 		// Update is called once per frame
 		private void Update()
 		{
-			// Writes only when the pivot changed, so manual moves of the child are kept otherwise.
-			if (pivot != lastPivot)
+			// Writes only when the pivot changed and there is a child, so manual moves of the child
+			// are kept otherwise.
+			if (pivot != lastPivot && child != null)
 			{
 				child.localPosition = pivot;
 				lastPivot = pivot;
