@@ -80,7 +80,7 @@ public class FootStepAudioTrigger : MonoBehaviour {
 
 	void OnTriggerExit2D(Collider2D col)
 	{
-		GroundStepAudioPlayer groundStepAudioPlayer = col.GetComponent<GroundStepAudioPlayer>();
+		GroundStepAudioPlayer groundStepAudioPlayer = col.GetComponentInParent<GroundStepAudioPlayer>();
 		if (groundStepAudioPlayer != null && currentGroundStep.Equals(groundStepAudioPlayer.groundStepSound))
 			StopCurrentAudio();
 	}
