@@ -65,8 +65,7 @@ public static class ObjectIdentifierTransformExtension
 
     public static T GetComponentByObjectID<T>(this Transform transform, string id, bool includeChildren = true) where T : UnityEngine.Object
     {
-        // includeChildren is not passed on, so both helpers always search children.
-        var identifier = transform.GetObjectIdentifier(id, typeof (T));
+        var identifier = transform.GetObjectIdentifier(id, typeof (T), includeChildren);
 
         if (identifier != null)
             return identifier.GetComponent<T>();
@@ -76,7 +75,7 @@ public static class ObjectIdentifierTransformExtension
 
     public static GameObject GetGameObjectByID(this Transform transform, string id, bool includeChildren = true)
     {
-        var identifier = transform.GetObjectIdentifier(id, typeof(GameObject));
+        var identifier = transform.GetObjectIdentifier(id, typeof(GameObject), includeChildren);
 
         if (identifier != null)
             return identifier.gameObject;
