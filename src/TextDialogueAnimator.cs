@@ -36,8 +36,8 @@ public class TextDialogueAnimator : MonoBehaviour
                 return;
             }
             
-            text.Typer.CharacterPrinted.AddListener((arg0 => animating = true));
-            text.Typer.PrintCompleted.AddListener((() => animating = false));
+            text.Typer.CharacterPrinted.AddListener(OnCharacterPrinted);
+            text.Typer.PrintCompleted.AddListener(OnPrintCompleted);
         }
     }
     
@@ -50,11 +50,19 @@ public class TextDialogueAnimator : MonoBehaviour
                 return;
             }
             
-            // These new lambdas are different instances from the ones added, so nothing is removed
-            // here.
-            text.Typer.CharacterPrinted.RemoveListener((arg0 => animating = true));
-            text.Typer.PrintCompleted.RemoveListener((() => animating = false));
+            text.Typer.CharacterPrinted.RemoveListener(OnCharacterPrinted);
+            text.Typer.PrintCompleted.RemoveListener(OnPrintCompleted);
         }
+    }
+
+    void OnCharacterPrinted(string arg0)
+    {
+        animating = true;
+    }
+
+    void OnPrintCompleted()
+    {
+        animating = false;
     }
     
     void Awake()
