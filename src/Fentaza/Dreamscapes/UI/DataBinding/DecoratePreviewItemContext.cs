@@ -10,7 +10,7 @@ namespace Fentaza.Dreamscapes.UI.DataBinding
     /// </summary>
     public class DecoratePreviewItemContext : Context
     {
-        private readonly Property<string> questIdProperty = new Property<string>();
+        private readonly Property<string> idProperty = new Property<string>();
         private readonly Property<int> indexProperty = new Property<int>();
         private readonly Property<Sprite> iconSpriteProperty = new Property<Sprite>();
         private readonly Property<bool> beginAsOnProperty = new Property<bool>();
@@ -21,12 +21,12 @@ namespace Fentaza.Dreamscapes.UI.DataBinding
         private readonly Property<bool> isQuestModeProperty = new Property<bool>();
 
         /// <summary>
-        /// Backed by questIdProperty: Id is the quest id, not the item id.
+        /// Id is the quest id, not the item id.
         /// </summary>
         public string Id
         {
-            get { return this.questIdProperty.Value; }
-            set { this.questIdProperty.Value = value; }
+            get { return this.idProperty.Value; }
+            set { this.idProperty.Value = value; }
         }
 
         public int Index
