@@ -65,9 +65,8 @@ namespace UltimateIsometricToolkit.physics
         {
             base.Draw();
             Gizmos.color = Color.green;
-            // IsoTransform is read here before the null check below, so a missing IsoTransform
-            // throws first.
-            Size = Size == Vector3.zero ? IsoTransform.Size : Size;
+            // A zero size takes the IsoTransform's size when there is one.
+            Size = Size == Vector3.zero && IsoTransform != null ? IsoTransform.Size : Size;
             if(IsoTransform != null)
                 GizmosExtension.DrawIsoWireCube(IsoTransform.Position + Center, Size); 
         }
