@@ -16,8 +16,10 @@ namespace Fentaza.Dreamscapes.Environment
 	    public EnvironmentStates PrevStateEnum { get; private set; }
 	    
 	    public void Dispose() {
-	        // Throws if it is disposed before any ChangeState call.
-	        currentState.Dispose();
+	        // Nothing to dispose before the first ChangeState call.
+	        if (currentState != null) {
+	            currentState.Dispose();
+	        }
 	    }
 
 	    public void ChangeState(EnvironmentStates stateEnum, params object[] constructorArgs) {
