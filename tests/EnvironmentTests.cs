@@ -56,6 +56,13 @@ namespace Game.Tests
                 Assert.StartsWith("Amelia iso (6, 0, 2) at 540,960", game.Run("show Amelia"));
                 Assert.StartsWith("Baker(Clone) iso (6, 0, 1)", game.Run("show Baker(Clone)"));
                 Assert.Null(GameObject.Find("Gardener(Clone)"));
+
+                // A decoration set without view whose model has no prefab keeps its view when it comes into sight.
+                DecorationObjectRuntime bench = Scene<AreasManager>().Areas[0].decorationObjectList.Find(d => d.gameObject.name == "Bench");
+                bench.ActiveQuestState.GetDecorationModel(bench.SelectedIndex).DecorationObject = null;
+                bench.IsSpriteInitialized = false;
+                bench.OnVisibleByCamera();
+                Assert.Contains("SpriteContainer [Decorations/Bench_Stone]", game.Run("show Area 1/Bench"));
                 Assert.Empty(Engine.Errors);
             }
         }
@@ -69,6 +76,10 @@ namespace Game.Tests
                 Assert.Contains("<idle_diagonal_front>", game.Run("show Gardener(Clone)"));
                 Assert.Contains("<idle_side>", game.Run("show Baker(Clone)"));
                 Assert.Equal(new Vector3(1, 0, 2), Amelia.Position);
+                // A follower on default settings follows too, and one whose target id matches nothing stays.
+                var follower = new GameObject("Follower").AddComponent<FollowTarget2D>();
+                follower.Target = GameObject.Find("FairyTarget").transform;
+                new GameObject("Label").AddComponent<FollowTransform>();
 
                 // The hedge has no tile to walk on, and the locked area's tiles lead nowhere yet.
                 Assert.DoesNotContain("Amelia", Tap(game, 2, 2));
@@ -92,6 +103,7 @@ namespace Game.Tests
                 Assert.StartsWith("Amelia iso (3, 0, 2) at 540,960", game.Run("show Amelia"));
                 Vector3 fairy = GameObject.Find("Fairy").transform.position, target = GameObject.Find("FairyTarget").transform.position;
                 Assert.True(Vector2.Distance(fairy, target) < 0.1f);
+                Assert.True(Vector2.Distance(follower.transform.position, target) < 0.1f);
                 Assert.Empty(Engine.Errors);
             }
         }
@@ -130,6 +142,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DecorationModelsAreFoundByFileNameAndALoadWithoutItsBundleAnswersNull()
+        {
+            using (var game = new PlayerHarness().Boot())
+            {
+                var database = ScriptableObject.CreateInstance<DecorationDatabase>();
+                database.ResourceFolder = new AssetPathHolder { FolderName = "AssetBundles/decorationdata" };
+                Assert.Equal("Bench_Stone", database.GetDecorationByFileName("Bench_Stone").FileName);
+
+                // With no bundle the requests end with null, and a later one loads the model.
+                game.Run("frames 5");
+                var gateway = new GameObject("Gateway").AddComponent<DecorationGateway>();
+                var models = new List<DecorationModel>();
+                string resources = Engine.ResourcesPath;
+                Engine.ResourcesPath = game.DataDir;
+                gateway.GetDecorationByFileNameAsync("Bench_Stone", models.Add);
+                gateway.GetDecorationByFileNameAsync("Bench_Stone", models.Add);
+                Engine.ResourcesPath = resources;
+                game.Run("frames 3");
+                gateway.GetDecorationByFileNameAsync("Bench_Stone", models.Add);
+                game.Run("frames 3");
+                Assert.Equal(new[] { null, null, "Bench_Stone" }, models.Select(model => model?.FileName));
+            }
+        }
+
+        [Fact]
         public void UnlockingAnAreaRevealsItAndMakesItsTilesWalkable()
         {
             using (var game = Home())
@@ -149,10 +186,21 @@ namespace Game.Tests
                 Assert.Single(grid.FindPath(new Vector3(4, 0, 4), new Vector3(5, 0, 4)));
                 Assert.Equal(0, (int)Project<PlayerStateData>().currentAreaProgress.Value);
 
-                // An index past the last area is ignored; unlocking up to an index saves it as the progress.
+                // An index past the last area is ignored; unlocking up to an index, or one area, with save saves it as the progress.
                 locks.UnlockArea(2, false, true);
                 Assert.Equal(1, locks.LastUnlockedAreaIndex);
                 locks.UnlockAreas(1, true);
+                Assert.Equal(1, (int)Project<PlayerStateData>().currentAreaProgress.Value);
+                locks.UnlockArea(0, true, false);
+                Assert.Equal(0, (int)Project<PlayerStateData>().currentAreaProgress.Value);
+
+                // So does the area lock manager's.
+                var manager = new GameObject("Area Lock Manager").AddComponent<AreaLockManager>();
+                Transform map = SceneKit.Child(new GameObject("Map").transform, "NodesContainer").transform.parent;
+                SceneKit.Set(manager, "playerStateDataMutator", Project<PlayerStateDataMutator>());
+                SceneKit.Set(manager, "mapSources", new List<Transform> { map, map });
+                SceneKit.Set(manager, "nodesContainerTarget", new GameObject("Nodes").transform);
+                manager.UnlockArea(1, true, false, false);
                 Assert.Equal(1, (int)Project<PlayerStateData>().currentAreaProgress.Value);
             }
         }

@@ -233,12 +233,15 @@ namespace Fentaza.Dreamscapes.Environment
         public void OnVisibleByCamera()
         {
             // Builds the view once, on first visibility, to defer sprite setup for decorations off
-            // screen.
+            // screen; a model without a decoration object leaves the view as it is.
             if(!IsSpriteInitialized)
             {
                 Model = ActiveQuestState.GetDecorationModel(selectedIndex);
-                UpdateView();
-                UpdateParticles();
+                if (Model.DecorationObject != null)
+                {
+                    UpdateView();
+                    UpdateParticles();
+                }
 
                 IsSpriteInitialized = true;
             }
@@ -286,8 +289,11 @@ namespace Fentaza.Dreamscapes.Environment
 
             var targetColor = new Color32(190, 190, 190, 255);
 
-            // The tween from an earlier call is not killed here, so a second call while on leaves
-            // two tweens running.
+            // The tween from an earlier call is killed first, so a second call while on leaves one
+            // tween running.
+            if (colorTween != null)
+                colorTween.Kill();
+
             colorTween = SpriteRenderer.DOColor(targetColor, 0.65f)
                              .SetLoops(-1, LoopType.Yoyo)
                              .SetEase(Ease.Linear);
