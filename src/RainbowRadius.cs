@@ -259,6 +259,8 @@ public class RainbowRadius : ExplosionRadius
 				{
 					tiles.Insert(0, swapPair);
 				}
+				// Decorated tiles are left out, so that trail k lands on tiles[k].
+				tiles.RemoveAll(tile => tile != null && tile.HasDecoration() && !tile.Equals(swapPair));
 				List<RainbowTrailEffect> lines = new List<RainbowTrailEffect>();
 				int tileCount = tiles.Count;
 

@@ -133,7 +133,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CellsBelowAnIcedTileAreFilledByTilesSlidingInDiagonally()
+        public void CellsBelowAnIcedTileAreFilledByTilesSlidingInDiagonallyAndARainbowPassesTheIcedTileBy()
         {
             using (var game = PlayBoard(new Dictionary<(int, int), char>(), "{ \"data\": \"TileDecorationEntityData\", \"kind\": \"Ice\", \"col\": 2, \"row\": 1 }", "{ \"tile\": \"Red\", \"count\": 50 }"))
             {
@@ -142,6 +142,16 @@ namespace Game.Tests
                 Assert.Same(iced, At(2, 1));
                 Assert.All(Scene<MatchThreeBoard>().SelectMany(column => column), grid => Assert.True(grid.HasTile() && !grid.tile.IsMoving));
                 Assert.Equal(GameState.ON_PLAYER_CHOOSE, GameController.Instance.currentGameState);
+
+                Fill(Filler().Take(5).Select(row => row.Substring(0, 5)).ToArray());
+                var spawned = new List<Tile>();
+                Scene<MatchThreeSignal.ExplosiveTileSpawnedSignal>().Listen(spawned.Add);
+                Bomb(0, 0, ExplosiveType.RAINBOW);
+                Bomb(1, 0, ExplosiveType.STRIPE, "Purple");
+                Tap(game, 0, 0);
+                Tap(game, 1, 0);
+                Settle(game);
+                Assert.Equal(new[] { (0, 2), (1, 4), (3, 3), (4, 0) }, spawned.Select(tile => (tile.column, tile.row)).OrderBy(cell => cell));
             }
         }
 
