@@ -75,8 +75,9 @@ using static Fentaza.Dreamscapes.MatchThreeSignal;
                 if (popObject != null)
                 {
                     GoalObjectPop pop = _dynamicPoolManager.SpawnObject(popObject, trans.position).GetComponent<GoalObjectPop>();
-                    // Expects goalObjectData to exist here, since the animators come from it.
-                    pop.SetAnimator(goalObjectData.basePopAnimator, goalObjectData.additionalAnimator);
+                    // An asset that is not listed takes the default data's animators.
+                    var animatorData = goalObjectData ?? _goalObjectMapData.defaultGoalObjectData;
+                    pop.SetAnimator(animatorData.basePopAnimator, animatorData.additionalAnimator);
                     pop.Respawn(trans, sprite, panelGoal.imageGoal.transform, entityData);
                 }
                 else
