@@ -184,16 +184,15 @@ public class MatchThreeSetting : IInitializable
     }
 
     /// <summary>
-    /// World point to grid cell. The cast truncates the world offset before dividing, so the result
-    /// is whole only when tileGap is 1.
+    /// World point to grid cell: the offset in tiles, truncated to whole columns and rows.
     /// </summary>
     public Vector2 GetTileGrid(Vector2 position)
     {
         Vector2 initPosition = GetInitPosition();
 
         //Only work on col >= 0 and row <= initPosition.y (row is negative number)
-        float col = (int)(position.x - initPosition.x) / tileGap.x;
-        float row = (int)(position.y - initPosition.y) / tileGap.y;
+        float col = (int)((position.x - initPosition.x) / tileGap.x);
+        float row = (int)((position.y - initPosition.y) / tileGap.y);
 
         return new Vector2(col, row);
     }
