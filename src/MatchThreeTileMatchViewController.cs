@@ -58,9 +58,7 @@ public class MatchThreeTileMatchViewController : IInitializable, IDisposable
 	}
     private void HandleTileDespawned(Tile tile, TileEntityData despawner)
     {
-        // && binds tighter than ||. If the despawner is explosive but the tile is null, tile.grid
-        // throws.
-        if (tile != null && tile.IsExplosive || despawner != null && despawner is ExplosiveTileEntityData)
+        if (tile != null && (tile.IsExplosive || despawner != null && despawner is ExplosiveTileEntityData))
         {
             SpawnEffect(tile.grid.transform.position);
         }
