@@ -13,8 +13,8 @@ public class ParticlePositionDatabase : ScriptableObject
     List<ParticleQuestDecorationPair> particlePosList = null;
 
     /// <summary>
-    /// Built only once in Awake. Later changes through Add or Remove do not reach GetDataOnRuntime,
-    /// while GetData and GetDataArray scan the list directly.
+    /// Built in Awake and again after each Add or Remove, so GetDataOnRuntime sees what GetData and
+    /// GetDataArray see.
     /// </summary>
     private ILookup<string, ParticleQuestDecorationPair> particlePosLookup;
 
@@ -38,9 +38,8 @@ public class ParticlePositionDatabase : ScriptableObject
 
     private void InitLookup()
     {
-        // A null or empty list leaves the lookup null, so GetDataOnRuntime needs a non-empty list
-        // at Awake.
-        if (particlePosList != null && particlePosList.Count > 0)
+        // A null list leaves the lookup null; an empty one gives an empty lookup.
+        if (particlePosList != null)
             particlePosLookup = particlePosList.ToLookup(x => x.QuestId);
     }
 
@@ -65,6 +64,7 @@ public class ParticlePositionDatabase : ScriptableObject
     {
         if(particlePosList != null) 
             particlePosList.Remove(data);
+        InitLookup();
     }
     
     public void AddParticlePositionData(ParticleQuestDecorationPair data)
@@ -75,5 +75,6 @@ public class ParticlePositionDatabase : ScriptableObject
         }
 
         particlePosList.Add(data);
+        InitLookup();
     }
 }
