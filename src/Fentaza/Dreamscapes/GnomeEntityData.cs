@@ -1,5 +1,7 @@
 using Fentaza.Dreamscapes.Editor;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 using UnityEngine;
 using UnityEngine.Assertions;
 

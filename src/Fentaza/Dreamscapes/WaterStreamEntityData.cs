@@ -1,6 +1,8 @@
 using System.Runtime.Serialization;
 using Fentaza.Dreamscapes.Editor;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 using UnityEngine;
 
 namespace Fentaza.Dreamscapes
