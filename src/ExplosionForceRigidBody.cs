@@ -118,7 +118,7 @@ public class ExplosionForceRigidBody : MonoBehaviour
         {
             currTime += (Time.deltaTime / matchThreeSetting.forceExplosionAnimationDuration);
             // Sine ease-out over the push: fast at first, slowing at the peak.
-            animateTime = Mathf.Sin(currTime * Mathf.PI * 0.5f);
+            animateTime = Mathf.Sin(Mathf.Clamp01(currTime) * Mathf.PI * 0.5f);
             if (currTime > 1f)
                 currTime = 1f;
             

@@ -55,8 +55,11 @@ public class Gnome : EntityBehaviour, IImportantGrid
 
     private void OnDestroy()
     {
-        // Unregisters from the board pool, whichever way the gnome is destroyed.
+        // Unregisters from the board pool, whichever way the gnome is destroyed, and from the grid
+        // signal unless its last cell already freed it.
         _boardPool.RemoveSpecialTile(this);
+        if (grids.Count > 0)
+            _gridDespawnedSignal.Unlisten(RemoveGrid);
     }
 
     public int GetGridCount()

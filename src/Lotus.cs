@@ -44,6 +44,7 @@ public class Lotus : GridDecoration
         var rotationOffsetPos = Vector3.zero;
 		rotationOffsetPos.x = (-Mathf.Cos(resultAngle)) * offset;
 		rotationOffsetPos.y= (-Mathf.Sin(resultAngle)) * offset;
+		lotusMoveTransform.localPosition = rotationOffsetPos;
     }
 
     public override void MoveToTargetPosition(Vector3 targetPosition)

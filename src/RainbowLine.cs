@@ -93,9 +93,9 @@ public class RainbowLine : MonoBehaviour
             float cos = Mathf.Cos(angle);
             float sin = Mathf.Sin(angle);
 
-            // Offsets use a normalized direction, so they span about one unit regardless of how
-            // far apart the ends are.
-            Vector3 nonNoiseDir = (startPos + ((currPos - startPos).normalized * (((float) i - 1) / _lineRenderer.positionCount)));
+            // Points are spread along the whole line; the noise offset uses a normalized direction,
+            // so it spans about one unit however far apart the ends are.
+            Vector3 nonNoiseDir = (startPos + ((currPos - startPos) * (((float) i - 1) / _lineRenderer.positionCount)));
             Vector3 addNoiseDir = ((currPos - startPos).normalized * (((float) i) / _lineRenderer.positionCount));
             Vector3 newNoise = Vector3.zero;
 

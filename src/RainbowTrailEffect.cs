@@ -72,6 +72,7 @@ public class RainbowTrailEffect : MonoBehaviour
 			yield return null;
 		}
 		currPos = Vector3.Lerp(startPos, targetPos, 1f);
+		transform.position = currPos;
 		isAnimating = false;
 		finishAnimating = true;
 	}

@@ -100,7 +100,7 @@ public class TileFrameAnimator : MonoBehaviour
             if (timer > 1)
                 timer = 1;
 
-            transform.localPosition = Vector3.Slerp(originLocalPosition, targetPos, timer);
+            transform.localPosition = Vector3.Lerp(originLocalPosition, targetPos, timer);
 
             yield return null;
         }
@@ -121,7 +121,7 @@ public class TileFrameAnimator : MonoBehaviour
             if (timer > 1)
                 timer = 1;
 
-            transform.localPosition = Vector3.Slerp(currPos, targetPos, timer);
+            transform.localPosition = Vector3.Lerp(currPos, targetPos, timer);
 
             yield return null;
         }
