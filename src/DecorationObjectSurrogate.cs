@@ -70,7 +70,7 @@ public class DecorationObjectSurrogate : ISurrogateClass<IDecorationObject>
         obj.ForceSetId(ID);
 
         // QuestStates must not be null. An empty array adds nothing and sets no active state.
-        for (int i = 0, getGameObjectStructLength = QuestStates.Length; i < getGameObjectStructLength; i++)
+        for (int i = 0, questStatesLength = QuestStates.Length; i < questStatesLength; i++)
         {
             QuestStateSurrogate state = QuestStates[i];
             QuestState newQuestState = new QuestState(state.Group, state.QuestId, state.GroupSortingOrder);
