@@ -22,7 +22,7 @@ public class EnvironmentCinematicController
     /// </summary>
     public IObservable<Unit> CacheCinematic(string questId, IDecorationObject[] decorationObjects)
     {
-        var ret = Observable.Create<Unit>(observer => 
+        return Observable.Create<Unit>(observer => 
         {
             var data = database.GetItemById(questId);
             List<IUpdatable> cinematicUpdateables = 
@@ -35,7 +35,6 @@ public class EnvironmentCinematicController
 
             return Disposable.Empty;
         });
-        return ret;
     }
 
     /// <summary>
@@ -44,7 +43,7 @@ public class EnvironmentCinematicController
     /// </summary>
     public IObservable<Unit> PlayCachedCinematic()
     {
-        var ret = Observable.Create<Unit>(observer =>
+        return Observable.Create<Unit>(observer =>
         {
             player.Play(() => 
             {
@@ -53,7 +52,6 @@ public class EnvironmentCinematicController
             });
             return Disposable.Empty;
         });
-        return ret;
     }
 
     class ObjectFinder : IDecorationObjectFinder

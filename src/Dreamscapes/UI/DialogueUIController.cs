@@ -239,14 +239,12 @@ namespace Dreamscapes.UI
 		{
 			// Collects distinct, non-empty actor ids across all chunks, in order of first
 			// appearance.
-			List<string> actorIdList = currentDialogue
+			return currentDialogue
 				.SelectMany(dialogueStruct => dialogueStruct.dialogueItemList).Select(dialogueItem => dialogueItem.actorId)
 					.GroupBy(item => item)
 					.Select(item => item.Key)
 					.Where(actorId => !string.IsNullOrEmpty(actorId))
 					.ToList();
-				
-			return actorIdList;
 		}
 
 		void OnDialogueUpdated(string dialogueId, DialogueItem dialogueItem)

@@ -33,8 +33,7 @@ namespace Fentaza.Dreamscapes.Environment
         public GameObject DeserializeArea(string areaString)
         {
             MapContainer jsonContainer = new JsonUtilitySerialization().Deserialize<MapContainer>(areaString);
-            GameObject deserializedArea = MakeArea(jsonContainer);
-            return deserializedArea;
+            return MakeArea(jsonContainer);
         }
 
         /// <summary>
@@ -186,11 +185,10 @@ namespace Fentaza.Dreamscapes.Environment
 
         private ILookup<string, QuestStateToDecorationObjectGrouping> ConvertDecorationObjectsListToLookup(Area area)
         {
-            var decorationLookUp = area.decorationObjectList
+            return area.decorationObjectList
                 .SelectMany(x => x.QuestStates, (x, y) =>
                     new QuestStateToDecorationObjectGrouping(y, x))
                 .ToLookup(x => x.state.QuestId);
-            return decorationLookUp;
         }
 
         private class QuestStateToDecorationObjectGrouping

@@ -15,8 +15,7 @@ namespace Fentaza.Dreamscapes.Environment
         /// </summary>
         public static DecorationObjectRuntime ConvertToRuntimeType(DecorationObject decoration)
         {
-            DecorationObjectRuntime runtime = new DecorationObjectRuntime(decoration.gameObject, decoration.QuestStates, decoration.ID);
-            return runtime;
+            return new DecorationObjectRuntime(decoration.gameObject, decoration.QuestStates, decoration.ID);
         }
     }
 
