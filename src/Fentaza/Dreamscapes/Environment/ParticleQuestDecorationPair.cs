@@ -64,12 +64,12 @@ public class ParticleQuestDecorationPair
         string particleId,
         string decorationObjectId,
         string questId,
-        Vector3 positition,
+        Vector3 position,
         int sortingIndex)
     {
         ParticleId = particleId;
         QuestId = questId;
-        Position = positition;
+        Position = position;
         SortingIndex = sortingIndex;
         DecorationObjectID = decorationObjectId;
     }
