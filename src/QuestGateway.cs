@@ -51,11 +51,11 @@ public class QuestGateway : IInitializable, IQuestDataProvider, IBaseDatabase<Qu
     /// </summary>
     public void Initialize()
     {
-        string variant;
-        var loadedBundle = AssetBundleManager.GetLoadedAssetBundle(assetBundleName, out variant);
+        string error;
+        var loadedBundle = AssetBundleManager.GetLoadedAssetBundle(assetBundleName, out error);
 
         if (Debug.isDebugBuild)
-            Debug.Log(variant);
+            Debug.Log(error);
 
         bundle = loadedBundle.m_AssetBundle;
         questModelDict = new Dictionary<string, QuestModel>();
