@@ -56,9 +56,9 @@ public class PathfindingController : MonoBehaviour
         {
             if (_gridGraph.Walkables.Count>0)
             {
-                var randomSeed = (UnityEngine.Random.Range(0, _gridGraph.Walkables.Count));
+                var randomIndex = (UnityEngine.Random.Range(0, _gridGraph.Walkables.Count));
             
-                return _gridGraph.Walkables.ToArray()[randomSeed].Position;
+                return _gridGraph.Walkables.ToArray()[randomIndex].Position;
             }
 
             return Vector3.zero;
