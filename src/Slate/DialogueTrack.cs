@@ -43,7 +43,7 @@ namespace Slate
                 root.currentTime = (currentClip.endTime - 0.01f);
                 
                 // currentClip is only ever set through UpdateClip, which takes a ShowDialogueClip.
-                ShowDialogueClip showDialogueClip = (object)currentClip as ShowDialogueClip;
+                ShowDialogueClip showDialogueClip = currentClip as ShowDialogueClip;
                 // Stops ShowDialogueClip.OnUpdate from calling this again on every frame while the
                 // cutscene sits paused.
                 showDialogueClip.IsCleared = true;
