@@ -11,7 +11,7 @@ using System;
 public class SolutionTracker : MonoBehaviour
 {
 	[Inject] GameStateBeforeSignal _gameStateBeforeSignal;
-    [Inject] GameStateSignal _gameStateAftereSignal;
+    [Inject] GameStateSignal _gameStateAfterSignal;
     [Inject] private MatchThreeSetting _matchThreeSetting;
     [Inject] private PlayerInputController _playerInputController;
     [Inject] private GameController _gameController;
@@ -35,13 +35,13 @@ public class SolutionTracker : MonoBehaviour
         additionalParticleSuggester.SetActive(false);
 
         _gameStateBeforeSignal.Listen(OnGameStateBeforeChanged);
-        _gameStateAftereSignal.Listen(OnGameStateAfterChanged);
+        _gameStateAfterSignal.Listen(OnGameStateAfterChanged);
     }
 
     private void OnDestroy()
     {
         _gameStateBeforeSignal.Unlisten(OnGameStateBeforeChanged);
-        _gameStateAftereSignal.Unlisten(OnGameStateAfterChanged);
+        _gameStateAfterSignal.Unlisten(OnGameStateAfterChanged);
     }
 
 	/// <summary>
