@@ -127,7 +127,7 @@ public class Gnome : EntityBehaviour, IImportantGrid
                 {
                     _gridDespawnedSignal.Unlisten(RemoveGrid);
                     _goalObjectPool.Respawn(transform, entityBehaviourData.entityData, entityBehaviourData.Sprite);
-                    _gnomeDespawnedSignal.Fire((IGoalObject)entityBehaviourData.entityData);
+                    _gnomeDespawnedSignal.Fire(entityBehaviourData.entityData);
                     Destroy(gameObject);
                 }
             }
