@@ -79,8 +79,6 @@ public class LevelGoalModelLoader
             return null;
         }
 
-        LevelGoalModel levelModel = LevelGoalModelParser.ParseLevelGoalModel(levelID, content);
-
-        return levelModel;
+        return LevelGoalModelParser.ParseLevelGoalModel(levelID, content);
     }
 }
