@@ -45,12 +45,12 @@ public class MatchThreeBoard : List<List<GridTile>>
 
     public void ExecuteActionOnAllGrid(Action<GridTile> action)
     {
-        int rows = Count;
-        for (int i = 0; i < rows; i++)
+        int columns = Count;
+        for (int i = 0; i < columns; i++)
         {
             List<GridTile> col = this[i];
-            int cols = col.Count;
-            for (int j = 0; j < cols; j++)
+            int rows = col.Count;
+            for (int j = 0; j < rows; j++)
             {
                 action.Invoke(col[j]);
             }
@@ -59,12 +59,12 @@ public class MatchThreeBoard : List<List<GridTile>>
 
     public void ExecuteActionOnAllTile(Action<Tile> action)
     {
-        int rows = Count;
-        for (int i = 0; i < rows; i++)
+        int columns = Count;
+        for (int i = 0; i < columns; i++)
         {
             List<GridTile> col = this[i];
-            int cols = col.Count;
-            for (int j = 0; j < cols; j++)
+            int rows = col.Count;
+            for (int j = 0; j < rows; j++)
             {
                 if(col[j].HasTile())
                 {
@@ -76,12 +76,12 @@ public class MatchThreeBoard : List<List<GridTile>>
 
     public void ExecuteActionOnAllTileDecoration(Action<TileDecoration> action)
     {
-        int rows = Count;
-        for (int i = 0; i < rows; i++)
+        int columns = Count;
+        for (int i = 0; i < columns; i++)
         {
             List<GridTile> col = this[i];
-            int cols = col.Count;
-            for (int j = 0; j < cols; j++)
+            int rows = col.Count;
+            for (int j = 0; j < rows; j++)
             {
                 if (col[j].HasTile())
                 {
@@ -97,12 +97,12 @@ public class MatchThreeBoard : List<List<GridTile>>
 
     public void ExecuteActionOnAllGridDecoration(Action<GridDecoration> action)
     {
-        int rows = Count;
-        for (int i = 0; i < rows; i++)
+        int columns = Count;
+        for (int i = 0; i < columns; i++)
         {
             List<GridTile> col = this[i];
-            int cols = col.Count;
-            for (int j = 0; j < cols; j++) 
+            int rows = col.Count;
+            for (int j = 0; j < rows; j++) 
             {
                 int decoCount = col[j].gridDecorationList.Count;
                 for (int k = 0; k < decoCount; k++)

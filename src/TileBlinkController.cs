@@ -29,16 +29,16 @@ public class TileBlinkController : MonoBehaviour
 
     private void BlinkTime()
     {
-        int rows = grids.Count;
+        int columns = grids.Count;
 
         List<TileFrameAnimator> idle2Animators = new List<TileFrameAnimator>();
 
         // Gather
-        for (int i = 0; i < rows; i++)
+        for (int i = 0; i < columns; i++)
         {
             List<GridTile> col = grids[i];
-            int cols = col.Count;
-            for (int j = 0; j < cols; j++)
+            int rows = col.Count;
+            for (int j = 0; j < rows; j++)
             {
                 if(col[j].HasTile() && col[j].tile.IsUseFrame())
                 {
