@@ -115,8 +115,8 @@ public class AnnouncementViewController : MonoBehaviour {
                         announcementView.SetAnnouncementTexture(www.texture);
                         SetAnnouncementBannerAction(announcementViewModelData.actionData);
                     },
-                    okey => {
-                        Debug.LogError("Announcement Error : " + okey.message);
+                    error => {
+                        Debug.LogError("Announcement Error : " + error.message);
                     },
                     () => {
                         // Clears the handle once finished so the next SetAnnouncementData does not

@@ -585,7 +585,7 @@ namespace Fentaza.Dreamscapes
         {
             // Only a change in the number of completed tutorial keys triggers a save. Replacing
             // one key with another at the same count does not.
-            playerTutorialData.tutorialDoneKeys.ObserveCountChanged().Subscribe(A_1 =>
+            playerTutorialData.tutorialDoneKeys.ObserveCountChanged().Subscribe(count =>
             {
                 if (isInited)
                 {
