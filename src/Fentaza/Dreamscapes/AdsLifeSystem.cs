@@ -25,8 +25,7 @@ namespace Fentaza.Dreamscapes
 		{
 			// Zero configured currencies means nothing is registered and ReplenishAds does
 			// nothing.
-			var count = 0;
-			count = gameEconomyConfig.RewardedAdsCurrencyConstant.Count;
+			var count = gameEconomyConfig.RewardedAdsCurrencyConstant.Count;
 
 			for (int i = 0; i < count; i++)
 			{
@@ -79,8 +78,7 @@ namespace Fentaza.Dreamscapes
 		/// </summary>
 		public void ReplenishAds()
 		{
-			var count = 0;
-			count = gameEconomyConfig.RewardedAdsCurrencyConstant.Count;
+			var count = gameEconomyConfig.RewardedAdsCurrencyConstant.Count;
 
 			for (int i = 0; i < count; i++)
 			{
