@@ -321,11 +321,11 @@ namespace Fentaza.Dreamscapes
         {
             if(periodicChallengeSystem.periodicChallengeData.Count > 0)
             {
-                foreach (var acti in periodicChallengeSystem.periodicChallengeData)
+                foreach (var challenge in periodicChallengeSystem.periodicChallengeData)
                 {
                     // Sets each challenge to expire now, using local time, so the system treats it
                     // as expired when it next checks.
-                    acti.Value.expiryDate = System.DateTime.Now;
+                    challenge.Value.expiryDate = System.DateTime.Now;
                 }
             }
 
@@ -417,10 +417,10 @@ namespace Fentaza.Dreamscapes
             // skipped in any other state.
             if (GameController.Instance.currentGameState == GameState.ON_IDLE_0)
             {
-                var plstat = ResolveComponent<ReshuffleSystem>();
-                if(plstat != null)
+                var reshuffleSystem = ResolveComponent<ReshuffleSystem>();
+                if(reshuffleSystem != null)
                 {
-                    plstat.Reshuffle();
+                    reshuffleSystem.Reshuffle();
                 }
             }
         }
@@ -650,9 +650,9 @@ namespace Fentaza.Dreamscapes
             // prerequisite ID is not guarded against here.
             foreach (var item in tryGetQuest.Prerequisite)
             {
-                var requsite = questSystem.GetQuest(item);
-                questSystem.RemoveQuest(requsite);
-                questSystem.AddQuest(requsite.questId);
+                var requisite = questSystem.GetQuest(item);
+                questSystem.RemoveQuest(requisite);
+                questSystem.AddQuest(requisite.questId);
             }
         }
 
@@ -729,9 +729,9 @@ public class TempCheatScript : MonoBehaviour
         // ID, and the quest named in addedQuestId is not itself added.
         foreach (var item in tryGetQuest.Prerequisite)
         {
-            var requsite = questSystem.GetQuest(item);
-            questSystem.RemoveQuest(requsite);
-            questSystem.AddQuest(requsite.questId);
+            var requisite = questSystem.GetQuest(item);
+            questSystem.RemoveQuest(requisite);
+            questSystem.AddQuest(requisite.questId);
         }
     }
 
