@@ -81,7 +81,7 @@ namespace Fentaza.Dreamscapes.UI
 			// Initial Level
 			CheckInitialLevelConversation();
 			// Handle new Environment Tutorial
-			CheckEnvrionmentTutorial();
+			CheckEnvironmentTutorial();
 			// Quest Window
 			CheckQuestWindow();
 			// Local Announcement
@@ -287,7 +287,7 @@ namespace Fentaza.Dreamscapes.UI
 			}
 		}
 
-		void CheckEnvrionmentTutorial() 
+		void CheckEnvironmentTutorial() 
 		{
 			// environmentTutorialController is injected as optional but used here without a null
 			// check.
