@@ -472,8 +472,7 @@ namespace Fentaza.Dreamscapes.UI
         public EnumWindowBehavior GetEnumWindowBehavior(EnumState targetState)
         {
             // An unregistered state yields the RenderBehavior of a default struct.
-            EnumWindowBehavior eWB = stateList.Find (child => child.Name.Equals (targetState)).RenderBehavior;
-            return eWB;
+            return stateList.Find (child => child.Name.Equals (targetState)).RenderBehavior;
         }
 
         [AdvancedInspector.Inspect]
