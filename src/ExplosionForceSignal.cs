@@ -27,7 +27,7 @@ public struct ExplosionForceData {
 
     public ExplosionForceData ( float range, int column, int row ) {
         this.range = range;
-        this.forcePosition = new Vector2((float)column, (float)row);
+        this.forcePosition = new Vector2(column, row);
         this.direction = Vector2.zero;
         this.basePower = 1f;
     }

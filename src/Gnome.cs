@@ -89,7 +89,7 @@ public class Gnome : EntityBehaviour, IImportantGrid
         // Centres on the footprint: col 2 with width 3 gives x = 2 + (3-1)/2 = 3, the middle cell.
         transform.position = _matchThreeSetting.GetFloatTilePosition(entityBehaviourData.col + (entityBehaviourData.width - 1) / 2f, entityBehaviourData.row + (entityBehaviourData.height - 1) / 2f);
 
-        var longestSide = Mathf.Min(entityBehaviourData.width, entityBehaviourData.height);
+        var shortestSide = Mathf.Min(entityBehaviourData.width, entityBehaviourData.height);
         var vector2 = Vector2.one;
 
         vector2.x = entityBehaviourData.width;
